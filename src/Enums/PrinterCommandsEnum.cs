@@ -1,0 +1,63 @@
+namespace PrinterService.Enums
+{
+	/// <summary>
+	/// Members take implicit values from zero in declaration order, so inserting one shifts every
+	/// value after it; append new commands at the end.
+	/// </summary>
+	public enum PrinterCommandsEnum
+	{
+		OpenFiscalDocument,
+		OpenFiscalInvoiceDocument,
+		OpenRefundFiscalDocument,
+		SubTotal,
+		AddItemToFiscalDocument,
+		FiscalPayment,
+		WriteFiscalLine,
+		CloseFiscalDocument,
+		CancelFiscalDocument,
+		PrintFiscalBarcode,
+		PrintFiscalDuplicate,
+		PrintClientInformation,
+		GetJournalReport,
+		SaleByPLU,
+		DailyReport,
+		DailyReportZ,
+		DailyReportX,
+		SummaryFiscalReportFromDateToDate,
+		DetailedFiscalReportFromDateToDate,
+		SummaryFiscalFromNumToNum,
+		DetailedFiscalFromNumToNum,
+		ReportsByPLUs,
+		GetStatusBytes,
+		GetCurrentReceiptInfo,
+		GetNumberOfLastPrintedDocument,
+		GetCurrentDateTime,
+		GetPrinterSerialNumber,
+		GetPrinterFiscalMemoryNumber,
+		GetPrinterFirmwareRevision,
+		GetPrinterFirmwareDate,
+		GetLastFiscalRecordDateTime,
+		MovePaper,
+		OpenNonFiscalDocument,
+		CloseNonFiscalDocument,
+		WriteNonFiscalLine,
+		MoneyTransfer,
+		MoneyPayIn,
+		MoneyPayOut,
+		PrintDiagnostics,
+		PrintSeparationLine,
+		Programming,
+		Shutdown,
+		OpenNonFiscalRotatedDocument,
+		WriteNonFiscalRotatedLine,
+		CloseNonFiscalRotatedDocument,
+		PrintLogo,
+		SetDateTime,
+		Initialize,
+		OpenDay,
+		Discount,
+		CutPaper,
+		Annulment,
+		RegistrByID
+	}
+}

@@ -1,0 +1,8 @@
+namespace PrinterService.Interfaces
+{
+    public interface IFiscalInfo
+    {
+        string DeviceNumber { get; }
+        string FiscalMemoryNumber { get; } 
+    }
+}

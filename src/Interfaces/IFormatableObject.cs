@@ -1,0 +1,8 @@
+namespace PrinterService.Interfaces
+{
+    public interface IFormatableObject
+    {
+        string Format { get; set; }
+        string ToString();
+    }
+}

@@ -1,0 +1,14 @@
+using PrinterService.Enums;
+
+namespace PrinterService.Models.DefaultConfigurations.DatecsPrinters
+{
+    /// <summary>
+    /// Takes all values from the Datecs static base; only type and name are set.
+    /// </summary>
+    internal  class DatecsSK121FDefaultPrinterConfiguration : DatecsStaticDefaultPrinterConfiguration
+    {
+        public override SupportedPrintersEnum PrinterType => SupportedPrintersEnum.DatecsSK121F;
+
+        public override string Name => "Datecs SK1-21F";
+    }
+}

@@ -1,0 +1,20 @@
+namespace PrinterService.Models.DefaultConfigurations.Epson
+{
+    using Enums;
+    using Interfaces;
+    using Manufacturers;
+
+    /// <summary>
+    /// Generic 48 model built on the Epson static base. The maker is set here because the base does
+    /// not set one.
+    /// </summary>
+    internal class EpsonGeneric48DefaultPrinterConfiguration : EpsonStaticDefaultPrinterConfiguration
+    {
+        public override IPrinterManufacturer МanufacturerInfo => new EpsonManufacturer();
+        public override SupportedPrintersEnum PrinterType => SupportedPrintersEnum.GenericE48;
+
+        public override bool IsFiscal => false;
+
+        public override string Name => "Generic 48";
+    }
+}

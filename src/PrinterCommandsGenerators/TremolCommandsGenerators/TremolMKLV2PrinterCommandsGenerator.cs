@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using PrinterService.Attributes;
+using PrinterService.BaseCommandsGenerators;
+using PrinterService.Enums;
+using PrinterService.Models;
+
+namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
+{
+    /// <summary>
+    /// Registered for MKL v2 over USB, with and without MCR.
+    /// </summary>
+    [PrinterCommand(PrinterModelEnum.MKLv2, PrintCommandMethodsEnum.Usb)]
+    [PrinterCommand(PrinterModelEnum.MKLv2, PrintCommandMethodsEnum.UsbWithMCR)]
+    internal class TremolMKLV2PrinterCommandsGenerator : TremolReworkedBasePrinterCommandsGenerator
+    {
+        /// <summary>
+        /// Uses the common KL v2 payment codes, with on account mapped to '4'.
+        /// </summary>
+        public override IDictionary<PaymentEnum, char> SupportedPaymentTypes => new Dictionary<PaymentEnum, char>()
+        {
+            {PaymentEnum.Cash, '0'},
+            {PaymentEnum.WithCreditCard, '1'},
+            {PaymentEnum.VoucherPayment, '3'},
+            {PaymentEnum.OnAccount, '4'},
+            {PaymentEnum.WithDebitCard, '3'},
+            {PaymentEnum.WithOther, '3'},
+            {PaymentEnum.RecipePayment, '3'},
+            {PaymentEnum.CouponPayment, '3'},
+        {PaymentEnum.Bank, '3'}
+    };
+
+        public TremolMKLV2PrinterCommandsGenerator(BasePropertyCommandGenerator baseProperty) : base(baseProperty)
+        {
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using Common;
+using Common.Interfaces;
+using PrinterService.Enums;
+using PrinterService.PrinterCommandsGenerators;
+using PrinterService.Models;
+using PrinterService.Helpers.SystemPrinters;
+using PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators;
+using Common.Enums;
+using PrinterService.Models.DaisyPosPrinterModels;
+using PrinterService.Interfaces;
+using PrinterService.BasePrinterServices;
+
+namespace PrinterService.PrintersServices.DaisyPrinterServices
+{
+    /// <summary>
+    /// Non-fiscal receipt printer with no cutter. It feeds 4 lines where a cut would be, and it
+    /// does not expose date-time formats.
+    /// </summary>
+    class DaisyRPP02NPrinterService : BaseNonFiscalPrinterService
+    {
+
+        /// <summary>
+        /// Any access to this property throws NotSupportedException, so callers must not query it
+        /// for this model.
+        /// </summary>
+        public override string[] DateTimeFormats
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        protected override bool HasCutter => false;
+
+        protected override int NumberOfLinesBeforeCut => 4;
+
+        public DaisyRPP02NPrinterService(EncodingEnum encoding, ICommunicator communicator, Func<string, string[], bool> userInterventionRequired, Action<string, string[]> warningVisualizer, IMandatoryPropertyPrinterService mandatoryProperty) 
+            : base(new DaisyRPP02NPrinterCommandsGenerator(new BasePropertyCommandGenerator(encoding, mandatoryProperty.selectedSettings.SupportedCountriesEnum, null)), communicator, userInterventionRequired, warningVisualizer, mandatoryProperty)
+        {
+
+        }
+
+
+    }
+}

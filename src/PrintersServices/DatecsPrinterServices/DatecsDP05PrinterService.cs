@@ -1,0 +1,21 @@
+using PrinterService.BasePrinterServices;
+using PrinterService.Enums;
+using PrinterService.Interfaces;
+using PrinterService.Models;
+using PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators;
+using System;
+using Common.Interfaces;
+
+namespace PrinterService.PrintersServices.DatecsPrinterServices
+{
+    /// <summary>
+    /// Driver for the DP05 model. All behaviour comes from the fiscal base class and the DP05
+    /// command generator.
+    /// </summary>
+    internal class DatecsDP05PrinterService : DatecsFiscalPrinterServices
+    {
+        public DatecsDP05PrinterService(EncodingEnum encoding, ICommunicator communicator, Func<string, string[], bool> userInterventionRequired, Action<string, string[]> warningVisualizer, IMandatoryPropertyPrinterService mandatoryProperty) : base(new DatecsDP05PrinterCommandsGenerator(new BasePropertyCommandGenerator(encoding, mandatoryProperty.selectedSettings.SupportedCountriesEnum)), communicator, userInterventionRequired, warningVisualizer, mandatoryProperty)
+        {
+        }
+    }
+}
