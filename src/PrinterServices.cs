@@ -964,7 +964,7 @@ namespace PrinterService
                     supportedVATGroups.Add(SupportedCountriesEnum.BG, new VATModel[]
                     {
                        new VATModel("1", "Б", 20),
-                       new VATModel("2", "А", 0),
+                       new VATModel("2", "А", 0m),
                        new VATModel("3", "В", 20),
                        new VATModel("4", "Г", 9)
                     });
@@ -981,8 +981,8 @@ namespace PrinterService
                     supportedVATGroups.Add(SupportedCountriesEnum.GE, new VATModel[]
                     {
                        new VATModel("1", "A", 18),
-                       new VATModel("2", "B", 0),
-                       new VATModel("3", "C", 0)
+                       new VATModel("2", "B", 0m),
+                       new VATModel("3", "C", 0m)
                     });
                     supportedVATGroups.Add(SupportedCountriesEnum.IN, new VATModel[]
                     {
@@ -992,27 +992,27 @@ namespace PrinterService
                     {
                        new VATModel("1", "A", 16),
                        new VATModel("2", "B", 8),
-                       new VATModel("3", "C", 0),
-                       new VATModel("4", "D", 0)
+                       new VATModel("3", "C", 0m),
+                       new VATModel("4", "D", 0m)
                     });
                     supportedVATGroups.Add(SupportedCountriesEnum.RO, new VATModel[]
                     {
                        new VATModel("1", "A", 16),
-                       new VATModel("2", "B", 0)
+                       new VATModel("2", "B", 0m)
                     });
                     supportedVATGroups.Add(SupportedCountriesEnum.RUS, new VATModel[]
                     {
                        new VATModel("1", "A", 23),
                        new VATModel("2", "B", 8),
                        new VATModel("3", "C", 5),
-                       new VATModel("4", "D", 0)
+                       new VATModel("4", "D", 0m)
                     });
                     supportedVATGroups.Add(SupportedCountriesEnum.UKR, new VATModel[]
                     {
                        new VATModel("1", "A", 20),
                        new VATModel("2", "B", 9),
                        new VATModel("3", "C", 5),
-                       new VATModel("4", "D", 0)
+                       new VATModel("4", "D", 0m)
                     });
                     // The labels here are free text. Two groups repeat the rates of groups 1 and
                     // 2, so the rate alone does not identify a group.
@@ -1020,8 +1020,8 @@ namespace PrinterService
                     {
                        new VATModel("1", "Основная группа НДС" , 20),
                        new VATModel("2", "Пониженная налоговая группа", 10),
-                       new VATModel("3", "Налоговая группа для экспортируемых товаров", 0),
-                       new VATModel("4", "НДС не облагается", 0),
+                       new VATModel("3", "Налоговая группа для экспортируемых товаров", 0m),
+                       new VATModel("4", "НДС не облагается", 0m),
                        new VATModel("5", "20/120", 20),
                        new VATModel("6", "10/110", 10)
                     });
@@ -1029,19 +1029,19 @@ namespace PrinterService
                     supportedVATGroups.Add(SupportedCountriesEnum.TZ, new VATModel[]
                     {
                        new VATModel("1", "A", 18), //STANDART
-                       new VATModel("2", "B", 0) // 0
+                       new VATModel("2", "B", 0m) // 0
                     });
                     supportedVATGroups.Add(SupportedCountriesEnum.MLW, new VATModel[]
                     {
                        new VATModel("1", "A", 15), //STANDART
-                       new VATModel("2", "B", 0) // 0
+                       new VATModel("2", "B", 0m) // 0
                     });
 
                     supportedVATGroups.Add(SupportedCountriesEnum.ZWE, new VATModel[]
                      {
                        new VATModel("1", "A", 20), //STANDART
                        new VATModel("2", "B", 5),
-                       new VATModel("3", "C", 0) // 0
+                       new VATModel("3", "C", 0m) // 0
                      });
                 }
                 return supportedVATGroups;

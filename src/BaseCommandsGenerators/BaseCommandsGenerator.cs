@@ -1,6 +1,5 @@
 using Common.Encodings;
 using Common.Enums;
-using Common.Extensions;
 using Common.Resources;
 using PrinterService.Enums;
 using PrinterService.Models;

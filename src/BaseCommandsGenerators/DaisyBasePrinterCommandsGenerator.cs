@@ -258,7 +258,7 @@ namespace PrinterService.BaseCommandsGenerators
                 itemName2 = goodName.Length > goodNameSecondHalfLength ? goodName.Length > goodNameFirstHalfLength ? goodName.Substring(goodNameFirstHalfLength, Math.Min(goodNameSecondHalfLength, goodName.Length - goodNameFirstHalfLength)) : " " : string.Empty;
             }
             return new byte[][]{
-                this.GenerateCommand(PrinterCommandsEnum.Sale, string.Format("{0}{1}{2}{3}{4}{5}",
+                this.GenerateCommand(PrinterCommandsEnum.AddItemToFiscalDocument, string.Format("{0}{1}{2}{3}{4}{5}",
                 itemName1, (!string.IsNullOrEmpty(itemName2)) ? "\n" + itemName2 : "", "\t", taxGroup, Math.Round(price * (qtty ?? 1), 2).ToString(CultureInfo.InvariantCulture),
                 ((-100 < discountPercent && discountPercent < 100) && discountPercent != 0) ?  string.Format(",{0}",(Math.Round(-1*discountPercent,2)).ToString(
                     CultureInfo.InvariantCulture)) :  string.Empty ))

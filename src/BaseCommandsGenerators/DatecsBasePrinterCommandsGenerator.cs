@@ -465,6 +465,8 @@ namespace PrinterService.BaseCommandsGenerators
             return new byte[][] { this.GenerateCommand(PrinterCommandsEnum.WriteNonFiscalLine, text) };
         }
 
+        public override IDictionary<MoneyTransferEnum, int> MoneyTransferTypes => throw new NotSupportedException();
+
         public override byte[][] MoneyTransfer(MoneyTransferEnum transferType, decimal amount, string clerckNumber, string password)
         {
             // Cash-out is sent as a negative amount, cash-in as it is given.

@@ -13,6 +13,11 @@ namespace PrinterService.BaseCommandsGenerators
         { } 
 
         /// <summary>
+        /// ESC/POS command prefixes.
+        /// </summary>
+        protected const byte ESC = 0x1B, GS = 0x1D;
+
+        /// <summary>
         /// Computed once from the encoding and cached: Windows1251 maps to 17, and every other
         /// encoding to 9.
         /// </summary>

@@ -435,6 +435,8 @@ namespace PrinterService.BaseCommandsGenerators
 			};
 		}
 
+        public override IDictionary<MoneyTransferEnum, int> MoneyTransferTypes => throw new NotSupportedException();
+
         public override byte[][] MoneyTransfer(MoneyTransferEnum transferType, decimal amount, string clerckNumber,
 		    string password)
         {

@@ -563,6 +563,8 @@ namespace PrinterService.BaseCommandsGenerators
             return new[] { this.GenerateCommand(PrinterCommandsEnum.WriteNonFiscalLine, text)};
         }
 
+        public override IDictionary<MoneyTransferEnum, int> MoneyTransferTypes => throw new NotSupportedException();
+
         public override byte[][] MoneyTransfer(MoneyTransferEnum transferType, decimal amount, string clerckNumber, string password)
         {
             // Cash out is sent as a negative amount. For example, 20 becomes "-20".

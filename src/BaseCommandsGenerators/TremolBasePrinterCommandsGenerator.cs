@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Common.Debug;
 using PrinterService.Enums;
 using PrinterService.Models;
 
@@ -343,6 +342,8 @@ namespace PrinterService.BaseCommandsGenerators
             }
             return new[] { GenerateCommand(PrinterCommandsEnum.WriteNonFiscalLine, text) };
         }
+        public override IDictionary<MoneyTransferEnum, int> MoneyTransferTypes => throw new NotSupportedException();
+
         public override byte[][] MoneyTransfer(MoneyTransferEnum transferType, decimal amount, string clerckNumber, string password)
         {
             // Cash out is sent as a negative amount. Other transfer types keep the sign of the

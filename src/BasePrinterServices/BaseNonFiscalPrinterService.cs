@@ -9,7 +9,6 @@ using Common.Interfaces;
 using Common.Resources;
 using PrinterService.Enums;
 using PrinterService.Helpers.SystemPrinters;
-using PrinterService.Helpers.Translators;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.Models.Exceptions;
@@ -79,7 +78,7 @@ namespace PrinterService.BasePrinterServices
 		}
 
 		/// <summary>
-		/// Writes the parts in a fixed order: header lines (SemanticLineEnum.None), the item
+		/// Writes the parts in a fixed order: header lines (SemanticLineEnum.Header), the item
 		/// details, the totals, then the footer, each split into its PreFix lines and then its
 		/// PostFix lines. Changing the order of these loops changes the printed layout.
 		/// </summary>
@@ -106,11 +105,11 @@ namespace PrinterService.BasePrinterServices
 				throw new CommandCanNotBeExcutedException(LastCommandResult, string.Join("\r\n", LastCommandResult.Status.Messages));
 			}
 
-			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.None && x.PrintOrderEnum == PrintOrderEnum.PreFix))
+			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PreFix))
 			{
 				WriteNonFiscalLine(item.Text);
 			}
-			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.None && x.PrintOrderEnum == PrintOrderEnum.PostFix))
+			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PostFix))
 			{
 				WriteNonFiscalLine(item.Text);
 			}
@@ -186,11 +185,11 @@ namespace PrinterService.BasePrinterServices
 			{
 				throw new CommandCanNotBeExcutedException(LastCommandResult, string.Join("\r\n", LastCommandResult.Status.Messages));
 			}
-			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.None && x.PrintOrderEnum == PrintOrderEnum.PreFix))
+			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PreFix))
 			{
 				WriteNonFiscalLine(item.Text);
 			}
-			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.None && x.PrintOrderEnum == PrintOrderEnum.PostFix))
+			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PostFix))
 			{
 				WriteNonFiscalLine(item.Text);
 			}
@@ -241,11 +240,11 @@ namespace PrinterService.BasePrinterServices
 				throw new CommandCanNotBeExcutedException(LastCommandResult, string.Join("\r\n", LastCommandResult.Status.Messages));
 			}
 
-			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.None && x.PrintOrderEnum == PrintOrderEnum.PreFix))
+			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PreFix))
 			{
 				WriteNonFiscalLine(item.Text);
 			}
-			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.None && x.PrintOrderEnum == PrintOrderEnum.PostFix))
+			foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PostFix))
 			{
 				WriteNonFiscalLine(item.Text);
 			}

@@ -1382,7 +1382,7 @@ namespace PrinterService.BasePrinterServices
                     DeviceNumber = GetPrinterSerialNumber(),
                     FiscalMemoryNumber = GetPrinterFiscalMemoryNumber(),
                     ReceiptNumber = GetLastPrintedDocumentNumber(),
-                    TotalReceipt = transferType == MoneyTransferEnum.MoneyIn ? amount : -1 * amount,
+                    TotalReceipt = transferType == MoneyTransferEnum.CashIn ? amount : -1 * amount,
                     DocumentDateTime = DateTime.Now,
                 };
                 return fiscalResult;

@@ -3,7 +3,6 @@ using Common.Exceptions;
 using Common.Interfaces;
 using Common.Resources;
 using PrinterService.Enums;
-using PrinterService.Exceptions;
 using PrinterService.Helpers;
 using PrinterService.Interfaces;
 using PrinterService.Models;

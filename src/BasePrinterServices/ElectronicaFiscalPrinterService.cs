@@ -4,7 +4,6 @@ using Common.Interfaces;
 using Common.Resources;
 using PrinterService.Enums;
 using PrinterService.Helpers;
-using PrinterService.Infrastructure.UI;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.Models.Exceptions;

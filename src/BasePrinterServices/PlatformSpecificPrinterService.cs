@@ -9,11 +9,8 @@ using PrinterService.Helpers.SystemPrinters;
 using System.Linq;
 using Common.Enums;
 using System.Globalization;
-using Common.Helpers.Encryption;
 using Common.Resources;
 using System.Security.Cryptography;
-using PrinterService.Helpers.StringLenght;
-using PrinterService.Models.PrinterModels.StringLenght;
 using Common.Service;
 
 namespace PrinterService.BasePrinterServices
@@ -87,7 +84,7 @@ namespace PrinterService.BasePrinterServices
             /// The second argument is stored as the entry's sequence index, not as a time value;
             /// StartedTask passes the running counter here.
             /// </summary>
-            public StructMessage(string name, int dateTime, T arr, TypeCommunicationEnum type)
+            public StructMessage(string name, int dateTime, T arr, TypeCommunicationEnum? type)
             {
                 this.name = name;
                 this.index = dateTime;
@@ -669,13 +666,13 @@ namespace PrinterService.BasePrinterServices
         /// Метод за асинхронно записване на device log- /app log/ за параллелните задачи  /methods/ извършване от обекта в printer service 
         /// </summary>
         /// <typeparam name="T"></typeparam>
-        /// <param name="MethhodName">Име на метод , който се извършва в отделен thread/task/ <see cref="Task.Run(new Action(()=> {}))"/></param>
-        /// <param name="message">Информация  , която се изпраща и получава в commnication за конкретния метод в device log</param>
-        /// <param name="value">Начин за комуникация от гледна точка записване в device_log (TX,RX)</param>
-        public void StartedTask<T>(String MethhodName, T message, TypeCommunicationEnum? value = null)
+        /// <param name="comment">Име на метод , който се извършва в отделен thread/task/ <see cref="Task.Run(new Action(()=> {}))"/></param>
+        /// <param name="parameters">Информация  , която се изпраща и получава в commnication за конкретния метод в device log</param>
+        /// <param name="communication">Начин за комуникация от гледна точка записване в device_log (TX,RX)</param>
+        public void StartedTask<T>(String comment, T parameters, TypeCommunicationEnum? communication = null)
         {
             // Структура , която да държи данните за запис в device log
-            var structBuffer = new StructMessage<T>(MethhodName, numTread++, message, value.Value);
+            var structBuffer = new StructMessage<T>(comment, numTread++, parameters, communication);
 
             // ПАРАЛЕЛНО: запис в device log в отделна задача
             task.Add(Task.Run(() => SendToDeviceLog<T>(commonApplicationMonitor, structBuffer)));

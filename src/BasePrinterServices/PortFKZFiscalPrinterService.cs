@@ -140,18 +140,18 @@ namespace PrinterService.BasePrinterServices
             // Header lines go out prefix first, then postfix, then items, then footer prefix,
             // subtotal and payment, footer postfix; the printer accepts free text only while the
             // document is open.
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Header && x.PrintOrder == PrintOrderEnum.PreFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PreFix))
             {
                 WriteFiscalLine(line.Text);
             }
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Header && x.PrintOrder == PrintOrderEnum.PostFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PostFix))
             {
                 WriteFiscalLine(line.Text);
             }
 
             AddDeteailToFiscalReceipt(printData.Items);
 
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Footer && x.PrintOrder == PrintOrderEnum.PreFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Footer && x.PrintOrderEnum == PrintOrderEnum.PreFix))
             {
                 WriteFiscalLine(line.Text);
             }
@@ -161,7 +161,7 @@ namespace PrinterService.BasePrinterServices
             SubTotal(printData.DiscountValueCalculated);
             FiscalPayment(printData.TotalAmounts.ToArray());
 
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Footer && x.PrintOrder == PrintOrderEnum.PostFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Footer && x.PrintOrderEnum == PrintOrderEnum.PostFix))
             {
                 WriteFiscalLine(line.Text);
             }
@@ -185,7 +185,7 @@ namespace PrinterService.BasePrinterServices
             {
                 if (!items[i].IsCommentlessItem)
                 {
-                    foreach (var line in _printTemplate.PrintableDetailText[i].Where(x => x.PrintOrder == PrintOrderEnum.PreFix))
+                    foreach (var line in _printTemplate.PrintableDetailText[i].Where(x => x.PrintOrderEnum == PrintOrderEnum.PreFix))
                     {
                         WriteFiscalLine(line.Text);
                     }
@@ -195,7 +195,7 @@ namespace PrinterService.BasePrinterServices
                 // not commentless the prefix text appears twice.
                 if (items[i].IsFakeItem)
                 {
-                    foreach (var line in _printTemplate.PrintableDetailText[i].Where(x => x.PrintOrder == PrintOrderEnum.PreFix))
+                    foreach (var line in _printTemplate.PrintableDetailText[i].Where(x => x.PrintOrderEnum == PrintOrderEnum.PreFix))
                     {
                         WriteFiscalLine(line.Text);
                     }
@@ -221,7 +221,7 @@ namespace PrinterService.BasePrinterServices
                 }
                 if (!items[i].IsCommentlessItem)
                 {
-                    foreach (var line in _printTemplate.PrintableDetailText[i].Where(x => x.PrintOrder == PrintOrderEnum.PostFix))
+                    foreach (var line in _printTemplate.PrintableDetailText[i].Where(x => x.PrintOrderEnum == PrintOrderEnum.PostFix))
                     {
                         WriteFiscalLine(line.Text);
                     }
@@ -269,23 +269,23 @@ namespace PrinterService.BasePrinterServices
 
             OpenNonFiscalDocument(printData.UserNumber, printData.UserPassword);
 
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Header && x.PrintOrder == PrintOrderEnum.PreFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PreFix))
             {
                 WriteNonFiscalLine(line.Text);
             }
 
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Header && x.PrintOrder == PrintOrderEnum.PostFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PostFix))
             {
                 WriteNonFiscalLine(line.Text);
             }
 
             AddDeteailToNonFiscalReceipt(printData.Items);
 
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Footer && x.PrintOrder == PrintOrderEnum.PreFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Footer && x.PrintOrderEnum == PrintOrderEnum.PreFix))
             {
                 WriteNonFiscalLine(line.Text);
             }
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Footer && x.PrintOrder == PrintOrderEnum.PostFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Footer && x.PrintOrderEnum == PrintOrderEnum.PostFix))
             {
                 WriteNonFiscalLine(line.Text);
             }
@@ -571,17 +571,17 @@ namespace PrinterService.BasePrinterServices
                 openReciptModel.OperationNumber.ToString(),
                 false);
 
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Header && x.PrintOrder == PrintOrderEnum.PreFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PreFix))
             {
                 WriteFiscalLine(line.Text);
             }
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Header && x.PrintOrder == PrintOrderEnum.PostFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PostFix))
             {
                 WriteFiscalLine(line.Text);
             }
 
             AddDeteailToFiscalReceipt(refundData.Items);
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Footer && x.PrintOrder == PrintOrderEnum.PreFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Footer && x.PrintOrderEnum == PrintOrderEnum.PreFix))
             {
                 WriteFiscalLine(line.Text);
             }
@@ -593,7 +593,7 @@ namespace PrinterService.BasePrinterServices
                 throw new CommandCanNotBeExcutedException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
             }
 
-            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLine == SemanticLineEnum.Footer && x.PrintOrder == PrintOrderEnum.PostFix))
+            foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Footer && x.PrintOrderEnum == PrintOrderEnum.PostFix))
             {
                 WriteFiscalLine(line.Text);
             }

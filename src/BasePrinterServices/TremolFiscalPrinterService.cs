@@ -514,11 +514,11 @@ namespace PrinterService.BasePrinterServices
         /// </summary>
         private void Validate(TremolQueryPrinterResult tremolQueryPrinterResult)
         {
-            if (tremolQueryPrinterResult.Error != TremolFDError.Ok)
+            if (tremolQueryPrinterResult.Error != 0)
             {
                 throw new CommandCanNotBeExcutedException(tremolQueryPrinterResult, EnumHelper<PrinterService.Enums.TremolFDError>.GetName(tremolQueryPrinterResult.Error));
             }
-            if (tremolQueryPrinterResult.CommandError != TremolCommandError.Ok)
+            if (tremolQueryPrinterResult.CommandError != 0)
             {
                 throw new CommandCanNotBeExcutedException(tremolQueryPrinterResult, EnumHelper<PrinterService.Enums.TremolCommandError>.GetName(tremolQueryPrinterResult.CommandError));
             }

@@ -1,7 +1,6 @@
 using Common;
 using Common.Enums;
 using Common.Exceptions;
-using Common.Extensions;
 using Common.Interfaces;
 using Common.Models;
 using Common.Resources;

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
-using static Common.Enums;
+using Common.Enums;
 using PrinterService.Enums;
 using PrinterService.Models;
 

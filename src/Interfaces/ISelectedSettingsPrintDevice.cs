@@ -1,5 +1,5 @@
 using System.Globalization;
-using static Common.Enums;
+using Common.Enums;
 
 namespace PrinterService.Interfaces
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Common.Extensions;
 using PrinterService.Enums;
 
 namespace PrinterService.Models

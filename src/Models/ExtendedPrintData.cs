@@ -1,4 +1,3 @@
-using Common.Extensions;
 using Common.Interfaces;
 using PrinterService.Constants;
 using PrinterService.Helpers;

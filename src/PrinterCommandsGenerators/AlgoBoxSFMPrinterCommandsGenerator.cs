@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Common.Enums;
-using Common.Extensions;
 using PrinterService.Enums;
 using PrinterService.Models;
-using PrinterService.PrinterCommandsGenerators.AlgoBoxSF3TEcomSupportedModelsCommandsGenerators;
 using PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators;
 using PrinterService.BaseCommandsGenerators;
 

@@ -43,11 +43,11 @@ namespace PrinterService.Helpers.SystemPrinters
         private List<MacrosModel[]> BufferDetails { get; set; }
 
         //                                           Line Text | Line Semantick | Print Position
-        private List<(string, SemanticLineEnum, PrintOrderEnum)> PrintableDetailBuffer { get; set; } = new List<(string, SemanticLineEnum, PrintOrderEnum)>();
+        private List<(string Text, SemanticLineEnum SemanticLineEnum, PrintOrderEnum PrintOrderEnum)> PrintableDetailBuffer { get; set; } = new List<(string Text, SemanticLineEnum SemanticLineEnum, PrintOrderEnum PrintOrderEnum)>();
         // Export
-        public List<(string, SemanticLineEnum, PrintOrderEnum)> BufferPrintableText { get; set; } = new List<(string, SemanticLineEnum, PrintOrderEnum)>();
+        public List<(string Text, SemanticLineEnum SemanticLineEnum, PrintOrderEnum PrintOrderEnum)> BufferPrintableText { get; set; } = new List<(string Text, SemanticLineEnum SemanticLineEnum, PrintOrderEnum PrintOrderEnum)>();
 
-        public List<(string, SemanticLineEnum, PrintOrderEnum)[]> PrintableDetailText = new List<(string, SemanticLineEnum, PrintOrderEnum)[]>();
+        public List<(string Text, SemanticLineEnum SemanticLineEnum, PrintOrderEnum PrintOrderEnum)[]> PrintableDetailText = new List<(string Text, SemanticLineEnum SemanticLineEnum, PrintOrderEnum PrintOrderEnum)[]>();
 
         private Dictionary<int, Font> LineFont = new Dictionary<int, Font>();
 
@@ -97,7 +97,7 @@ namespace PrinterService.Helpers.SystemPrinters
             VATGroups = VATGroups;
             // These collections are recreated for every instance. BufferPrintableText keeps its
             // field initializer.
-            PrintableDetailText = new List<(string, SemanticLineEnum, PrintOrderEnum)[]>();
+            PrintableDetailText = new List<(string Text, SemanticLineEnum SemanticLineEnum, PrintOrderEnum PrintOrderEnum)[]>();
             BufferDetails = new List<MacrosModel[]>();
             LineFont = new Dictionary<int, Font>();
             LineCommand = new Dictionary<int, CommandLineEnum>();
@@ -449,7 +449,7 @@ namespace PrinterService.Helpers.SystemPrinters
                         // Each item's filled rows become one block, and the per-item buffer is
                         // reset so that blocks do not accumulate across items.
                         PrintableDetailText.Add(PrintableDetailBuffer.ToArray());
-                        PrintableDetailBuffer = new List<(string, SemanticLineEnum, PrintOrderEnum)>();
+                        PrintableDetailBuffer = new List<(string Text, SemanticLineEnum SemanticLineEnum, PrintOrderEnum PrintOrderEnum)>();
                         // A fresh Detail template is re-added after every item, all sharing the
                         // same BufferDetails list. That list is replaced only by
                         // DeleteSematicDetail.

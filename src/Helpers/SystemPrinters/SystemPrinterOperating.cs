@@ -9,7 +9,6 @@ using System.Diagnostics;
 using PrinterService.Interfaces;
 using PrinterService.Models.DefaultConfigurations;
 using PrinterService.Enums;
-using PrinterService.Models.DefaultParameters;
 
 namespace PrinterService.Helpers.SystemPrinters
 {

@@ -22,6 +22,18 @@ namespace PrinterService.Helpers.SystemPrinters
         public PaymentEnum PaymentType { get; set; }
 
         /// <summary>
+        /// Starts from the VAT groups, total and first payment type of a receipt; without one it starts empty.
+        /// </summary>
+        public VATHelper(PrintData<ItemPrintData> printData)
+        {
+            _VATModels = new List<VATHelperModel>();
+            if (printData == null) return;
+            initPrintData(printData);
+            Total = printData.Total;
+            PaymentType = printData.TotalAmounts.Select(t => t.PaymentType).FirstOrDefault();
+        }
+
+        /// <summary>
         /// Turnover is a nullable decimal, so if it is still null, each += leaves it null; it must
         /// be set before this sums anything.
         /// </summary>

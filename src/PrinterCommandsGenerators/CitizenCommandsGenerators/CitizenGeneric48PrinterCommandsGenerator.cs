@@ -1,9 +1,6 @@
-using Common.Extensions;
-using Common.Facturacio;
 using Common.Helpers;
 using PrinterService.BaseCommandsGenerators;
 using PrinterService.Enums;
-using PrinterService.Extensions;
 using PrinterService.Models;
 using PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators;
 using System;

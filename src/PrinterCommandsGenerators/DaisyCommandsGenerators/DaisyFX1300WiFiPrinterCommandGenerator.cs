@@ -7,8 +7,10 @@ using PrinterService.Enums;
 using PrinterService.Enums.CommandsEnum;
 using PrinterService.Helpers;
 using PrinterService.Models;
-using PrinterService.Models.Daysi.DaisyECRJSONRequest;
-using PrinterService.Models.DaisyECRJSON.DaisyCmdDataModel;
+using static PrinterService.Models.Daysi.DaisyECRJSONRequest;
+using ReqCommand = PrinterService.Models.Daysi.DaisyECRJSONRequest.ReqCommand;
+using static PrinterService.Models.DaisyECRJSON.DaisyCmdDataModel;
+using CmdData = PrinterService.Models.DaisyECRJSON.DaisyCmdDataModel.CmdData;
 
 namespace PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators
 {

@@ -4,14 +4,10 @@ using PrinterService.Enums.CommandsEnum;
 using PrinterService.Helpers;
 using PrinterService.Models;
 using PrinterService.Models.DatecsJSON;
-using PrinterService.Models.DatecsJSON.Datecs700MXJSONRes.CashIinOut;
-using PrinterService.Models.DatecsJSON.Datecs700MXJSONRes.Reports;
 using PrinterService.Printer.Results;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using static PrinterService.Models.DatecsJSON.Datecs700MXJSONReq.Invoice;
-using static PrinterService.Models.DatecsJSON.Datecs700MXJSONRes.Reports.Root;
 using Datecs700MXJSONReq = PrinterService.Models.DatecsJSON.Datecs700MXJSONReq;
 using Datecs700MXJSONRes = PrinterService.Models.DatecsJSON.Datecs700MXJSONRes;
 
@@ -102,7 +98,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
             };
             // Passing null options gives the serializer's default settings, so property names go
             // out exactly as declared on the model.
-            var response = System.Text.Json.JsonSerializer.Serialize(invoice, null);
+            var response = System.Text.Json.JsonSerializer.Serialize(invoice);
             return new byte[][] { encoding.GetBytes(response) };
         }
 
@@ -304,7 +300,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
                     }
                 };
 
-                text = System.Text.Json.JsonSerializer.Serialize(freeText, null);
+                text = System.Text.Json.JsonSerializer.Serialize(freeText);
             }
            return new byte[][] { encoding.GetBytes(text) };
         }
@@ -346,7 +342,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
                 reportType = "x report"
               
             };
-            var reportsString = System.Text.Json.JsonSerializer.Serialize(reports, null);
+            var reportsString = System.Text.Json.JsonSerializer.Serialize(reports);
             return new byte[][] { encoding.GetBytes(reportsString) };
         }
         /// <summary>
@@ -361,7 +357,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
                 amount = cashInOut.amount,
                 operationType = (int)cashInOut.moneyTransferEnum
             };
-            string response = System.Text.Json.JsonSerializer.Serialize(cashInOutDatecs, null);
+            string response = System.Text.Json.JsonSerializer.Serialize(cashInOutDatecs);
             return new byte[][] { encoding.GetBytes(response) };
         }
         /// <summary>
@@ -377,7 +373,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
                 transactionType = (int)Datecs700MXJSONInvoiceTransactionType.Normal
             };
 
-            var response = System.Text.Json.JsonSerializer.Serialize(invoice, null);
+            var response = System.Text.Json.JsonSerializer.Serialize(invoice);
             return new byte[][] { encoding.GetBytes(response) };
             
         }
@@ -425,7 +421,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
                 transactionType = (int)Datecs700MXJSONInvoiceTransactionType.Normal,
             };
           
-            var response = System.Text.Json.JsonSerializer.Serialize(invoice, null);
+            var response = System.Text.Json.JsonSerializer.Serialize(invoice);
             return new byte[][] { encoding.GetBytes(response) };
         }
     }

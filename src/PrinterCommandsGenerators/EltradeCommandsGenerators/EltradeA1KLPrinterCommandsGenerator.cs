@@ -1,5 +1,4 @@
 using PrinterService.Enums;
-using Common.Extensions;
 using PrinterService.Models;
 using PrinterService.BaseCommandsGenerators;
 

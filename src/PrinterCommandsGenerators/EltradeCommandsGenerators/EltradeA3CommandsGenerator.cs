@@ -1,4 +1,3 @@
-using Common.Extensions;
 using PrinterService.Enums;
 using PrinterService.Models;
 using Common.Helpers;

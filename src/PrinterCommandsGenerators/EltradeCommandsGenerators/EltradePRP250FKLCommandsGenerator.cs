@@ -1,5 +1,4 @@
 using System;
-using Common.Extensions;
 using PrinterService.Enums;
 using PrinterService.Models;
 using Common.Helpers;

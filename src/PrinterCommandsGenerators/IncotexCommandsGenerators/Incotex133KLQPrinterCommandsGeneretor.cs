@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common.Enums;
 using PrinterService.Enums;
-using Common.Extensions;
 using PrinterService.Models;
 using PrinterService.BaseCommandsGenerators;
 

@@ -7,7 +7,6 @@ using PrinterService.Helpers.SystemPrinters;
 using PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators;
 using System;
 using Common.Enums;
-using PrinterService.Models.DaisyPosPrinterModels;
 using PrinterService.Interfaces;
 using PrinterService.BasePrinterServices;
 

@@ -7,7 +7,6 @@ using PrinterService.Models;
 using PrinterService.Helpers.SystemPrinters;
 using PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators;
 using Common.Enums;
-using PrinterService.Models.DaisyPosPrinterModels;
 using PrinterService.Interfaces;
 using PrinterService.BasePrinterServices;
 

@@ -2,7 +2,6 @@ using System;
 using Common.Enums;
 using Common.Interfaces;
 using PrinterService.Models.TZDaisy;
-using PrinterService.Enums.TZDaisy;
 using Common.Exceptions;
 using Common.Resources;
 using PrinterService.Enums;

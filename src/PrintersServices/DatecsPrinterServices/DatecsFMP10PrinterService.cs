@@ -1,13 +1,10 @@
 using Common.Enums;
 using Common.Interfaces;
 using PrinterService.BasePrinterServices;
-using PrinterService.Commands.DatecsCommands;
 using PrinterService.Enums;
-using PrinterService.Exceptions;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators;
-using PrinterService.Tools;
 using System;
 
 namespace PrinterService.PrintersServices.DatecsPrinterServices

@@ -2,7 +2,6 @@ using Common.Exceptions;
 using Common.Interfaces;
 using PrinterService.BasePrinterServices;
 using PrinterService.Enums;
-using PrinterService.Exceptions;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.PrinterCommandsGenerators.DatecsXCommandsGenerators;

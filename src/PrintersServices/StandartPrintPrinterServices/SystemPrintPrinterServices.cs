@@ -249,7 +249,7 @@ namespace PrinterService.PrintersServices.StandartPrintPrinterServices
                     var rect = new XRect(15, pageStartHeigth, pdfPage.Width, pdfPage.Height);
 
                     // And create Text for it 
-                    tf.DrawString(bufferLine.stringValue + "\r\n", font, XBrushes.Black, rect);
+                    tf.DrawString(bufferLine.Text + "\r\n", font, XBrushes.Black, rect);
                     // Lines are 11 points apart under a 12 point font, starting 20 points from the
                     // top.
                     pageStartHeigth += 11;

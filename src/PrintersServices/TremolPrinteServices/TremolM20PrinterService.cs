@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrinterService.Models;
-using PrinterService.Models.TremolModels;
 using Common.Exceptions;
 using Common.Enums;
 using PrinterService.Interfaces;

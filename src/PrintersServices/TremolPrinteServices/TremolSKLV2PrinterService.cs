@@ -2,7 +2,6 @@ using PrinterService.BasePrinterServices;
 using PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators;
 using System;
 using PrinterService.Models;
-using PrinterService.Models.TremolModels;
 using Common.Exceptions;
 using Common.Enums;
 using PrinterService.Interfaces;

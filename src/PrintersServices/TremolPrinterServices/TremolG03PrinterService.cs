@@ -66,29 +66,29 @@ namespace PrinterService.PrintersServices.TremolPrinterServices
             switch (supportedCountriesEnum)
             {
                 case SupportedCountriesEnum.Bulgaria:
-                    foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.line == SemanticLineEnum.Header && x.order == PrintOrderEnum.PreFix))
+                    foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PreFix))
                     {//Ако има хедър от бъфера го принтира като текст 
-                        WriteFiscalLine(item.stringValue);
+                        WriteFiscalLine(item.Text);
                     }
-                    foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.line == SemanticLineEnum.Header && x.order == PrintOrderEnum.PostFix))
+                    foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PostFix))
                     {//Ако има хедър от бъфера го принтира като текст 
-                        WriteFiscalLine(item.stringValue);
+                        WriteFiscalLine(item.Text);
                     }
                     // Items go after both header groups and before the footer prefix lines, so the
                     // printed order is header prefix, header postfix, items, footer prefix.
                     AddDeteailToFiscalReceipt(printData.Items);
 
-                    foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.line == SemanticLineEnum.Footer && x.order == PrintOrderEnum.PreFix))
+                    foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Footer && x.PrintOrderEnum == PrintOrderEnum.PreFix))
                     {
-                        WriteFiscalLine(item.stringValue);
+                        WriteFiscalLine(item.Text);
                     }
 
                     // A null calculated discount is sent as zero.
                     SubTotal(printData.DiscountValueCalculated ?? 0);
                     FiscalPayment(printData.TotalAmounts.ToArray());                    
-                    foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.line == SemanticLineEnum.Footer && x.order == PrintOrderEnum.PostFix))
+                    foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Footer && x.PrintOrderEnum == PrintOrderEnum.PostFix))
                     {
-                        WriteFiscalLine(item.stringValue);
+                        WriteFiscalLine(item.Text);
                     }
                     break;
                 case SupportedCountriesEnum.Macedonia:

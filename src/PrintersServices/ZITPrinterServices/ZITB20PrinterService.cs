@@ -6,7 +6,6 @@ using Common.Interfaces;
 using PrinterService.BasePrinterServices;
 using PrinterService.PrinterCommandsGenerators.ZITCommandsGenerators;
 using PrinterService.Models;
-using PrinterService.Models.ZITModels;
 using Common.Helpers;
 using Common.Enums;
 

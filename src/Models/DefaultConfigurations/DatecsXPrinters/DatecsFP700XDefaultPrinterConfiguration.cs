@@ -35,7 +35,7 @@ namespace PrinterService.Models.DefaultConfigurations.DatecsXPrinters
         {
             // override
             //Печать фсикального чека
-            TemplateСollection[SupportedDocumentsEnum.FiscalCheck] =
+            TemplateСollection[SupportedDocumentsEnum.FiscalReceipt] =
             new List<TemplateSemantic>()
             {
                 // Header - Заголовок

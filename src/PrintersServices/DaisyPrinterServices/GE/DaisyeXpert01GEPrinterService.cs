@@ -1,12 +1,10 @@
 using Common.Enums;
 using Common.Exceptions;
-using Common.Extensions;
 using Common.Helpers;
 using Common.Interfaces;
 using Common.Resources;
 using PrinterService.BasePrinterServices;
 using PrinterService.Enums;
-using PrinterService.Enums.TZDaisy;
 using PrinterService.Helpers;
 using PrinterService.Models;
 using PrinterService.Models.Exceptions;

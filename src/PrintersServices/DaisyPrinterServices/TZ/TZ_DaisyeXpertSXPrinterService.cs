@@ -5,7 +5,6 @@ using Common.Interfaces;
 using System.Threading;
 using System.Collections.Generic;
 using PrinterService.Models.TZDaisy;
-using PrinterService.Enums.TZDaisy;
 using Common.Exceptions;
 using Common.Resources;
 using PrinterService.Enums;

@@ -1,0 +1,88 @@
+using Common.Encodings;
+using Common.Enums;
+using Common.Helpers;
+using Common.Resources;
+using PrinterService;
+using PrinterService.Enums;
+using PrinterService.Models;
+using System;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace PrinterService.Tests
+{
+    /// <summary>The shared rules the jobs rest on: status decoding, messages, time limits, encodings.</summary>
+    public class CommonRulesTests
+    {
+        [Fact]
+        public void StatusBytesBecomeLocalizedMessagesAndStops()
+        {
+            // SB2 bit 0x08: fiscal receipt open; SB3 holds the whole code 0x03 (not Overflow 0x01).
+            var status = new DaisyFiscalStatusObject(0x03080000UL);
+
+            Assert.Contains(DaisyStateEnum.FiscalReceiptIsOpened, status.States);
+            Assert.Contains(DaisyStateEnum.OverflowOperation, status.States);
+            Assert.DoesNotContain(DaisyStateEnum.Overflow, status.States);
+            Assert.True(status.HasOpennedDocument);
+            Assert.Equal(LocalizationService.GetValue("strOverflowOperation"), status.ErrorMessage);
+            Assert.Contains(LocalizationService.GetValue("strFiscalReceiptIsOpened"), status.Messages);
+            Assert.NotEqual("strFiscalReceiptIsOpened", LocalizationService.GetValue("strFiscalReceiptIsOpened"));
+        }
+
+        [Fact]
+        public void NoErrorCodeGivesNoErrorMessage()
+        {
+            Assert.Null(new DaisyFiscalStatusObject(0x00080000UL).ErrorMessage);
+            Assert.Empty(new DaisyFiscalStatusObject(0UL).States);
+        }
+
+        [Fact]
+        public void MemberWithoutDisplayKeyKeepsItsName()
+        {
+            Assert.Equal("PrintingMechanismError", EnumHelper<DaisyStateEnum>.GetName(DaisyStateEnum.PrintingMechanismError));
+            Assert.Equal("strSyntaxЕrror", EnumHelper<DaisyStateEnum>.GetName(DaisyStateEnum.SyntaxError));
+        }
+
+        [Fact]
+        public void LocalizationTranslatesKeysAndPassesOtherTextThrough()
+        {
+            Assert.NotEqual("strTotal", LocalizationService.GetValue("strTotal"));
+            Assert.NotEqual("strАccountPayment", LocalizationService.GetValue("strАccountPayment"));
+            Assert.Equal("Coffee 2x1.50", LocalizationService.GetValue("Coffee 2x1.50"));
+            Assert.Equal("", LocalizationService.GetValue(""));
+        }
+
+        [Fact]
+        public void TimeoutFuncReturnsFalseAndRunsTheFallbackOnAHang()
+        {
+            bool fellBack = false;
+            bool inTime = TimeoutHelper.TimeoutFunc(() => { Thread.Sleep(2000); return 1; }, 50, out int result, () => fellBack = true);
+
+            Assert.False(inTime);
+            Assert.True(fellBack);
+            Assert.Equal(0, result);
+            Assert.True(TimeoutHelper.TimeoutFunc(() => 7, 1000, out result, () => throw new InvalidOperationException()));
+            Assert.Equal(7, result);
+        }
+
+        [Fact]
+        public void CyrillicRoundTripsThroughWindows1251OneBytePerCharacter()
+        {
+            var encoding = new Windows1251Encoding();
+            byte[] bytes = encoding.GetBytes("Кафе Б");
+
+            Assert.Equal(6, bytes.Length);
+            Assert.Equal(0xC1, bytes[5]);
+            Assert.Equal("Кафе Б", encoding.GetString(bytes, 0, bytes.Length));
+        }
+
+        [Fact]
+        public void CatalogResolvesModelsAndBulgarianVatGroups()
+        {
+            Assert.Equal(SupportedPrintersEnum.DatecsDP25, PrinterServices.GetSupportedPrinterEnumByName("Datecs DP-25"));
+            Assert.Equal(new[] { "Б", "А", "В", "Г" }, PrinterServices.SupportedVATGroups[SupportedCountriesEnum.BG].Select(v => v.Name));
+            Assert.Equal(20m, new VATModel("1", "Б", SupportedCountriesEnum.Bulgaria).Percent);
+        }
+    }
+}
