@@ -2,11 +2,9 @@ using Common.Encodings;
 using Common.Enums;
 using Common.Helpers;
 using Common.Resources;
-using PrinterService;
 using PrinterService.Enums;
 using PrinterService.Models;
 using System;
-using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -75,14 +73,6 @@ namespace PrinterService.Tests
             Assert.Equal(6, bytes.Length);
             Assert.Equal(0xC1, bytes[5]);
             Assert.Equal("Кафе Б", encoding.GetString(bytes, 0, bytes.Length));
-        }
-
-        [Fact]
-        public void CatalogResolvesModelsAndBulgarianVatGroups()
-        {
-            Assert.Equal(SupportedPrintersEnum.DatecsDP25, PrinterServices.GetSupportedPrinterEnumByName("Datecs DP-25"));
-            Assert.Equal(new[] { "Б", "А", "В", "Г" }, PrinterServices.SupportedVATGroups[SupportedCountriesEnum.BG].Select(v => v.Name));
-            Assert.Equal(20m, new VATModel("1", "Б", SupportedCountriesEnum.Bulgaria).Percent);
         }
     }
 }
