@@ -244,6 +244,8 @@ namespace PrinterService
                 case SupportedPrintersEnum.Port55:
                 case SupportedPrintersEnum.Port55V2:
                 case SupportedPrintersEnum.Port150:
+                case SupportedPrintersEnum.PortPay58:
+                case SupportedPrintersEnum.PortPay80:
                     return new PortFKZFiscalPrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
 
                 #endregion TWINHEAD
@@ -539,6 +541,9 @@ namespace PrinterService
                     new Port25DefaultPrinterConfiguration(),
                     new Port55DefaultPrinterConfiguration(),
                     new Port150DefaultPrinterConfiguration(),
+                    new Port25V2DefaultPrinterConfiguration(),
+                    new Port50V2DefaultPrinterConfiguration(),
+                    new Port55V2DefaultPrinterConfiguration(),
                     new PortPay58DefaultPrinterConfiguration(),
                     new PortPay80DefaultPrinterConfiguration(),
 

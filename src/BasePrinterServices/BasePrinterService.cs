@@ -1247,8 +1247,7 @@ namespace PrinterService.BasePrinterServices
 
             SetDateTime();
 
-            // Captured before the serial lookup, so a blank SerialDeviceNumber stays blank in the
-            // result even after it is filled below.
+            // Captured before the serial lookup; a blank SerialDeviceNumber is filled in below.
             FiscalResult fiscalResult = new FiscalResult()
             {
                 DeviceNumber = refundData.SerialDeviceNumber,
@@ -1264,6 +1263,7 @@ namespace PrinterService.BasePrinterServices
                 {
                     throw new CommandCanNotBeExcutedException(LastCommandResult, LocalizationService.GetValue("strCanNotGetSerialDeviceNumber"));
                 }
+                fiscalResult.DeviceNumber = refundData.SerialDeviceNumber;
             }
 
 

@@ -471,7 +471,7 @@ namespace PrinterService.BasePrinterServices
             Connect();
             if (GetPrinterStatus(PrinterCommandsEnum.GetJournalReport))
             {
-                LastCommandResult = QueryPrinter(commandGenerator.PrintFiscalDuplicate()[0]);
+                LastCommandResult = QueryPrinter(commandGenerator.GetJournalFirstRecord(startDate, endDate)[0]);
 
                 if (!string.IsNullOrEmpty(LastCommandResult.Status.ErrorMessage))
                     throw new CommandCanNotBeExcutedException(LastCommandResult, LastCommandResult.Status.ErrorMessage);

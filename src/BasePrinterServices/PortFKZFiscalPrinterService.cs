@@ -111,7 +111,8 @@ namespace PrinterService.BasePrinterServices
                 DeviceNumber = printData.SerialDeviceNumber,
                 FiscalMemoryNumber = GetPrinterFiscalMemoryNumber(),
                 ReceiptNumber = GetLastPrintedDocumentNumber() + 1,
-                TotalReceipt = printData.Total
+                TotalReceipt = printData.Total,
+                DocumentDateTime = DateTime.Now
             };
 
             if (string.IsNullOrWhiteSpace(printData.SerialDeviceNumber))

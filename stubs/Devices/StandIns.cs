@@ -1,4 +1,5 @@
 // Picks the stand-in device of a model's family (what the example and the tests plug in as the link).
+using PrinterService.Enums;
 using PrinterService.Interfaces;
 
 namespace Stubs.Devices
@@ -8,8 +9,17 @@ namespace Stubs.Devices
         /// <summary>The stand-in for a model's family, or null where there is none.</summary>
         public static StandInDevice For(IDefaultPrinterConfiguration configuration)
         {
+            switch (configuration.PrinterType)
+            {
+                case SupportedPrintersEnum.DatecsDP05L: case SupportedPrintersEnum.DatecsDP25X: case SupportedPrintersEnum.DatecsFMP55X:
+                case SupportedPrintersEnum.DatecsFMP350X: case SupportedPrintersEnum.DatecsFP700X: case SupportedPrintersEnum.DatecsWP50X:
+                case SupportedPrintersEnum.DatecsWP55X: case SupportedPrintersEnum.DatecsWP500X:
+                    return new DatecsXDevice();
+            }
             switch (configuration.МanufacturerInfo.Manufacturer)
             {
+                case SupportedPrinterManufacturers.Port:
+                    return new PortDevice();
                 default:
                     return null;
             }

@@ -11,7 +11,7 @@ namespace PrinterService.Models.DefaultConfigurations.Port
     /// </summary>
     internal class Port25DefaultPrinterConfiguration : PortDefaultPrinterConfiguration
     {
-        public override SupportedPrintersEnum PrinterType => SupportedPrintersEnum.Port150;
+        public override SupportedPrintersEnum PrinterType => SupportedPrintersEnum.Port25;
 
         public override string Name => "Порт DPG-25";
 
