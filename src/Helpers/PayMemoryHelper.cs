@@ -143,7 +143,7 @@ namespace PrinterService.Helpers
         {
             get
             {
-                var folderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".Telbebex\\PrinterService");
+                var folderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".Telbebex", "PrinterService");
                 if (!Directory.Exists(folderPath))
                 {
                     Directory.CreateDirectory(folderPath);

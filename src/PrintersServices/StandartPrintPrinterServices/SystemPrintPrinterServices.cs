@@ -125,6 +125,7 @@ namespace PrinterService.PrintersServices.StandartPrintPrinterServices
             _TemplateHelper = new PrintTemplateHelper(commandGenerator.VATGroups, _printData,
                 _mandatoryProperty.TemplateСollection[supportedDocuments], 40);
             PrintFromOS();                                 
+            PayMemoryHelper.AddItemsSale(_printData);
             return new FiscalResult();
         }
 
@@ -249,7 +250,7 @@ namespace PrinterService.PrintersServices.StandartPrintPrinterServices
                     var rect = new XRect(15, pageStartHeigth, pdfPage.Width, pdfPage.Height);
 
                     // And create Text for it 
-                    tf.DrawString(bufferLine.Text + "\r\n", font, XBrushes.Black, rect);
+                    tf.DrawString(bufferLine.Text + "\r\n", font, XBrushes.Black, rect, new TextFormatAlignment { Horizontal = XParagraphAlignment.Left, Vertical = PdfSharpCore.Drawing.Layout.enums.XVerticalAlignment.Top });
                     // Lines are 11 points apart under a 12 point font, starting 20 points from the
                     // top.
                     pageStartHeigth += 11;
