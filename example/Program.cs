@@ -3,13 +3,17 @@
 using Common.Enums;
 using Common.Interfaces;
 using PrinterService;
+using PrinterService.BasePrinterServices;
 using PrinterService.Enums;
+using PrinterService.Enums.SytemPrinters;
 using PrinterService.Helpers;
 using PrinterService.Interfaces;
 using PrinterService.Models;
+using PrinterService.Models.SystemPrinters;
 using PrinterService.Models.Templates;
 using Stubs.Devices;
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
@@ -42,12 +46,18 @@ var settings = new SelectedSettingsDevice
     UserName = "Operator 1",
     Language = new CultureInfo("bg"),
 };
-var mandatory = new BaseFiscalPrintSettings(settings);
+bool osPrinter = configuration.МanufacturerInfo.Manufacturer == SupportedPrinterManufacturers.SystemPrinter;
+// An OS printer prints X/Z reports from the caller's Report template (the built-in one is empty).
+var reportTemplate = new List<TemplateSemantic> { new TemplateSemantic { SemanticLine = SemanticLineEnum.Header, MacrosRow = new List<MacrosModel[]> {
+    new[] { TemplateGenerator.GetMacros(AllMacrosEnum.ReportType) },
+    new[] { TemplateGenerator.GetMacrosTxt("SALES "), TemplateGenerator.GetMacros(AllMacrosEnum.SalesQuantityReport) },
+    new[] { TemplateGenerator.GetMacrosTxt("TOTAL "), TemplateGenerator.GetMacros(AllMacrosEnum.TotalAmountReport) } } } };
+var mandatory = new BaseFiscalPrintSettings(settings, osPrinter ? new Dictionary<SupportedDocumentsEnum, List<TemplateSemantic>> { [SupportedDocumentsEnum.Report] = reportTemplate } : null);
 StandInDevice device = StandIns.For(configuration);
 var encoding = configuration.IsFiscal ? EncodingEnum.Windows1251 : EncodingEnum.CP866;
 Func<string, string[], bool> intervention = (title, messages) => { Console.WriteLine($"{title}: {string.Join("; ", messages)}"); return true; };
 Action<string, string[]> warning = (title, messages) => { };
-using IPrinterService service = configuration.МanufacturerInfo.Manufacturer == SupportedPrinterManufacturers.SystemPrinter
+using IPrinterService service = osPrinter
     ? PrinterServices.GetPrinterServices(mandatory, encoding, null, intervention, warning)
     : PrinterServices.GetFiscalDeviceServices(mandatory, encoding, device, intervention, warning);
 if (service == null)
@@ -92,6 +102,8 @@ object result = job switch
 Console.WriteLine(result is FiscalResult fiscal
     ? $"FiscalResult: device {fiscal.DeviceNumber}, FM {fiscal.FiscalMemoryNumber}, receipt {fiscal.ReceiptNumber}, total {fiscal.TotalReceipt:0.00}, at {fiscal.DocumentDateTime}"
     : $"Result: {result}");
+if (osPrinter)
+    Console.WriteLine($"Sent as a PDF to the CUPS queue \"{configuration.Name}\": lpstat -W completed -o \"{configuration.Name}\"");
 if (device != null)
 {
     Console.WriteLine("Device recorded:");
