@@ -61,7 +61,7 @@ var receipt = new ExtendedPrintData<ItemPrintData> { UserNumber = configuration.
 receipt.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
 receipt.Items.Add(new ItemPrintData { ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
 receipt.TotalAmounts.Add(new TotalPrintHelper(receipt.Total, PaymentEnum.Cash));
-var refund = new RefundData<ItemPrintData>(country) { UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = settings.UserName, OperationNumber = 1, ReceiptNumber = "1", ReceiptDate = DateTime.Now, Reason = RefundReasonEnum.OperatorMistake };
+var refund = new RefundData<ItemPrintData>(country) { UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = settings.UserName, OperationNumber = 1, ReceiptNumber = "1", ReceiptDate = DateTime.Now, UnicOperationNumber = "DT000001-0001-0000001", Reason = RefundReasonEnum.OperatorMistake };
 refund.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 1m, SinglePrice = 1.50m, VAT = vat });
 refund.TotalAmounts.Add(new TotalPrintHelper(refund.Total, PaymentEnum.Cash));
 var report = new ReportPrintData<ItemPrintData> { UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, ReportName = "Sales" };
@@ -85,6 +85,7 @@ object result = job switch
     "period" => service.PrintSummaryMonthReport(DateTime.Today.AddDays(-30), DateTime.Today),
     "journal" => string.Join(Environment.NewLine, service.GetJournal(DateTime.Today.AddDays(-1), DateTime.Today) ?? new string[0]),
     "duplicate" => service.PrintDuplicate(),
+    "receipt-duplicate" => service.PrintFiscalReceipt(receipt) == null ? null : service.PrintDuplicate(),
     "serial" => service.GetPrinterSerialNumber(),
     "fm" => service.GetPrinterFiscalMemoryNumber(),
     _ => $"Unknown job \"{job}\".",

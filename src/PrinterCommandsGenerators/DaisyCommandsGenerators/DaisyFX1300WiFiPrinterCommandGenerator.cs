@@ -224,8 +224,8 @@ namespace PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators
                 // Sent to the printer as FDStartFiscRcp with Refund "R" and a link to the original
                 // receipt. The sale number is serial, "-OP", the last two digits of the operator
                 // number, then the text after the last dash of the operation number. For example,
-                // serial AB123, operator "0007" and operation "X-15" give "AB123-OP07-15". An
-                // operator number shorter than two characters makes Substring throw.
+                // serial AB123, operator "0007" and operation "X-15" give "AB123-OP07-15"; operator
+                // "1" gives "OP01".
                 case DaisyECRCommandsEnum.RefoundFDStartFiscRcp:
 
                     var refund = value as RefundData<ItemPrintData>;
@@ -236,7 +236,7 @@ namespace PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators
                         {
                             Operator = Convert.ToInt32(_baseProperty.CommInformation.UserNumber),
                             Password = Convert.ToInt32(_baseProperty.CommInformation.UserPassword),
-                            UnicSaleNum =  $"{FDDiagnosticInfo.SerNum}-OP{_baseProperty.CommInformation.UserNumber.Substring(_baseProperty.CommInformation.UserNumber.Length - 2, 2)}-{refund.UnicOperationNumber.Substring(refund.UnicOperationNumber.LastIndexOf("-") +1)}",
+                            UnicSaleNum =  $"{FDDiagnosticInfo.SerNum}-OP{_baseProperty.CommInformation.UserNumber.PadLeft(2, '0')[^2..]}-{refund.UnicOperationNumber.Substring(refund.UnicOperationNumber.LastIndexOf("-") +1)}",
                             DocLink = refund.ReceiptNumber,
                             DocLinkDT = refund.ReceiptDate.ToString("dd-MM-yy HH:mm:ss"),
                             Refund = "R",
@@ -257,7 +257,7 @@ namespace PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators
                          {
                              Operator =  Convert.ToInt32(_baseProperty.CommInformation.UserNumber),
                              Password = Convert.ToInt32(_baseProperty.CommInformation.UserPassword),
-                             UnicSaleNum = $"{FDDiagnosticInfo.SerNum}-OP{_baseProperty.CommInformation.UserNumber.Substring(_baseProperty.CommInformation.UserNumber.Length - 2, 2)}-{saleData.UnicOperationNumber.Substring(saleData.UnicOperationNumber.LastIndexOf("-") + 1)}",
+                             UnicSaleNum = $"{FDDiagnosticInfo.SerNum}-OP{_baseProperty.CommInformation.UserNumber.PadLeft(2, '0')[^2..]}-{saleData.UnicOperationNumber.Substring(saleData.UnicOperationNumber.LastIndexOf("-") + 1)}",
                              Invoice = "",
                              Refund = ""
                          }

@@ -384,7 +384,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
         /// </summary>
         private byte[][] PinModel<Value>(Value value)
         {
-            var printData = (PrintData<ItemPrintData>)Convert.ChangeType(value, typeof(Value));
+            var printData = (PrintData<ItemPrintData>)(object)value;
 
             return new byte[][] { encoding.GetBytes(printData.UserPassword.PadLeft(4, '0')) };
         }
@@ -396,7 +396,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
         private byte[][] InvoiceModel<Value>(Value value)
         {
             var printData = new PrintData<ItemPrintData>();
-            printData = (PrintData<ItemPrintData>)Convert.ChangeType(value, typeof(Value));
+            printData = (PrintData<ItemPrintData>)(object)value;
             var itemsList = new List<Models.DatecsJSON.Datecs700MXJSONReq.Item>();
             for (int i = 0; i < printData.Items.Count; i++)
             {

@@ -176,8 +176,8 @@ namespace PrinterService.PrintersServices.DaisyPrinterServices
         }
         /// <summary>
         /// Prints arbitrary text as a non-fiscal receipt with a fixed line width of 28. A Borica
-        /// transaction gets its own template data. Every other document type uses the stored
-        /// _printData.
+        /// transaction gets its own template data. Every other document type is filled from
+        /// printData.
         /// </summary>
         public override void PrintDocument<T>(T printData, SupportedDocumentsEnum supportedDocuments)
         {
@@ -191,7 +191,7 @@ namespace PrinterService.PrintersServices.DaisyPrinterServices
                     break;
 
                 default:
-                    this._printTemplate = new PrintTemplateHelper(this.commandGenerator.VATGroups, _printData, this._mandatoryProperty.TemplateСollection[supportedDocuments], 28);
+                    this._printTemplate = new PrintTemplateHelper(this.commandGenerator.VATGroups, printData, this._mandatoryProperty.TemplateСollection[supportedDocuments], 28);
                     break;
             }
             this.Initialize();
