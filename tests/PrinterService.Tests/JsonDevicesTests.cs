@@ -229,6 +229,9 @@ namespace PrinterService.Tests
             Assert.Equal("RECEIPT CANCELLED", device.Recorded[0]);
             Assert.StartsWith("CLOCK SET", device.Recorded[1]);
             Assert.Equal("TOTAL 5.20 #1", device.Recorded.Last());
+            var withServiceDocument = new DaisyWiFiDevice { ServiceDocumentOpen = true };
+            Service(WiFi, withServiceDocument).PrintFiscalReceipt(Receipt());
+            Assert.Equal("END SERVICE DOCUMENT #1", withServiceDocument.Recorded[0]);
 
             device.OperatorPassword = 2;
             var error = Assert.Throws<CommandCanNotBeExcutedException>(() => service.PrintFiscalReceipt(Receipt()));
