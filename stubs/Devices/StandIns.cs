@@ -15,6 +15,11 @@ namespace Stubs.Devices
                 case SupportedPrintersEnum.DatecsFMP350X: case SupportedPrintersEnum.DatecsFP700X: case SupportedPrintersEnum.DatecsWP50X:
                 case SupportedPrintersEnum.DatecsWP55X: case SupportedPrintersEnum.DatecsWP500X:
                     return new DatecsXDevice();
+                case SupportedPrintersEnum.DatecsFP700MX:
+                case SupportedPrintersEnum.DatecsFT100MX:
+                    return new DatecsMXDevice { Pin = configuration.UserPassword.PadLeft(4, '0') };
+                case SupportedPrintersEnum.DaisyFX1300WIFI:
+                    return new DaisyWiFiDevice();
             }
             switch (configuration.МanufacturerInfo.Manufacturer)
             {

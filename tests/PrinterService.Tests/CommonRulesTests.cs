@@ -8,6 +8,9 @@ using System;
 using System.Threading;
 using Xunit;
 
+// The library keeps its catalog, culture and report totals in static state, as one process of a caller does.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PrinterService.Tests
 {
     /// <summary>The shared rules the jobs rest on: status decoding, messages, time limits, encodings.</summary>
