@@ -84,7 +84,8 @@ object result = job switch
     "money-out" => service.MoneyTransfer(MoneyTransferEnum.CashOut, 5m, configuration.UserCode, configuration.UserPassword),
     "period" => service.PrintSummaryMonthReport(DateTime.Today.AddDays(-30), DateTime.Today),
     "journal" => string.Join(Environment.NewLine, service.GetJournal(DateTime.Today.AddDays(-1), DateTime.Today) ?? new string[0]),
-    "duplicate" => service.PrintDuplicate(),
+    // A receipt printer keeps no journal: it reprints the receipt its service printed last.
+    "duplicate" => configuration.IsFiscal ? service.PrintDuplicate() : Run(() => { service.PrintNonFiscalReceipt(receipt); service.PrintDuplicate(); }),
     "serial" => service.GetPrinterSerialNumber(),
     "fm" => service.GetPrinterFiscalMemoryNumber(),
     _ => $"Unknown job \"{job}\".",

@@ -445,7 +445,7 @@ namespace PrinterService
                     return new PrinterService.PrintersServices.CitizenPrinterServices.CitizenGeneric40PrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
 
                 case SupportedPrintersEnum.GenericC48:
-                    return new PrinterService.PrintersServices.CitizenPrinterServices.CitizenGeneric40PrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
+                    return new PrinterService.PrintersServices.CitizenPrinterServices.CitizenGeneric48PrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
 
                 #endregion CITIZEN
 

@@ -1,4 +1,5 @@
 // Picks the stand-in device of a model's family (what the example and the tests plug in as the link).
+using PrinterService.Enums;
 using PrinterService.Interfaces;
 
 namespace Stubs.Devices
@@ -8,6 +9,8 @@ namespace Stubs.Devices
         /// <summary>The stand-in for a model's family, or null where there is none.</summary>
         public static StandInDevice For(IDefaultPrinterConfiguration configuration)
         {
+            if (!configuration.IsFiscal && configuration.PrinterType != SupportedPrintersEnum.SystemPrinter)
+                return new EscPosPrinter(configuration.PrinterType == SupportedPrintersEnum.DatecsDPP350C || configuration.PrinterType == SupportedPrintersEnum.DatecsDPP250);
             switch (configuration.МanufacturerInfo.Manufacturer)
             {
                 default:

@@ -19,19 +19,16 @@ namespace PrinterService.Models.DefaultConfigurations.Citizen
         public override SupportedPrintersEnum PrinterType => SupportedPrintersEnum.GenericC40;
         public override bool IsFiscal => false;
 
-        public override string Name => "Generic 40";
+        public override string Name => "Citizen Generic 40";
     }
 
     class CitizenGeneric48DefaultPrinterConfiguration : CitizenStaticDefaultPrinterConfiguration
     {
         public override IPrinterManufacturer МanufacturerInfo => new CitizenManufacturer();
-        /// <summary>
-        /// Reports GenericC40 like the 40-column class, so the two can only be told apart by Name.
-        /// </summary>
-        public override SupportedPrintersEnum PrinterType => SupportedPrintersEnum.GenericC40;
+        public override SupportedPrintersEnum PrinterType => SupportedPrintersEnum.GenericC48;
         public override bool IsFiscal => false;
 
-        public override string Name => "Generic 48";
+        public override string Name => "Citizen Generic 48";
     }
 
     /// <summary>

@@ -19,6 +19,6 @@ namespace PrinterService.Models.DefaultConfigurations.Star
         /// </summary>
         public override bool IsFiscal => false;
 
-        public override string Name => "Generic 40";
+        public override string Name => "Star Generic 40";
     }
 }

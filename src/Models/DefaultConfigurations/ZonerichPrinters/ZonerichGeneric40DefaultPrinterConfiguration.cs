@@ -15,6 +15,6 @@ namespace PrinterService.Models.DefaultConfigurations.ZonerichPrinters
         public override bool IsFiscal => false;
 
 
-        public override string Name => "Generic 40";
+        public override string Name => "Zonerich Generic 40";
     }
 }

@@ -16,6 +16,6 @@ namespace PrinterService.Models.DefaultConfigurations.ZonerichPrinters
         public override bool IsFiscal => false;
 
 
-        public override string Name => "Generic 48";
+        public override string Name => "Zonerich Generic 48";
     }
 }
