@@ -94,8 +94,8 @@ object result = job switch
     "money-out" => service.MoneyTransfer(MoneyTransferEnum.CashOut, 5m, configuration.UserCode, configuration.UserPassword),
     "period" => service.PrintSummaryMonthReport(DateTime.Today.AddDays(-30), DateTime.Today),
     "journal" => string.Join(Environment.NewLine, service.GetJournal(DateTime.Today.AddDays(-1), DateTime.Today) ?? new string[0]),
-    "duplicate" => service.PrintDuplicate(),
-    "receipt-duplicate" => service.PrintFiscalReceipt(receipt) == null ? null : service.PrintDuplicate(),
+    // The device duplicates its last document: the job prints the built-in receipt first.
+    "duplicate" => ((Func<object>)(() => { if (configuration.IsFiscal) service.PrintFiscalReceipt(receipt); else service.PrintNonFiscalReceipt(receipt); return service.PrintDuplicate(); }))(),
     "serial" => service.GetPrinterSerialNumber(),
     "fm" => service.GetPrinterFiscalMemoryNumber(),
     _ => $"Unknown job \"{job}\".",

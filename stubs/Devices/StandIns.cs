@@ -9,6 +9,8 @@ namespace Stubs.Devices
         /// <summary>The stand-in for a model's family, or null where there is none.</summary>
         public static StandInDevice For(IDefaultPrinterConfiguration configuration)
         {
+            if (!configuration.IsFiscal && configuration.PrinterType != SupportedPrintersEnum.SystemPrinter)
+                return new EscPosPrinter(configuration.PrinterType == SupportedPrintersEnum.DatecsDPP350C || configuration.PrinterType == SupportedPrintersEnum.DatecsDPP250);
             switch (configuration.PrinterType)
             {
                 case SupportedPrintersEnum.DatecsDP05L: case SupportedPrintersEnum.DatecsDP25X: case SupportedPrintersEnum.DatecsFMP55X:
