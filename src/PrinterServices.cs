@@ -188,6 +188,12 @@ namespace PrinterService
                 case SupportedPrintersEnum.DatecsWP50:
                     return new DatecsWP50PrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
 
+                case SupportedPrintersEnum.DatecsSK121F:
+                    return new DatecsSK121FPrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
+
+                case SupportedPrintersEnum.DatecsSK131F:
+                    return new DatecsSK131FPrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
+
                 // This model always receives CP866, whatever encoding the caller passed.
                 case SupportedPrintersEnum.DatecsDPP350C:
                     return new DatecsDPP350PrinterService(EncodingEnum.CP866, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
