@@ -21,6 +21,7 @@ namespace PrinterService.BaseCommandsGenerators
         protected BaseCommandsGenerator(BasePropertyCommandGenerator baseProperty)
         {
             _baseProperty = baseProperty;
+            SupportedCountriesEnum = baseProperty.supportedCountriesEnum;
 
             // SupportedEncodings is abstract and is read here inside the constructor. Derived
             // overrides must therefore not depend on state set in their own constructors.
@@ -142,8 +143,7 @@ namespace PrinterService.BaseCommandsGenerators
         }
 
         /// <summary>
-        /// The setter is private and nothing here assigns it, so it keeps its default enum value
-        /// unless a derived path sets it otherwise.
+        /// The country given in the constructor's base property; it picks the VAT group letters.
         /// </summary>
         public SupportedCountriesEnum SupportedCountriesEnum { get; private set; }
 

@@ -44,6 +44,8 @@ namespace Stubs.Devices
             Commands[0x4F] = data => { Print("PERIOD REPORT " + data.Replace(",", " - ")); return ""; };
             Commands[0x6D] = _ => { Print($"DUPLICATE OF RECEIPT {LastDocument}"); return ""; };
             Commands[0x77] = JournalRecord;
+            // The journal starts with the day's last document before the stand-in was switched on.
+            Journal.Add((LastDocument, Clock.AddMinutes(-30), "Z REPORT total 0.00"));
         }
 
         protected override byte[] Status() => new byte[]

@@ -1,0 +1,237 @@
+using Common.Enums;
+using Common.Resources;
+using PrinterService.Enums;
+using PrinterService.Helpers;
+using PrinterService.Interfaces;
+using PrinterService.Models;
+using PrinterService.Models.Exceptions;
+using PrinterService.Models.Templates;
+using Stubs.Devices;
+using System;
+using System.Globalization;
+using System.Linq;
+using Xunit;
+
+namespace PrinterService.Tests
+{
+    /// <summary>The Datecs classic family's jobs through PrinterServices on the Frame A stand-in.</summary>
+    public class DatecsTests
+    {
+        DatecsDevice device;
+        readonly System.Collections.Generic.List<string> asked = new System.Collections.Generic.List<string>();
+
+        IPrinterService Service(string model = "Datecs DP-25", SupportedCountriesEnum country = SupportedCountriesEnum.BG)
+        {
+            var configuration = PrinterServices.SupportedPrinters.First(p => p.Name == model);
+            device = (DatecsDevice)StandIns.For(configuration);
+            var settings = new SelectedSettingsDevice
+            {
+                FiscalDevise = model, PrinterName = model, SupportedCountriesEnum = country,
+                UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = "Operator 1", Language = new CultureInfo("bg"),
+            };
+            return PrinterServices.GetFiscalDeviceServices(new BaseFiscalPrintSettings(settings), EncodingEnum.Windows1251, device,
+                (title, messages) => { asked.AddRange(messages); return false; }, (title, messages) => { });
+        }
+
+        static ExtendedPrintData<ItemPrintData> Receipt(VATModel vat, PaymentEnum payment = PaymentEnum.Cash)
+        {
+            var receipt = new ExtendedPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "1", UserName = "Operator 1", OperationNumber = 1 };
+            receipt.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
+            receipt.Items.Add(new ItemPrintData { ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
+            receipt.TotalAmounts.Add(new TotalPrintHelper(receipt.Total, payment));
+            return receipt;
+        }
+
+        static VATModel Bg => PrinterServices.SupportedVATGroups[SupportedCountriesEnum.BG][0];
+
+        [Fact]
+        public void FiscalReceiptSellsPaysAndClosesAsTheNextDocument()
+        {
+            using var service = Service();
+            var result = service.PrintFiscalReceipt(Receipt(Bg));
+
+            Assert.Equal(("DT000001", "02000001", 101UL, 5.20m), (result.DeviceNumber, result.FiscalMemoryNumber, result.ReceiptNumber, result.TotalReceipt));
+            Assert.Equal(new[] { "SALE Coffee 3.00 Б", "SALE Croissant 2.20 Б", "SUBTOTAL 5.20", "PAYMENT P 5.20", "END FISCAL RECEIPT 5.20" },
+                device.Recorded.Where(l => l.StartsWith("SALE") || l.StartsWith("SUB") || l.StartsWith("PAY") || l.StartsWith("END")));
+            Assert.Equal(101, device.LastDocument);
+            Assert.False(device.FiscalReceiptOpen);
+        }
+
+        [Fact]
+        public void EveryClassicModelPrintsAReceipt()
+        {
+            foreach (var model in new[] { "Datecs DP-05", "Datecs DP-150", "Datecs DP-25", "Datecs DP-35", "Datecs FMP-10", "Datecs FP-550", "Datecs FP-650",
+                                          "Datecs FP-700", "Datecs FP-800", "Datecs WP-50", "Datecs FP-2000", "Datecs SK1-21F", "Datecs SK1-31F" })
+            {
+                using var service = Service(model);
+                Assert.Equal(101UL, service.PrintFiscalReceipt(Receipt(Bg)).ReceiptNumber);
+                Assert.Contains("PAYMENT P 5.20", device.Recorded);
+            }
+        }
+
+        [Fact]
+        public void RefundOpensARefundReceiptForTheOriginal()
+        {
+            using var service = Service();
+            var refund = new RefundData<ItemPrintData>(SupportedCountriesEnum.BG) { UserNumber = "1", UserPassword = "1", OperationNumber = 1, ReceiptNumber = "42", ReceiptDate = DateTime.Now, Reason = RefundReasonEnum.Return };
+            refund.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 1m, SinglePrice = 1.50m, VAT = Bg });
+            refund.TotalAmounts.Add(new TotalPrintHelper(refund.Total, PaymentEnum.Cash));
+
+            Assert.Equal(101UL, service.PrintRefund(refund).ReceiptNumber);
+            Assert.StartsWith("REFUND RECEIPT", device.Recorded[0]);
+            Assert.Contains("0999999942", device.Recorded[0]);
+            Assert.Contains("SALE Coffee 1.50 Б", device.Recorded);
+            Assert.Equal("END FISCAL RECEIPT 1.50", device.Recorded.Last());
+        }
+
+        [Fact]
+        public void NonFiscalReceiptPrintsTextBetweenOpenAndClose()
+        {
+            using var service = Service();
+            service.PrintNonFiscalReceipt(Receipt(Bg));
+
+            Assert.Equal("NON-FISCAL RECEIPT", device.Recorded.First());
+            Assert.Equal("END NON-FISCAL", device.Recorded.Last());
+            Assert.Contains(device.Recorded, l => l.Contains("Coffee"));
+            Assert.False(device.NonFiscalOpen);
+        }
+
+        [Fact]
+        public void XAndZReportsPrintTheDayAndZClosesIt()
+        {
+            using var service = Service();
+            service.PrintFiscalReceipt(Receipt(Bg));
+            service.PrintDailyReport(false);
+            var z = service.PrintDailyReport(true);
+
+            Assert.Equal(new[] { "X REPORT total 5.20", "Z REPORT total 5.20" }, device.Recorded.Where(l => l.Contains("REPORT total")));
+            Assert.Equal((1, 102), (device.ZReports, device.LastDocument));
+            Assert.Equal(102UL, z.ReceiptNumber);
+        }
+
+        [Fact]
+        public void DateTimeIsReadFromTheDeviceAndSetWhenOff()
+        {
+            using var service = Service();
+            device.Clock = new DateTime(2024, 3, 5, 14, 30, 0);
+            Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 0), service.GetDateTime(), TimeSpan.FromSeconds(2));
+
+            Assert.True(service.SetDateTime(DateTime.Now));
+            Assert.Equal(DateTime.Now, device.Clock, TimeSpan.FromSeconds(2));
+            Assert.Contains(device.Requests, r => r.Command == 0x3D);
+        }
+
+        [Fact]
+        public void DiagnosticsPrintsOnTheDevice()
+        {
+            using var service = Service();
+            Assert.True(service.PrintDiagnostics());
+            Assert.Equal("DIAGNOSTICS DP-25 DT000001", Assert.Single(device.Recorded));
+        }
+
+        [Fact]
+        public void FirmwareDateAndRevisionComeFromTheInfoReply()
+        {
+            using var service = Service();
+            Assert.Equal(new DateTime(2013, 11, 19, 10, 0, 0), service.GetPrinterFirmwareDate());
+            Assert.Equal("1.00BG", service.GetPrinterFirmwareRevision());
+        }
+
+        [Fact]
+        public void SerialAndFiscalMemoryNumbersComeFromTheDevice()
+        {
+            using var service = Service();
+            device.SerialNumber = "DT123456";
+            device.FiscalMemoryNumber = "02654321";
+            Assert.Equal(("DT123456", "02654321"), (service.GetPrinterSerialNumber(), service.GetPrinterFiscalMemoryNumber()));
+        }
+
+        [Fact]
+        public void MoneyInAndOutAreRecordedWithTheirSign()
+        {
+            using var service = Service();
+            Assert.Equal(10m, service.MoneyTransfer(MoneyTransferEnum.CashIn, 10m, "1", "1").TotalReceipt);
+            Assert.Equal(-5m, service.MoneyTransfer(MoneyTransferEnum.CashOut, 5m, "1", "1").TotalReceipt);
+            Assert.Equal(new[] { "CASH IN 10.00", "CASH OUT 5.00" }, device.Recorded);
+        }
+
+        [Fact]
+        public void PeriodReportCoversTheDateRange()
+        {
+            using var service = Service();
+            service.PrintSummaryMonthReport(new DateTime(2024, 3, 1), new DateTime(2024, 3, 31));
+            Assert.Equal("PERIOD REPORT 010324 - 310324", Assert.Single(device.Recorded));
+        }
+
+        [Fact]
+        public void JournalReadsBackTheDaysRecords()
+        {
+            using var service = Service();
+            service.PrintFiscalReceipt(Receipt(Bg));
+            var journal = service.GetJournal(DateTime.Today, DateTime.Today);
+
+            Assert.StartsWith("100,", journal[0]);
+            Assert.Contains(journal, l => l.StartsWith("101,") && l.EndsWith(",SALE Coffee 3.00 Б"));
+            Assert.Equal(device.Recorded.Count(l => l.Trim().Length > 0) + 1, journal.Length);
+            Assert.Empty(service.GetJournal(DateTime.Today.AddDays(-9), DateTime.Today.AddDays(-8)));
+        }
+
+        [Fact]
+        public void DuplicateReprintsTheLastReceipt()
+        {
+            using var service = Service();
+            service.PrintFiscalReceipt(Receipt(Bg));
+            Assert.NotNull(service.PrintDuplicate());
+            Assert.Equal("DUPLICATE OF RECEIPT 101", device.Recorded.Last());
+        }
+
+        [Fact]
+        public void PaymentCodesAndVatLettersFollowTheCountry()
+        {
+            using (var service = Service())
+                service.PrintFiscalReceipt(Receipt(Bg, PaymentEnum.WithCreditCard));
+            Assert.Contains("PAYMENT N 5.20", device.Recorded);
+
+            using (var service = Service("Datecs FP-700", SupportedCountriesEnum.MLW))
+                service.PrintFiscalReceipt(Receipt(PrinterServices.SupportedVATGroups[SupportedCountriesEnum.MLW][0]));
+            Assert.Contains("SALE Coffee 3.00 A", device.Recorded);
+
+            using (var service = Service())   // no OnAccount payment on this family: refused by design
+                Assert.StartsWith(LocalizationService.GetValue("strNotSupported"),
+                    Assert.Throws<NotSupportedException>(() => service.PrintFiscalReceipt(Receipt(Bg, PaymentEnum.OnAccount))).Message);
+        }
+
+        [Fact]
+        public void AnOpenReceiptIsCancelledBeforeTheNextOne()
+        {
+            using var service = Service();
+            device.FiscalReceiptOpen = true;
+            service.PrintFiscalReceipt(Receipt(Bg));
+
+            Assert.Equal("RECEIPT CANCELLED", device.Recorded[0]);
+            Assert.Equal("END FISCAL RECEIPT 5.20", device.Recorded.Last());
+        }
+
+        [Fact]
+        public void StatusErrorsStopOrAskTheOperator()
+        {
+            using (var service = Service())
+            {
+                device.Raise(1, 0x02, 0x35);   // payment refused: "command not allowed in this fiscal mode"
+                var error = Assert.Throws<CommandCanNotBeExcutedException>(() => service.PrintFiscalReceipt(Receipt(Bg)));
+                Assert.Equal(LocalizationService.GetValue("strNotEnoughMoney"), error.Message);
+                Assert.Equal("RECEIPT CANCELLED", device.Recorded.Last());
+            }
+            using (var service = Service())
+            {
+                device.Raise(0, 0x20);   // SB0SB1SB2: general error
+                Assert.Null(service.MoneyTransfer(MoneyTransferEnum.CashIn, 10m, "1", "1"));
+                Assert.NotEmpty(service.LastStopMessages);
+                device.Raise(2, 0x01);   // no paper: the operator is asked, declines
+                Assert.Throws<UserInterventionRequiredException>(() => service.PrintDailyReport(false));
+                Assert.Equal(LocalizationService.GetValue("strNoPaperLeft"), Assert.Single(asked));
+                Assert.Empty(device.Recorded);
+            }
+        }
+    }
+}
