@@ -31,7 +31,7 @@ if (configuration == null)
     return 1;
 }
 
-var country = configuration.SupportedCountryEnums.FirstOrDefault();
+var country = args.Length > 2 ? Enum.Parse<SupportedCountriesEnum>(args[2]) : configuration.SupportedCountryEnums.FirstOrDefault();
 var settings = new SelectedSettingsDevice
 {
     FiscalDevise = configuration.Name,

@@ -8,6 +8,7 @@ using PrinterService.Models.Exceptions;
 using PrinterService.Models.Templates;
 using Stubs.Devices;
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Xunit;
@@ -18,7 +19,7 @@ namespace PrinterService.Tests
     public class DatecsTests
     {
         DatecsDevice device;
-        readonly System.Collections.Generic.List<string> asked = new System.Collections.Generic.List<string>();
+        readonly List<string> asked = new List<string>();
 
         IPrinterService Service(string model = "Datecs DP-25", SupportedCountriesEnum country = SupportedCountriesEnum.BG)
         {
