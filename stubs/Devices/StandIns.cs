@@ -22,6 +22,20 @@ namespace Stubs.Devices
                     return new DatecsMXDevice { Pin = configuration.UserPassword.PadLeft(4, '0') };
                 case SupportedPrintersEnum.DaisyFX1300WIFI:
                     return new DaisyWiFiDevice();
+                case SupportedPrintersEnum.DatecsDP05:
+                case SupportedPrintersEnum.DatecsDP150:
+                case SupportedPrintersEnum.DatecsDP25:
+                case SupportedPrintersEnum.DatecsDP35:
+                case SupportedPrintersEnum.DatecsFMP10:
+                case SupportedPrintersEnum.DatecsFP550:
+                case SupportedPrintersEnum.DatecsFP650:
+                case SupportedPrintersEnum.DatecsFP700:
+                case SupportedPrintersEnum.DatecsFP800:
+                case SupportedPrintersEnum.DatecsWP50:
+                case SupportedPrintersEnum.DatecsFP2000:
+                case SupportedPrintersEnum.DatecsSK121F:
+                case SupportedPrintersEnum.DatecsSK131F:
+                    return new DatecsDevice(configuration.Name.Replace("Datecs ", ""));
             }
             switch (configuration.МanufacturerInfo.Manufacturer)
             {
