@@ -360,6 +360,9 @@ namespace PrinterService
                 case SupportedPrintersEnum.TremolFP01KLV2:
                     return new TremolFP01KLV2PrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
 
+                case SupportedPrintersEnum.TremolFP03KLV2:
+                    return new TremolFP03KLV2PrinterService(encoding, communicator, userInterventionRequired, warningVisualizer, mandatoryProperty);
+
                 // FP07 and FP07KLV2 are driven by the same service type.
                 case SupportedPrintersEnum.TremolFP07:
                 case SupportedPrintersEnum.TremolFP07KLV2:
@@ -614,6 +617,7 @@ namespace PrinterService
                 new EltradePRP250FKLDefaultPrinterConfiguration(),
                     #endregion ELTRADE
                     #region TREMOL
+                new TremolA19PlusDefaultPrinterConfiguration(),
                 new TremolFP01KLV2DefaultPrinterConfiguration(),
                 new TremolFP03KLV2DefaultPrinterConfiguration(),
                 new TremolFP07KLV2DefaultPrinterConfiguration(),

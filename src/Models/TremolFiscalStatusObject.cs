@@ -156,7 +156,7 @@ namespace PrinterService.Models
 					// A duplicate stops when DuplicatePrinted is already set.
 					return new Dictionary<TremolStateEnum, bool>()
 					{
-						{ TremolStateEnum.DuplicatePrinted, false} //Дубликата е отпечатан и дневният финансов оборот е нулиран
+						{ TremolStateEnum.DuplicatePrinted, true} //Дубликата е отпечатан и дневният финансов оборот е нулиран
 					};
 				case PrinterCommandsEnum.SubTotal:
 				case PrinterCommandsEnum.PrintFiscalBarcode:

@@ -1,4 +1,5 @@
 // Picks the stand-in device of a model's family (what the example and the tests plug in as the link).
+using PrinterService.Enums;
 using PrinterService.Interfaces;
 
 namespace Stubs.Devices
@@ -10,6 +11,8 @@ namespace Stubs.Devices
         {
             switch (configuration.МanufacturerInfo.Manufacturer)
             {
+                case SupportedPrinterManufacturers.Tremol:
+                    return new TremolDevice();
                 default:
                     return null;
             }

@@ -32,6 +32,7 @@ namespace PrinterService.PrintersServices.TremolPrinteServices
             {
                 case SupportedCountriesEnum.ՀԱՅԱՍՏԱՆ:
                     return new TZTremolFiscalPrinterCommandsGenerator(new BasePropertyCommandGenerator(encoding, supportedCountriesEnum));
+                case SupportedCountriesEnum.Kazakhstan:
                 case SupportedCountriesEnum.National_Option_8:
                     return new TremolM23KEPrinterCommandsGenerator(new BasePropertyCommandGenerator(encoding, supportedCountriesEnum));
                 default:

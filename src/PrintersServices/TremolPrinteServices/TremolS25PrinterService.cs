@@ -24,7 +24,7 @@ namespace PrinterService.PrintersServices.TremolPrinteServices
         {
         }
         /// <summary>
-        /// Two countries get their own generators; every other country falls back to the S25
+        /// Three countries get their own generators; every other country falls back to the S25
         /// generator.
         /// </summary>
         private static IPrinterCommandsGenerator InitCommandGenerator(SupportedCountriesEnum supportedCountriesEnum, EncodingEnum encoding)
@@ -33,6 +33,7 @@ namespace PrinterService.PrintersServices.TremolPrinteServices
             {
                 case SupportedCountriesEnum.ՀԱՅԱՍՏԱՆ:
                     return new TZTremolFiscalPrinterCommandsGenerator(new BasePropertyCommandGenerator(encoding, supportedCountriesEnum));
+                case SupportedCountriesEnum.Kazakhstan:
                 case SupportedCountriesEnum.National_Option_8:
                     return new TremolM23KEPrinterCommandsGenerator(new BasePropertyCommandGenerator(encoding, supportedCountriesEnum));
                 default:

@@ -22,13 +22,14 @@ namespace PrinterService.PrintersServices.TremolPrinterServices
 
 
         /// <summary>
-        /// Static so it can run inside the base constructor call; Macedonia uses the M23KE command
-        /// set, all other countries the FP24 one.
+        /// Static so it can run inside the base constructor call; Macedonia and Kazakhstan use the
+        /// M23KE command set, all other countries the FP24 one.
         /// </summary>
         private static IPrinterCommandsGenerator InitCommandGenerator(SupportedCountriesEnum supportedCountriesEnum,EncodingEnum encoding)
         {
             switch (supportedCountriesEnum)
             {
+                case SupportedCountriesEnum.Kazakhstan:
                 case SupportedCountriesEnum.Macedonia:
                     return new TremolM23KEPrinterCommandsGenerator(new BasePropertyCommandGenerator(encoding,supportedCountriesEnum));                   
                 default:

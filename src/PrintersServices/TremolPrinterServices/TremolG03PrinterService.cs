@@ -34,6 +34,7 @@ namespace PrinterService.PrintersServices.TremolPrinterServices
             // The password is stored before Connect so later device commands in this receipt use
             // the caller's operator password.
             _FiscalDevicePassword = printData.UserPassword;
+            _printTemplate = new Helpers.SystemPrinters.PrintTemplateHelper(commandGenerator.VATGroups, printData as PrintData<ItemPrintData>, _mandatoryProperty.TemplateСollection[supportedDocuments], commandGenerator.NonFiscalLineLenght);
             Connect();
             // Passing null sets the device clock; if that fails no receipt is opened and the last
             // command result travels with the exception.
@@ -146,7 +147,7 @@ namespace PrinterService.PrintersServices.TremolPrinterServices
         /// Reads status bytes and decides if the command may run: false when the status forbids it,
         /// an exception when the user declines intervention or an error remains, true otherwise.
         /// </summary>
-        protected virtual bool GetPrinterStatus(PrinterCommandsEnum command)
+        protected override bool GetPrinterStatus(PrinterCommandsEnum command)
         {
             IStatusObject tempStatus;
             LastCommandResult = QueryPrinter(commandGenerator.GetStatusBytes()[0]);
