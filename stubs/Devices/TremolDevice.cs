@@ -32,7 +32,7 @@ namespace Stubs.Devices
         public bool ReceiptOpen { get; set; }
         public int LastDocument { get; private set; } = 41;
 
-        bool nonFiscalOpen, receiptPrinted;
+        bool nonFiscalOpen, receiptPrinted = true; // receipt 41 was printed before
         decimal due, paid;
         TimeSpan clockOffset;
         DateTime Now => DateTime.Now + clockOffset;

@@ -107,9 +107,8 @@ namespace PrinterService.PrintersServices.TremolPrinterServices
             SubTotal(printData.DiscountValueCalculated ?? 0);            
             FiscalPayment(printData.TotalAmounts.ToArray());
             CloseFiscalDocument();
-            // Convert.ChangeType returns the same object here; the "as" cast yields null when T is
-            // not ItemPrintData.
-            PayMemoryHelper.AddItemsSale((Convert.ChangeType(printData, typeof(PrintData<ItemPrintData>)) as PrintData<ItemPrintData>));
+            // The "as" cast yields null when T is not ItemPrintData.
+            PayMemoryHelper.AddItemsSale(printData as PrintData<ItemPrintData>);
             return _fiscalResult;
         }
 
