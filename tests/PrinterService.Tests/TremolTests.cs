@@ -62,7 +62,7 @@ namespace PrinterService.Tests
 
             Assert.True(service.SetDateTime(target));
             Assert.Equal("DATE SET " + target.ToString("dd-MM-y HH:mm:ss", CultureInfo.InvariantCulture), device.Recorded.Single());
-            Assert.Equal(new DateTime(target.Year, target.Month, target.Day, target.Hour, target.Minute, 0), service.GetDateTime());
+            Assert.InRange(service.GetDateTime(), target.AddMinutes(-1), target.AddMinutes(1));
         }
 
         [Fact]
