@@ -41,6 +41,8 @@ namespace Stubs.Devices
             {
                 case SupportedPrinterManufacturers.Port:
                     return new PortDevice();
+                case SupportedPrinterManufacturers.Tremol:
+                    return new TremolDevice();
                 default:
                     return null;
             }
