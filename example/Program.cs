@@ -3,17 +3,13 @@
 using Common.Enums;
 using Common.Interfaces;
 using PrinterService;
-using PrinterService.BasePrinterServices;
 using PrinterService.Enums;
-using PrinterService.Enums.SytemPrinters;
 using PrinterService.Helpers;
 using PrinterService.Interfaces;
 using PrinterService.Models;
-using PrinterService.Models.SystemPrinters;
 using PrinterService.Models.Templates;
 using Stubs.Devices;
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
@@ -47,12 +43,7 @@ var settings = new SelectedSettingsDevice
     Language = new CultureInfo("bg"),
 };
 bool osPrinter = configuration.МanufacturerInfo.Manufacturer == SupportedPrinterManufacturers.SystemPrinter;
-// An OS printer prints X/Z reports from the caller's Report template (the built-in one is empty).
-var reportTemplate = new List<TemplateSemantic> { new TemplateSemantic { SemanticLine = SemanticLineEnum.Header, MacrosRow = new List<MacrosModel[]> {
-    new[] { TemplateGenerator.GetMacros(AllMacrosEnum.ReportType) },
-    new[] { TemplateGenerator.GetMacrosTxt("SALES "), TemplateGenerator.GetMacros(AllMacrosEnum.SalesQuantityReport) },
-    new[] { TemplateGenerator.GetMacrosTxt("TOTAL "), TemplateGenerator.GetMacros(AllMacrosEnum.TotalAmountReport) } } } };
-var mandatory = new BaseFiscalPrintSettings(settings, osPrinter ? new Dictionary<SupportedDocumentsEnum, List<TemplateSemantic>> { [SupportedDocumentsEnum.Report] = reportTemplate } : null);
+var mandatory = new BaseFiscalPrintSettings(settings);
 StandInDevice device = StandIns.For(configuration);
 var encoding = configuration.IsFiscal ? EncodingEnum.Windows1251 : EncodingEnum.CP866;
 Func<string, string[], bool> intervention = (title, messages) => { Console.WriteLine($"{title}: {string.Join("; ", messages)}"); return true; };
@@ -71,6 +62,8 @@ var receipt = new ExtendedPrintData<ItemPrintData> { UserNumber = configuration.
 receipt.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
 receipt.Items.Add(new ItemPrintData { ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
 receipt.TotalAmounts.Add(new TotalPrintHelper(receipt.Total, PaymentEnum.Cash));
+receipt.DocumentName = "Delivery note";
+receipt.DocumentNumber = "42";
 var refund = new RefundData<ItemPrintData>(country) { UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = settings.UserName, OperationNumber = 1, ReceiptNumber = "1", ReceiptDate = DateTime.Now, UnicOperationNumber = "DT000001-0001-0000001", Reason = RefundReasonEnum.OperatorMistake };
 refund.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 1m, SinglePrice = 1.50m, VAT = vat });
 refund.TotalAmounts.Add(new TotalPrintHelper(refund.Total, PaymentEnum.Cash));

@@ -227,9 +227,7 @@ namespace PrinterService.BasePrinterServices
 					   _mandatoryProperty.TemplateСollection[supportedDocuments], commandGenerator.NonFiscalLineLenght);
 					break;
 				default:
-					// Uses the data from the last PrintNonFiscalReceipt call, which is null if no
-					// receipt has been printed yet.
-					_printTemplate = new PrintTemplateHelper(commandGenerator.VATGroups, _printData,
+					_printTemplate = new PrintTemplateHelper(commandGenerator.VATGroups, printData,
 					  _mandatoryProperty.TemplateСollection[supportedDocuments], commandGenerator.NonFiscalLineLenght);
 					break;
 			}

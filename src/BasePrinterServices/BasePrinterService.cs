@@ -1189,8 +1189,7 @@ namespace PrinterService.BasePrinterServices
                         break;
                     }
                 default:
-                    // Other document types use the _printData field, not printData.
-                    _printTemplate = new PrintTemplateHelper(commandGenerator.VATGroups, _printData, _mandatoryProperty.TemplateСollection[supportedDocuments], commandGenerator.NonFiscalLineLenght);
+                    _printTemplate = new PrintTemplateHelper(commandGenerator.VATGroups, printData, _mandatoryProperty.TemplateСollection[supportedDocuments], commandGenerator.NonFiscalLineLenght);
                     break;
             }
 

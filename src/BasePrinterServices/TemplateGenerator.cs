@@ -53,13 +53,13 @@ namespace PrinterService.BasePrinterServices
 
                 [StockReceipt] = CreateStockReceiptTemplate(),
                 [NonFiscalStockReceipt] = CreateNonFiscalStockReceiptTemplate(),
-                [Report] =  new List<TemplateSemantic>(),
+                [Report] =  CreateReportTemplate(),
                 [NonFiscaReport] =  new List<TemplateSemantic>(),
 
                 [BoricaTransaction] = CreateBoricaTransactionTemplate(),
                 [BoricaReport] = new List<TemplateSemantic>(),
 
-                [Generic] = new List<TemplateSemantic>(),
+                [Generic] = CreateGenericTemplate(),
                 [Mandatory] = new List<TemplateSemantic>()
 
             };
@@ -171,6 +171,30 @@ namespace PrinterService.BasePrinterServices
             );
             
             return result;
+        }
+
+        /// <summary>
+        /// Report: its name, then a quantity and a name line per item.
+        /// </summary>
+        private static List<TemplateSemantic> CreateReportTemplate()
+        {
+            return new List<TemplateSemantic>
+            {
+                new TemplateSemantic { SemanticLine = SemanticLineEnum.Header, MacrosRow = new List<MacrosModel[]> { new[] { GetMacros(AllMacrosEnum.Center), GetMacros(AllMacrosEnum.ReportType) } } },
+                new TemplateSemantic { SemanticLine = SemanticLineEnum.Detail, MacrosRow = new List<MacrosModel[]> { RowItemQtty(), RowItem() } },
+            };
+        }
+
+        /// <summary>
+        /// Generic document: its name and number above, its total below.
+        /// </summary>
+        private static List<TemplateSemantic> CreateGenericTemplate()
+        {
+            return new List<TemplateSemantic>
+            {
+                new TemplateSemantic { SemanticLine = SemanticLineEnum.Header, MacrosRow = new List<MacrosModel[]> { new[] { GetMacros(AllMacrosEnum.Center), GetMacros(AllMacrosEnum.DocumentName) }, new[] { GetMacros(AllMacrosEnum.Center), GetMacros(AllMacrosEnum.strOperationNumber), GetMacros(AllMacrosEnum.DocumentNumber) } } },
+                new TemplateSemantic { SemanticLine = SemanticLineEnum.Footer, MacrosRow = new List<MacrosModel[]> { new[] { GetMacros(AllMacrosEnum.strTotalCaption), GetMacros(AllMacrosEnum.Stretch), GetMacros(AllMacrosEnum.Total) } } },
+            };
         }
 
         /// <summary>

@@ -59,6 +59,37 @@ namespace PrinterService.Tests
         }
 
         [Fact]
+        public void ReportPrintsTheCallersItemsOnANonFiscalReceipt()
+        {
+            using var service = Service();
+            var report = new ReportPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "1", ReportName = "Sales" };
+            report.Items.AddRange(Receipt(Bg).Items);
+
+            service.PrintReport(report);
+
+            Assert.Equal("NON-FISCAL RECEIPT", device.Recorded.First());
+            Assert.Contains(device.Recorded, line => line.StartsWith("Coffee") && line.EndsWith("3.00 Б"));
+            Assert.Contains(device.Recorded, line => line.StartsWith("Croissant") && line.EndsWith("2.20 Б"));
+            Assert.Equal("END NON-FISCAL", device.Recorded.Last());
+        }
+
+        [Fact]
+        public void DocumentPrintsTheCallersDataAndAnUnknownTypeIsRefusedBeforePrinting()
+        {
+            using var service = Service();
+            var document = Receipt(Bg);
+            document.DocumentNumber = "42";
+
+            service.PrintDocument(document, SupportedDocumentsEnum.Generic);
+
+            Assert.Contains(device.Recorded, line => line.Contains("42"));
+            Assert.Contains(device.Recorded, line => line.EndsWith("5.20"));
+            device.Recorded.Clear();
+            Assert.Throws<KeyNotFoundException>(() => service.PrintDocument(document, (SupportedDocumentsEnum)99));
+            Assert.Empty(device.Recorded);
+        }
+
+        [Fact]
         public void EveryClassicModelPrintsAReceipt()
         {
             foreach (var model in new[] { "Datecs DP-05", "Datecs DP-150", "Datecs DP-25", "Datecs DP-35", "Datecs FMP-10", "Datecs FP-550", "Datecs FP-650",

@@ -64,7 +64,7 @@ namespace PrinterService.Tests
         }
 
         [Fact]
-        public void ReportRunsOnItsTemplateThenFeedsAndCuts()
+        public void ReportPrintsItsNameAndItemsThenFeedsAndCuts()
         {
             using var service = Service("Zonerich Generic 40", out var device);
             var report = new ReportPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "0", ReportName = "Sales" };
@@ -72,7 +72,10 @@ namespace PrinterService.Tests
 
             service.PrintReport(report);
 
-            Assert.Equal(new[] { "RESET", "FEED", "FEED", "FEED", "FEED", "CUT" }, device.Recorded);
+            Assert.Equal("Sales", device.Recorded[1].Trim());
+            Assert.Contains(device.Recorded, line => line.StartsWith("Кафе") && line.EndsWith("3.00 Б"));
+            Assert.Contains(device.Recorded, line => line.StartsWith("Кроасан") && line.EndsWith("2.20 Б"));
+            Assert.Equal("CUT", device.Recorded.Last());
         }
 
         class Slip : ITransactionPrintData, IMerchant
@@ -111,6 +114,21 @@ namespace PrinterService.Tests
             Assert.Contains(device.Recorded, l => l.Trim() == "Кафене Ъгъла");
             Assert.Contains(device.Recorded, l => l.Contains("T0001") && l.Contains("M0001"));
             Assert.Contains(device.Recorded, l => l.Contains("AUTH99") && l.Contains("REF42"));
+        }
+
+        [Fact]
+        public void GenericDocumentPrintsTheCallersNameNumberAndTotal()
+        {
+            using var service = Service("Epson Generic 40", out var device);
+            var document = Receipt();
+            document.DocumentName = "Delivery note";
+            document.DocumentNumber = "42";
+
+            service.PrintDocument(document, SupportedDocumentsEnum.Default);
+
+            Assert.Contains(device.Recorded, line => line.Trim() == "Delivery note");
+            Assert.Contains(device.Recorded, line => line.TrimEnd().EndsWith("42"));
+            Assert.Contains(device.Recorded, line => line.TrimEnd().EndsWith(document.Total.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)));
         }
 
         [Fact]

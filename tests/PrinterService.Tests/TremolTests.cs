@@ -120,7 +120,7 @@ namespace PrinterService.Tests
             var result = Service("Tremol M20", device).PrintNonFiscalReceipt(Receipt(SupportedCountriesEnum.Ukraine));
 
             Assert.Equal("NON-FISCAL OPEN", device.Recorded.First());
-            Assert.Contains(device.Recorded, line => line.StartsWith("Coffee") && line.EndsWith("3.00 Б"));
+            Assert.Contains(device.Recorded, line => line.StartsWith("Coffee") && line.EndsWith("3.00 A"));
             Assert.Equal("NON-FISCAL CLOSED 42", device.Recorded.Last());
             Assert.Equal(("50123456", 42UL), (result.FiscalMemoryNumber, result.ReceiptNumber));
         }

@@ -71,8 +71,10 @@ namespace PrinterService.Helpers.SystemPrinters
             this.VATGroups = VATGroups;
             _NonFiscalLineLength = nonFiscalLineLenght;
             _PrintTypeDoc = SupportedDocumentsEnum.FiscalReceipt;
-            _VATHelper = new VATHelper(printData as PrintData<ItemPrintData>);
             _PrintData = printData as PrintData<ItemPrintData>;
+            // A report fills the header and footer itself and its items the detail lines.
+            if ((objPrintData = printData as ReportPrintData<ItemPrintData>) is ReportPrintData<ItemPrintData> report) (_PrintData = new PrintData<ItemPrintData>()).Items.AddRange(report.Items);
+            _VATHelper = new VATHelper(_PrintData);
             _Templates = templates;
 
             InitProperty();
@@ -221,7 +223,6 @@ namespace PrinterService.Helpers.SystemPrinters
             switch (templateSemantic.SemanticLine)
             {
                 case SemanticLineEnum.Header:
-                case SemanticLineEnum.Detail:
                 case SemanticLineEnum.Total:
                 case SemanticLineEnum.Footer:
 
@@ -429,7 +430,7 @@ namespace PrinterService.Helpers.SystemPrinters
 
                     foreach (MacrosModel[] item in templateSemantic.MacrosRow)
                     {
-                        ReplaceValueInObject(item, templateSemantic.SemanticLine, _PrintData);
+                        ReplaceValueInObject(item, templateSemantic.SemanticLine, objPrintData ?? _PrintData);
                     }
                     break;
                 case SemanticLineEnum.Detail:

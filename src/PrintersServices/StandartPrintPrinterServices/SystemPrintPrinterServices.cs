@@ -79,9 +79,8 @@ namespace PrinterService.PrintersServices.StandartPrintPrinterServices
                         _mandatoryProperty.TemplateСollection[supportedDocuments], (int)commandGenerator.NonFiscalLineLenght);
                     break;
                 default:
-                    // Uses _printData left by the last receipt call, not the printData argument.
                     _TemplateHelper = new PrintTemplateHelper(commandGenerator.VATGroups, 
-                        _printData, _mandatoryProperty.TemplateСollection[supportedDocuments], (int)commandGenerator.NonFiscalLineLenght);
+                        printData, _mandatoryProperty.TemplateСollection[supportedDocuments], (int)commandGenerator.NonFiscalLineLenght);
                     break;
             }            
             PrintFromOS();
