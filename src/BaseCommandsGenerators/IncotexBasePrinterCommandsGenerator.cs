@@ -208,7 +208,7 @@ namespace PrinterService.BaseCommandsGenerators
                 throw new NotSupportedException($"{LocalizationService.GetValue("strNotSupported")} {EnumHelper<RefundReasonEnum>.GetName(reason)}!");
 
             // The reason code is written twice and then followed by a literal 0.
-            return new[] { this.GenerateCommand(PrinterCommandsEnum.OpenRefundFiscalDocument, $"{clerkNumber.TrimStart('0')},{unicSaleNumber},{receiptNumber},{Convert.ToChar(SupportedRefundReasons[reason])}{Convert.ToChar(SupportedRefundReasons[reason])}{0},{receiptDate.ToString("dd-MM-yy hh:mm:ss")},{fiscalMemoryNumber}") };
+            return new[] { this.GenerateCommand(PrinterCommandsEnum.OpenRefundFiscalDocument, $"{clerkNumber.TrimStart('0')},{unicSaleNumber},{receiptNumber},{Convert.ToChar(SupportedRefundReasons[reason])}{Convert.ToChar(SupportedRefundReasons[reason])}{0},{receiptDate.ToString("dd-MM-yy HH:mm:ss")},{fiscalMemoryNumber}") };
         }
 
         /// <summary>

@@ -163,9 +163,9 @@ namespace PrinterService.BasePrinterServices
                 {
                     LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.FiscalPayment(total.PaymentType, total.PaidАmount).First())).Status;
 
-                    // This check only matches a Datecs status object. When it matches, the receipt
-                    // is cancelled before throwing so that no document is left open.
-                    if (LastStatus is Models.DatecsFiscalStatusObject s && s.States.Any(a => a == Enums.DatecsStateEnum.CommandIsNotSupportedInCurrentFiscalMode))
+                    // A refused payment cancels the receipt before throwing so that no document
+                    // is left open.
+                    if (LastStatus is Models.EltradeFiscalStatusObject s && s.States.Any(a => a == Enums.EltradeStateEnum.CommandIsNotSupportedInCurrentFiscalMode))
                     {
                         var exresult = LastCommandResult;
                         CancelFiscalDocument();

@@ -41,6 +41,10 @@ namespace Stubs.Devices
             {
                 case SupportedPrinterManufacturers.Port:
                     return new PortDevice();
+                case SupportedPrinterManufacturers.Eltrade:
+                    return new EltradeDevice(configuration.Name.Replace("Eltrade ", ""));
+                case SupportedPrinterManufacturers.Incotex:
+                    return new IncotexDevice(configuration.Name.Replace("Incotex", "").Trim(' ', '-'));
                 default:
                     return null;
             }

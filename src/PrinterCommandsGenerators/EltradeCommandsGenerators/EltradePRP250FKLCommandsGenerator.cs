@@ -40,7 +40,7 @@ namespace PrinterService.PrinterCommandsGenerators.EltradeCommandsGenerators
             {
                 GenerateCommand(PrinterCommandsEnum.OpenRefundFiscalDocument,
                     string.Format("{0},{1},1,{2},{3}{4},{5},{6},{7}", clerkNumber.TrimStart('0'), password.PadLeft(4, '0'),
-                        unicSaleNumber, SupportedRefundReasons[reason], receiptNumber, unicSaleNumber,
+                        unicSaleNumber, (char)SupportedRefundReasons[reason], receiptNumber, unicSaleNumber,
                         receiptDate.ToString("ddMMyyHHmmss"), fiscalMemoryNumber))
             };
         }
