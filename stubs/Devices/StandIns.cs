@@ -43,6 +43,10 @@ namespace Stubs.Devices
                     return new PortDevice();
                 case SupportedPrinterManufacturers.Tremol:
                     return new TremolDevice();
+                case SupportedPrinterManufacturers.Eltrade:
+                    return new EltradeDevice(configuration.Name.Replace("Eltrade ", ""));
+                case SupportedPrinterManufacturers.Incotex:
+                    return new IncotexDevice(configuration.Name.Replace("Incotex", "").Trim(' ', '-'));
                 default:
                     return null;
             }
