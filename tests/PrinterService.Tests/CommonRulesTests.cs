@@ -2,9 +2,13 @@ using Common.Encodings;
 using Common.Enums;
 using Common.Helpers;
 using Common.Resources;
+using PrinterService.BasePrinterServices;
+using PrinterService.Helpers;
+using PrinterService.Helpers.SystemPrinters;
 using PrinterService.Enums;
 using PrinterService.Models;
 using System;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -76,6 +80,21 @@ namespace PrinterService.Tests
             Assert.Equal(6, bytes.Length);
             Assert.Equal(0xC1, bytes[5]);
             Assert.Equal("Кафе Б", encoding.GetString(bytes, 0, bytes.Length));
+        }
+
+        [Fact]
+        public void DefaultFiscalReceiptTemplateFillsAQuantityLinePerItem()
+        {
+            var vat = new VATModel("1", "Б", 20m);
+            var receipt = new PrintData<ItemPrintData>();
+            receipt.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
+            receipt.Items.Add(new ItemPrintData { ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
+
+            var template = new PrintTemplateHelper(new[] { 'Б', 'А' }, receipt, TemplateGenerator.GenerateDefaultTemplateСollection()[SupportedDocumentsEnum.FiscalReceipt], 32);
+            // The fiscal device prints the item itself: the template adds a quantity line, left out for a quantity of 1.
+            Assert.Equal(2, template.PrintableDetailText.Count);
+            Assert.Equal("2.000 x 1.50", Assert.Single(template.PrintableDetailText[0]).Text.Trim());
+            Assert.Empty(template.PrintableDetailText[1]);
         }
     }
 }
