@@ -68,8 +68,8 @@ if (service == null)
 
 var vat = PrinterServices.SupportedVATGroups.TryGetValue(country, out var groups) ? groups[0] : new VATModel("1", "A", 20m);
 var receipt = new ExtendedPrintData<ItemPrintData> { UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = settings.UserName, OperationNumber = 1 };
-receipt.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
-receipt.Items.Add(new ItemPrintData { ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
+receipt.Items.Add(new ItemPrintData { ItemID = 1, ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
+receipt.Items.Add(new ItemPrintData { ItemID = 2, ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
 receipt.TotalAmounts.Add(new TotalPrintHelper(receipt.Total, PaymentEnum.Cash));
 var refund = new RefundData<ItemPrintData>(country) { UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = settings.UserName, OperationNumber = 1, ReceiptNumber = "1", ReceiptDate = DateTime.Now, UnicOperationNumber = "DT000001-0001-0000001", Reason = RefundReasonEnum.OperatorMistake };
 refund.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 1m, SinglePrice = 1.50m, VAT = vat });

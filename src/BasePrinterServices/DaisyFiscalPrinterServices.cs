@@ -82,12 +82,12 @@ namespace PrinterService.BasePrinterServices
             // pass throws instead of retrying again.
             for (int i = 0; i < 2; i++)
             {
-                if (response[0] == StopSequence.NACK)
+                if (response[0] == StopSequence.NACK && i == 0)
                 {
                     WriteCommand(command);
                     response = new List<Byte>(Read());
                 }
-                else if (i == 1)
+                else if (response[0] == StopSequence.NACK)
                 {
                     throw new CommunicationException(CommunicationStatusEnum.Communication_Error);
                 }

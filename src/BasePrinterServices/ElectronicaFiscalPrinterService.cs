@@ -224,7 +224,7 @@ namespace PrinterService.BasePrinterServices
         /// comment-less; fake items print only template text and send no sale command. Postfix
         /// lines follow the item.
         /// </summary>
-        protected virtual void AddDeteailToFiscalReceipt<T>(List<T> items) where T : ItemPrintData
+        protected override void AddDeteailToFiscalReceipt<T>(List<T> items)
         {
             for (int i = 0; i < items.Count; i++)
             {

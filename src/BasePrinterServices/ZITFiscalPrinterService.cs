@@ -230,7 +230,7 @@ namespace PrinterService.BasePrinterServices
         /// template must hold one entry per item. Items are skipped silently when GetPrinterStatus
         /// refuses the add-item command.
         /// </summary>
-        protected virtual void AddDeteailToFiscalReceipt<T>(List<T> items) where T : ItemPrintData
+        protected override void AddDeteailToFiscalReceipt<T>(List<T> items)
         {
             for (int i = 0; i < items.Count; i++)
             {

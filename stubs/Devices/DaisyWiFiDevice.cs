@@ -1,7 +1,9 @@
 // Stand-in for a Daisy FX 1300 Wi-Fi fiscal device behind its ECR web service (JSON posted to /Api on a
 // DZ TCP/IP link): runs each ECR step of a request on its own clock, serial and FM numbers, document
 // counter, open-receipt and open-service-document flags and last receipt, answers the envelope the
-// service reads, and records what the device would print.
+// service reads, and records what the device would print. The classic Daisy frames the service still
+// sends (clock, diagnostics, firmware, money in/out, period report) run on the same state, through the
+// Daisy table of DaisyDevice.
 using Common.Enums;
 using System;
 using System.Collections.Generic;
@@ -31,11 +33,17 @@ namespace Stubs.Devices
         public DaisyWiFiDevice() => ConnectionType = SupportedCommunicationEnum.DZTcpIpClientOrServer;
 
         /// <summary>
-        /// Classic Daisy frames (01 len seq cmd data 05 bcc 03) the service still sends for the clock:
-        /// status 4A, read date 3E, set date 3D; any other command is refused as invalid.
+        /// Classic Daisy frames (01 len seq cmd data 05 bcc 03) the service still sends: read date 3E and
+        /// set date 3D run on this device's clock; every other command goes to the classic Daisy table
+        /// (diagnostics, firmware, money in/out, period report, non-fiscal text) on this device's state.
         /// </summary>
         protected override IEnumerable<byte[]> Answer(byte[] frame)
         {
+            if (frame[3] != 0x3E && frame[3] != 0x3D)
+            {
+                yield return Classic(frame);
+                yield break;
+            }
             string data = Encoding.Latin1.GetString(frame, 4, Array.IndexOf(frame, (byte)0x05) - 4), reply = "";
             var status = Status();
             if (frame[3] == 0x3E)
@@ -45,8 +53,6 @@ namespace Stubs.Devices
                 if (DateTime.TryParseExact(data, new[] { "dd.MM.yy HH:mm:ss", "dd-MM-yy HH:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)) SetClock(date);
                 else status[0] |= 0x21; // syntax error, general error
             }
-            else if (frame[3] != 0x4A)
-                status[0] |= 0x22; // invalid command, general error
             var answer = new List<byte> { 0x01, (byte)(0x20 + 11 + reply.Length), frame[2], frame[3] };
             answer.AddRange(Encoding.Latin1.GetBytes(reply));
             answer.Add(0x04);
@@ -56,6 +62,19 @@ namespace Stubs.Devices
             answer.AddRange(sum.ToString("X4").Select(c => (byte)(0x30 + Convert.ToInt32(c.ToString(), 16))));
             answer.Add(0x03);
             yield return answer.ToArray();
+        }
+
+        readonly DaisyDevice classic = new DaisyDevice("FX1300") { Firmware = "ONL-4.01BG 15-03-2021 12:00" };
+
+        byte[] Classic(byte[] frame)
+        {
+            (classic.SerialNumber, classic.FiscalMemoryNumber, classic.LastDocument) = (SerialNumber, FiscalMemoryNumber, LastDocumentNumber);
+            (classic.FiscalReceiptOpen, classic.NonFiscalOpen, classic.Clock) = (FiscalReceiptOpen, ServiceDocumentOpen, DateTime.Now + ClockDrift);
+            classic.Write(frame);
+            (FiscalReceiptOpen, ServiceDocumentOpen, LastDocumentNumber) = (classic.FiscalReceiptOpen, classic.NonFiscalOpen, classic.LastDocument);
+            Recorded.AddRange(classic.Recorded);
+            classic.Recorded.Clear();
+            return classic.Read();
         }
 
         byte[] Status() => new byte[] { 0, 0, (byte)((FiscalReceiptOpen ? 0x08 : 0) | (ServiceDocumentOpen ? 0x20 : 0)), 0, 0, 0 };

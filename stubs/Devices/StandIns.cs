@@ -36,6 +36,16 @@ namespace Stubs.Devices
                 case SupportedPrintersEnum.DatecsSK121F:
                 case SupportedPrintersEnum.DatecsSK131F:
                     return new DatecsDevice(configuration.Name.Replace("Datecs ", ""));
+                case SupportedPrintersEnum.DaisyCompactS: case SupportedPrintersEnum.DaisyCompactM: case SupportedPrintersEnum.DaisyFX1300:
+                case SupportedPrintersEnum.DaisyFX2101: case SupportedPrintersEnum.DaisyeXpertSX: case SupportedPrintersEnum.DaisyeXpert01:
+                case SupportedPrintersEnum.DaisyPerfectM01: case SupportedPrintersEnum.DaisyPerfectS01: case SupportedPrintersEnum.DaisyPerfectSA:
+                case SupportedPrintersEnum.DaisyFX1200C:
+                    return new DaisyDevice(configuration.Name.Replace("Daisy ", "").Replace(" ", ""));
+                case SupportedPrintersEnum.ZITB20:
+                case SupportedPrintersEnum.ZITB30:
+                    return new ZITDevice(configuration.Name.Replace("ZIT ", ""));
+                case SupportedPrintersEnum.Electronica12:
+                    return new ElectronicaDevice();
             }
             switch (configuration.МanufacturerInfo.Manufacturer)
             {

@@ -111,7 +111,7 @@ namespace PrinterService.PrintersServices.DaisyPrinterServices.TZ
                     CodePLUEnum = SettingCodePLUEnum.P,
                     PLUNum = item.ItemID,
                     TaxGroup = item.VAT.Name,
-                    Price = item.Price.GetValueOrDefault(),
+                    Price = item.SinglePrice.GetValueOrDefault(),
                     NamePLU = item.ItemName,
                     Dept = item.VAT.Index
                 })[0]);
@@ -163,18 +163,17 @@ namespace PrinterService.PrintersServices.DaisyPrinterServices.TZ
         {
             WriteCommand(command);
             List<byte> response = new List<byte>(Read());
-            // At most one resend; a second 21 in a row, ending the loop without a break, is
-            // reported as a bad checksum.
+            // At most one resend; a second 21 in a row is reported as a bad checksum.
             for (int i = 0; i < 2; i++)
             {
-                if (response[0] == 21)
+                if (response[0] == 21 && i == 0)
                 {
                     WriteCommand(command);
                     response = new List<byte>(Read());
                 }
                 else
                 {
-                    if (i == 1)
+                    if (response[0] == 21)
                     {
                         throw new CommunicationException(CommunicationStatusEnum.BadChecksum);
                     }
