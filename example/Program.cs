@@ -59,8 +59,8 @@ if (service == null)
 
 var vat = PrinterServices.SupportedVATGroups.TryGetValue(country, out var groups) ? groups[0] : new VATModel("1", "A", 20m);
 var receipt = new ExtendedPrintData<ItemPrintData> { UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = settings.UserName, OperationNumber = 1 };
-receipt.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
-receipt.Items.Add(new ItemPrintData { ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
+receipt.Items.Add(new ItemPrintData { ItemID = 1, ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
+receipt.Items.Add(new ItemPrintData { ItemID = 2, ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
 receipt.TotalAmounts.Add(new TotalPrintHelper(receipt.Total, PaymentEnum.Cash));
 receipt.DocumentName = "Delivery note";
 receipt.DocumentNumber = "42";
