@@ -70,29 +70,38 @@ refund.TotalAmounts.Add(new TotalPrintHelper(refund.Total, PaymentEnum.Cash));
 var report = new ReportPrintData<ItemPrintData> { UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, ReportName = "Sales" };
 report.Items.AddRange(receipt.Items);
 
-object result = job switch
+object result;
+try
 {
-    "diagnostics" => service.PrintDiagnostics(),
-    "date" => service.GetDateTime(),
-    "setdate" => service.SetDateTime(DateTime.Now),
-    "x" => service.PrintDailyReport(false),
-    "z" => service.PrintDailyReport(true),
-    "receipt" => service.PrintFiscalReceipt(receipt),
-    "nonfiscal" => service.PrintNonFiscalReceipt(receipt),
-    "refund" => service.PrintRefund(refund),
-    "report" => Run(() => service.PrintReport(report)),
-    "document" => Run(() => service.PrintDocument(receipt, SupportedDocumentsEnum.Generic)),
-    "firmware" => $"{service.GetPrinterFirmwareDate()} {service.GetPrinterFirmwareRevision()}",
-    "money-in" => service.MoneyTransfer(MoneyTransferEnum.CashIn, 10m, configuration.UserCode, configuration.UserPassword),
-    "money-out" => service.MoneyTransfer(MoneyTransferEnum.CashOut, 5m, configuration.UserCode, configuration.UserPassword),
-    "period" => service.PrintSummaryMonthReport(DateTime.Today.AddDays(-30), DateTime.Today),
-    "journal" => string.Join(Environment.NewLine, service.GetJournal(DateTime.Today.AddDays(-1), DateTime.Today) ?? new string[0]),
-    // The device duplicates its last document: the job prints the built-in receipt first.
-    "duplicate" => ((Func<object>)(() => { if (configuration.IsFiscal) service.PrintFiscalReceipt(receipt); else service.PrintNonFiscalReceipt(receipt); return service.PrintDuplicate(); }))(),
-    "serial" => service.GetPrinterSerialNumber(),
-    "fm" => service.GetPrinterFiscalMemoryNumber(),
-    _ => $"Unknown job \"{job}\".",
-};
+    result = job switch
+    {
+        "diagnostics" => service.PrintDiagnostics(),
+        "date" => service.GetDateTime(),
+        "setdate" => service.SetDateTime(DateTime.Now),
+        "x" => service.PrintDailyReport(false),
+        "z" => service.PrintDailyReport(true),
+        "receipt" => service.PrintFiscalReceipt(receipt),
+        "nonfiscal" => service.PrintNonFiscalReceipt(receipt),
+        "refund" => service.PrintRefund(refund),
+        "report" => Run(() => service.PrintReport(report)),
+        "document" => Run(() => service.PrintDocument(receipt, SupportedDocumentsEnum.Generic)),
+        "firmware" => $"{service.GetPrinterFirmwareDate()} {service.GetPrinterFirmwareRevision()}",
+        "money-in" => service.MoneyTransfer(MoneyTransferEnum.CashIn, 10m, configuration.UserCode, configuration.UserPassword),
+        "money-out" => service.MoneyTransfer(MoneyTransferEnum.CashOut, 5m, configuration.UserCode, configuration.UserPassword),
+        "period" => service.PrintSummaryMonthReport(DateTime.Today.AddDays(-30), DateTime.Today),
+        "journal" => string.Join(Environment.NewLine, service.GetJournal(DateTime.Today.AddDays(-1), DateTime.Today) ?? new string[0]),
+        // The device duplicates its last document: the job prints the built-in receipt first.
+        "duplicate" => ((Func<object>)(() => { if (configuration.IsFiscal) service.PrintFiscalReceipt(receipt); else service.PrintNonFiscalReceipt(receipt); return service.PrintDuplicate(); }))(),
+        "serial" => service.GetPrinterSerialNumber(),
+        "fm" => service.GetPrinterFiscalMemoryNumber(),
+        _ => $"Unknown job \"{job}\".",
+    };
+}
+catch (Exception e) when (e is NotSupportedException || e is NotImplementedException)
+{
+    Console.WriteLine($"Refused: {e.GetType().Name}: {e.Message}");
+    return 2;
+}
 Console.WriteLine(result is FiscalResult fiscal
     ? $"FiscalResult: device {fiscal.DeviceNumber}, FM {fiscal.FiscalMemoryNumber}, receipt {fiscal.ReceiptNumber}, total {fiscal.TotalReceipt:0.00}, at {fiscal.DocumentDateTime}"
     : $"Result: {result}");
