@@ -24,15 +24,8 @@ namespace PrinterService.Tests
 
         IPrinterService Service(string model = "Daisy FX1300", SupportedCountriesEnum country = SupportedCountriesEnum.BG)
         {
-            var configuration = PrinterServices.SupportedPrinters.First(p => p.Name == model);
-            device = (DaisyDevice)StandIns.For(configuration);
-            var settings = new SelectedSettingsDevice
-            {
-                FiscalDevise = model, PrinterName = model, SupportedCountriesEnum = country,
-                UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = "Operator 1", Language = new CultureInfo("bg"),
-            };
-            return PrinterServices.GetFiscalDeviceServices(new BaseFiscalPrintSettings(settings), EncodingEnum.Windows1251, device,
-                (title, messages) => { asked.AddRange(messages); return false; }, (title, messages) => { });
+            device = (DaisyDevice)StandIns.For(PrinterServices.SupportedPrinters.First(p => p.Name == model));
+            return Caller.Service(model, device, country, (title, messages) => { asked.AddRange(messages); return false; });
         }
 
         static ExtendedPrintData<ItemPrintData> Receipt(VATModel vat, PaymentEnum payment = PaymentEnum.Cash, decimal coffeePrice = 1.50m)

@@ -5,11 +5,9 @@ using PrinterService.Helpers;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.Models.Exceptions;
-using PrinterService.Models.Templates;
 using Stubs.Devices;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -23,15 +21,8 @@ namespace PrinterService.Tests
 
         IPrinterService Service(string model = "Datecs DP-25", SupportedCountriesEnum country = SupportedCountriesEnum.BG)
         {
-            var configuration = PrinterServices.SupportedPrinters.First(p => p.Name == model);
-            device = (DatecsDevice)StandIns.For(configuration);
-            var settings = new SelectedSettingsDevice
-            {
-                FiscalDevise = model, PrinterName = model, SupportedCountriesEnum = country,
-                UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = "Operator 1", Language = new CultureInfo("bg"),
-            };
-            return PrinterServices.GetFiscalDeviceServices(new BaseFiscalPrintSettings(settings), EncodingEnum.Windows1251, device,
-                (title, messages) => { asked.AddRange(messages); return false; }, (title, messages) => { });
+            device = (DatecsDevice)StandIns.For(PrinterServices.SupportedPrinters.First(p => p.Name == model));
+            return Caller.Service(model, device, country, (title, messages) => { asked.AddRange(messages); return false; });
         }
 
         static ExtendedPrintData<ItemPrintData> Receipt(VATModel vat, PaymentEnum payment = PaymentEnum.Cash)

@@ -5,11 +5,9 @@ using PrinterService.Helpers;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.Models.Exceptions;
-using PrinterService.Models.Templates;
 using Stubs.Devices;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -21,21 +19,7 @@ namespace PrinterService.Tests
         readonly List<string> asked = new List<string>(), warned = new List<string>();
 
         IPrinterService Service(string model, DatecsXDevice device)
-        {
-            var configuration = PrinterServices.SupportedPrinters.First(p => p.Name == model);
-            var settings = new SelectedSettingsDevice
-            {
-                FiscalDevise = configuration.Name,
-                PrinterName = configuration.Name,
-                SupportedCountriesEnum = configuration.SupportedCountryEnums.First(),
-                UserNumber = configuration.UserCode,
-                UserPassword = configuration.UserPassword,
-                UserName = "Operator 1",
-                Language = new CultureInfo("bg"),
-            };
-            return PrinterServices.GetFiscalDeviceServices(new BaseFiscalPrintSettings(settings), EncodingEnum.Windows1251, device,
-                (title, messages) => { asked.AddRange(messages); device.StatusFlags = 0; return true; }, (title, messages) => warned.AddRange(messages));
-        }
+            => Caller.Service(model, device, null, (title, messages) => { asked.AddRange(messages); device.StatusFlags = 0; return true; }, (title, messages) => warned.AddRange(messages));
 
         static VATModel Vat(string code) => new VATModel(code, "", SupportedCountriesEnum.BG);
 

@@ -3,10 +3,8 @@ using PrinterService.Helpers;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.Models.Exceptions;
-using PrinterService.Models.Templates;
 using Stubs.Devices;
 using System;
-using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -17,16 +15,7 @@ namespace PrinterService.Tests
     {
         const string MX = "Datecs FP-700 MX", WiFi = "Daisy FX1300 Wi-Fi";
 
-        static IPrinterService Service(string model, StandInDevice device)
-        {
-            var configuration = PrinterServices.SupportedPrinters.First(p => p.Name == model);
-            var settings = new SelectedSettingsDevice
-            {
-                FiscalDevise = configuration.Name, PrinterName = configuration.Name, SupportedCountriesEnum = configuration.SupportedCountryEnums.First(),
-                UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = "Operator 1", Language = new CultureInfo("bg"),
-            };
-            return PrinterServices.GetFiscalDeviceServices(new BaseFiscalPrintSettings(settings), EncodingEnum.Windows1251, device, (t, m) => true, (t, m) => { });
-        }
+        static IPrinterService Service(string model, StandInDevice device) => Caller.Service(model, device, null, (t, m) => true);
 
         static T Data<T>(T data, params (string name, decimal qty, decimal price)[] items) where T : PrintData<ItemPrintData>
         {

@@ -5,7 +5,6 @@ using PrinterService.Helpers;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.Models.Exceptions;
-using PrinterService.Models.Templates;
 using Stubs.Devices;
 using System;
 using System.Collections.Generic;
@@ -23,15 +22,8 @@ namespace PrinterService.Tests
 
         IPrinterService Service(string model)
         {
-            var configuration = PrinterServices.SupportedPrinters.First(p => p.Name == model);
-            device = (DaisyDevice)StandIns.For(configuration);
-            var settings = new SelectedSettingsDevice
-            {
-                FiscalDevise = model, PrinterName = model, SupportedCountriesEnum = SupportedCountriesEnum.BG,
-                UserNumber = configuration.UserCode, UserPassword = configuration.UserPassword, UserName = "Operator 1", Language = new CultureInfo("bg"),
-            };
-            return PrinterServices.GetFiscalDeviceServices(new BaseFiscalPrintSettings(settings), EncodingEnum.Windows1251, device,
-                (title, messages) => { asked.AddRange(messages); return false; }, (title, messages) => { });
+            device = (DaisyDevice)StandIns.For(PrinterServices.SupportedPrinters.First(p => p.Name == model));
+            return Caller.Service(model, device, SupportedCountriesEnum.BG, (title, messages) => { asked.AddRange(messages); return false; });
         }
 
         static VATModel Bg => PrinterServices.SupportedVATGroups[SupportedCountriesEnum.BG][0];
