@@ -14,14 +14,12 @@ namespace Stubs.Devices
     {
         static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
         protected const string DateFormat = "dd.MM.yy HH:mm:ss";
-        decimal dayTotal;
         bool refund;
         readonly Dictionary<int, (string Name, char Group, decimal Price)> plus = new Dictionary<int, (string, char, decimal)>();
         readonly Dictionary<int, decimal> pluSold = new Dictionary<int, decimal>();
 
         /// <summary>The device's own name as its info reply gives it (one word).</summary>
         public string Model { get; }
-        public int ZReports { get; private set; }
         /// <summary>Firmware revision and date as the info reply gives them.</summary>
         public string Firmware { get; set; } = "1.00 05-03-2021 14:30";
         /// <summary>Cash in the drawer (the day's float to start with).</summary>
@@ -51,7 +49,7 @@ namespace Stubs.Devices
             Commands[0x2C] = _ => { Print(""); return ""; };
             Commands[0x33] = _ => Needs(FiscalReceiptOpen, () => { Print("SUBTOTAL " + Money(ReceiptTotal)); return Money(ReceiptTotal); });
             Commands[0x35] = Payment;
-            Commands[0x38] = _ => Needs(FiscalReceiptOpen, Close);
+            Commands[0x38] = _ => Needs(FiscalReceiptOpen, CloseReceipt);
             Commands[0x82] = _ => Needs(FiscalReceiptOpen, () => { CancelReceipt(); return ""; });
             Commands[0x26] = _ => Idle(() => { NonFiscalOpen = true; Print("NON-FISCAL RECEIPT"); return ""; });
             Commands[0x2A] = data => Needs(NonFiscalOpen, () => { Print(data); return ""; });
@@ -143,24 +141,13 @@ namespace Stubs.Devices
             return due > 0 ? "D" + Money(due) : "R" + Money(-due);
         }
 
-        string Close()
+        string CloseReceipt()
         {
             if (ReceiptPaid < ReceiptTotal) Pay("P", null);
             decimal total = refund ? -ReceiptTotal : ReceiptTotal;
             dayTotal += total;
             CashInDrawer += total;
             return CloseDocument("END FISCAL RECEIPT " + Money(ReceiptTotal)).ToString(Invariant);
-        }
-
-        string DailyReport(string data)
-        {
-            bool z = data.StartsWith("0");
-            Print($"{(z ? "Z" : "X")} REPORT total {Money(dayTotal)}");
-            if (!z) return "";
-            ZReports++;
-            dayTotal = 0;
-            CloseDocument("END Z REPORT");
-            return ZReports.ToString(Invariant);
         }
 
         string CashInOut(string data)

@@ -10,13 +10,12 @@ namespace Stubs.Devices
     public class DatecsDevice : FrameADevice
     {
         const string DateFormat = "dd-MM-yy HH:mm:ss";
-        decimal dayTotal, cashInDrawer;
+        decimal cashInDrawer;
         bool refund;
         int journalCursor;
         (int Document, DateTime Time, string Text)[] journalRange = new (int, DateTime, string)[0];
 
         public string Model { get; }
-        public int ZReports { get; private set; }
 
         public DatecsDevice(string model = "FP-700")
         {
@@ -34,7 +33,7 @@ namespace Stubs.Devices
             Commands[0x2C] = _ => { Print(""); return ""; };
             Commands[0x33] = _ => { Print("SUBTOTAL " + Money(ReceiptTotal)); return Money(ReceiptTotal); };
             Commands[0x35] = Payment;
-            Commands[0x38] = _ => Close();
+            Commands[0x38] = _ => CloseReceipt();
             Commands[0x3C] = _ => { CancelReceipt(); return ""; };
             Commands[0x26] = _ => { NonFiscalOpen = true; Print("NON-FISCAL RECEIPT"); return ""; };
             Commands[0x2A] = data => { Print(data); return ""; };
@@ -83,24 +82,13 @@ namespace Stubs.Devices
             return due > 0 ? "D" + Money(due) : "R" + Money(-due);
         }
 
-        string Close()
+        string CloseReceipt()
         {
             if (!FiscalReceiptOpen) { ReplyFlags[1] |= 0x02; return ""; }   // not allowed in this mode
             if (ReceiptPaid < ReceiptTotal) Pay("P", null);
             dayTotal += refund ? -ReceiptTotal : ReceiptTotal;
             cashInDrawer += refund ? -ReceiptTotal : ReceiptTotal;
             return CloseDocument("END FISCAL RECEIPT " + Money(ReceiptTotal)).ToString(CultureInfo.InvariantCulture);
-        }
-
-        string DailyReport(string data)
-        {
-            bool z = data.StartsWith("0");
-            Print($"{(z ? "Z" : "X")} REPORT total {Money(dayTotal)}");
-            if (!z) return "";
-            ZReports++;
-            dayTotal = 0;
-            CloseDocument("END Z REPORT");
-            return ZReports.ToString(CultureInfo.InvariantCulture);
         }
 
         string CashInOut(string data)

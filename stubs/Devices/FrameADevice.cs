@@ -132,6 +132,22 @@ namespace Stubs.Devices
             return ++LastDocument;
         }
 
+        /// <summary>The day's sales total, which a Z report prints and clears.</summary>
+        protected decimal dayTotal;
+        public int ZReports { get; private set; }
+
+        /// <summary>An X report, or with data "0" a Z report that closes the day; returns the Z report number.</summary>
+        protected string DailyReport(string data)
+        {
+            bool z = data.StartsWith("0");
+            Print($"{(z ? "Z" : "X")} REPORT total {Money(dayTotal)}");
+            if (!z) return "";
+            ZReports++;
+            dayTotal = 0;
+            CloseDocument("END Z REPORT");
+            return ZReports.ToString(Invariant);
+        }
+
         protected void CancelReceipt()
         {
             Print("RECEIPT CANCELLED");

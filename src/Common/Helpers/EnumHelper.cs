@@ -17,7 +17,7 @@ namespace Common.Helpers
             .ToArray();
 
         /// <summary>Byte index and mask of the status byte that holds a whole-value code, or null.</summary>
-        static (int shift, ulong mask)? CodeByte => mixedFlag != null && mixedFlag.InvalidCommandNumber > 0
+        static readonly (int shift, ulong mask)? codeByte = mixedFlag != null && mixedFlag.InvalidCommandNumber > 0
             ? (mixedFlag.InvalidCommandNumber * 8, (ulong)(mixedFlag.Sb0sb1sb2 > 0 ? mixedFlag.Sb0sb1sb2 : 0xFF)) : null;
 
         /// <summary>The [Display] key of the member, else its identifier.</summary>
@@ -40,7 +40,7 @@ namespace Common.Helpers
         /// <summary>The members present in a packed status word.</summary>
         public static IEnumerable<T> Split(ulong state)
         {
-            var code = CodeByte;
+            var code = codeByte;
             foreach (var (member, value) in members)
             {
                 if (value == 0) continue;
@@ -66,7 +66,7 @@ namespace Common.Helpers
         public static string GetErrorMessage(long error)
         {
             if (error == 0) return null;
-            var code = CodeByte;
+            var code = codeByte;
             foreach (var (member, value) in members)
             {
                 ulong memberCode = code.HasValue ? (value >> code.Value.shift) & code.Value.mask : value;

@@ -73,7 +73,12 @@ namespace PrinterService.Helpers.SystemPrinters
             _PrintTypeDoc = SupportedDocumentsEnum.FiscalReceipt;
             _PrintData = printData as PrintData<ItemPrintData>;
             // A report fills the header and footer itself and its items the detail lines.
-            if ((objPrintData = printData as ReportPrintData<ItemPrintData>) is ReportPrintData<ItemPrintData> report) (_PrintData = new PrintData<ItemPrintData>()).Items.AddRange(report.Items);
+            if (printData is ReportPrintData<ItemPrintData> report)
+            {
+                objPrintData = report;
+                _PrintData = new PrintData<ItemPrintData>();
+                _PrintData.Items.AddRange(report.Items);
+            }
             _VATHelper = new VATHelper(_PrintData);
             _Templates = templates;
 
