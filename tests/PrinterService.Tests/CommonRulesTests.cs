@@ -43,10 +43,10 @@ namespace PrinterService.Tests
         }
 
         [Fact]
-        public void MemberWithoutDisplayKeyKeepsItsName()
+        public void MemberShowsItsNameOrTheTextOfItsDisplayKey()
         {
             Assert.Equal("PrintingMechanismError", EnumHelper<DaisyStateEnum>.GetName(DaisyStateEnum.PrintingMechanismError));
-            Assert.Equal("strSyntaxЕrror", EnumHelper<DaisyStateEnum>.GetName(DaisyStateEnum.SyntaxError));
+            Assert.Equal("Syntax error", EnumHelper<DaisyStateEnum>.GetName(DaisyStateEnum.SyntaxError));   // its key's text
         }
 
         [Fact]

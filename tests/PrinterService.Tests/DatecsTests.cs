@@ -219,8 +219,8 @@ namespace PrinterService.Tests
                 service.PrintFiscalReceipt(Receipt(PrinterServices.SupportedVATGroups[SupportedCountriesEnum.MLW][0]));
             Assert.Contains("SALE Coffee 3.00 A", device.Recorded);
 
-            using (var service = Service())   // no OnAccount payment on this family: refused by design
-                Assert.StartsWith(LocalizationService.GetValue("strNotSupported"),
+            using (var service = Service())   // no OnAccount payment on this family: refused by design, with the text of its key
+                Assert.Equal("Not supported Bank account!",
                     Assert.Throws<NotSupportedException>(() => service.PrintFiscalReceipt(Receipt(Bg, PaymentEnum.OnAccount))).Message);
         }
 

@@ -204,8 +204,8 @@ namespace PrinterService.Tests
             Assert.Contains("SALE Croissant 1 x 2.20 В", classic.Recorded);
             Assert.Contains("PAYMENT 7 5.20", classic.Recorded);
             Assert.Contains("PAYMENT 1 5.20", reworked.Recorded);
-            Assert.Throws<NotSupportedException>(() => Service("Tremol S21", new TremolDevice(), SupportedCountriesEnum.Bulgaria)
-                .PrintFiscalReceipt(Receipt(SupportedCountriesEnum.Bulgaria, PaymentEnum.WithDebitCard)));
+            Assert.Equal("Not supported Card!", Assert.Throws<NotSupportedException>(() => Service("Tremol M23", new TremolDevice(), SupportedCountriesEnum.Bulgaria)
+                .PrintFiscalReceipt(Receipt(SupportedCountriesEnum.Bulgaria, PaymentEnum.WithDebitCard))).Message);
         }
 
         [Fact]

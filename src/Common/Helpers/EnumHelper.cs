@@ -20,16 +20,16 @@ namespace Common.Helpers
         static readonly (int shift, ulong mask)? codeByte = mixedFlag != null && mixedFlag.InvalidCommandNumber > 0
             ? (mixedFlag.InvalidCommandNumber * 8, (ulong)(mixedFlag.Sb0sb1sb2 > 0 ? mixedFlag.Sb0sb1sb2 : 0xFF)) : null;
 
-        /// <summary>The [Display] key of the member, else its identifier.</summary>
+        /// <summary>The localized text of the member's [Display] key, else its identifier.</summary>
         public static string GetName(T value)
         {
             string name = Enum.GetName(typeof(T), value);
             if (name == null) return value.ToString();
             var display = typeof(T).GetField(name)?.GetCustomAttribute<DisplayAttribute>();
-            return display?.Name ?? name;
+            return LocalizationService.GetValue(display?.Name ?? name);
         }
 
-        /// <summary>The [Display] key of the member with this numeric value, else the number.</summary>
+        /// <summary>The localized text of the member with this numeric value, else the number.</summary>
         public static string GetName(long value)
         {
             foreach (var m in members)
@@ -59,7 +59,7 @@ namespace Common.Helpers
         /// <summary>The localized messages of the members present in a packed status word.</summary>
         public static IEnumerable<string> GetNames(ulong state)
         {
-            return Split(state).Select(m => LocalizationService.GetValue(GetName(m))).ToList();
+            return Split(state).Select(m => GetName(m)).ToList();
         }
 
         /// <summary>The localized message of an error code; null when there is no error.</summary>
@@ -70,7 +70,7 @@ namespace Common.Helpers
             foreach (var (member, value) in members)
             {
                 ulong memberCode = code.HasValue ? (value >> code.Value.shift) & code.Value.mask : value;
-                if (memberCode != 0 && memberCode == (ulong)error) return LocalizationService.GetValue(GetName(member));
+                if (memberCode != 0 && memberCode == (ulong)error) return GetName(member);
             }
             return $"{LocalizationService.GetValue("strCommandCanNotBeExecuted")} ({error})";
         }
