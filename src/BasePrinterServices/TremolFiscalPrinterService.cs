@@ -297,8 +297,7 @@ namespace PrinterService.BasePrinterServices
                     AddDeteailToFiscalReceipt(refundData.Items);
                     foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.Item2 == SemanticLineEnum.Footer && x.Item3 == PrintOrderEnum.PreFix))
                         WriteFiscalLine(item.Item1);
-                    // For Bulgaria, subtotal and payment are sent here and again after the switch,
-                    // so they go out twice.
+                    // For Bulgaria, subtotal and payment are sent here, before the footer postfix lines.
                     SubTotal(refundData.DiscountValueCalculated ?? 0);
                     FiscalPayment(refundData.TotalAmounts.ToArray());
                     foreach (var item in _printTemplate.BufferPrintableText.Where(x => x.Item2 == SemanticLineEnum.Footer && x.Item3 == PrintOrderEnum.PostFix))
@@ -311,8 +310,11 @@ namespace PrinterService.BasePrinterServices
                 default:
                     break;
             }
-            SubTotal(refundData.DiscountValueCalculated ?? 0);
-            FiscalPayment(refundData.TotalAmounts.ToArray());
+            if (supportedCountriesEnum != SupportedCountriesEnum.Bulgaria)
+            {
+                SubTotal(refundData.DiscountValueCalculated ?? 0);
+                FiscalPayment(refundData.TotalAmounts.ToArray());
+            }
             CloseFiscalDocument();
             return _fiscalResult;
         }

@@ -103,7 +103,7 @@ namespace Stubs.Devices
                     Recorded.Add("SUBTOTAL " + due.ToString("0.00", CultureInfo.InvariantCulture));
                     return Ack(seq);
                 case 0x35:
-                    if (!ReceiptOpen) return Ack(seq, "02");
+                    if (!ReceiptOpen || paid > 0 && paid >= due) return Ack(seq, "02");   // nothing left to pay
                     decimal pay = field[2] == "\"" ? Math.Max(due - paid, 0) : Dec(field[2]);
                     paid += pay;
                     Recorded.Add($"PAYMENT {field[0]} {pay.ToString("0.00", CultureInfo.InvariantCulture)}");

@@ -103,14 +103,19 @@ namespace PrinterService.Tests
         }
 
         [Fact]
-        public void G03ReceiptFillsItsTemplateAndSendsItems()
+        public void G03ReceiptIsPaidOnceAndSendsItemsAtTheirUnitPrice()
         {
             var device = new TremolDevice();
             var result = Service("Trenol G03 type B/C", device, SupportedCountriesEnum.Bulgaria).PrintFiscalReceipt(Receipt(SupportedCountriesEnum.Bulgaria));
 
             Assert.Contains("SALE Coffee 1 x 3.00 Б", device.Recorded);
             Assert.Contains("SALE Croissant 1 x 2.20 Б", device.Recorded);
+            Assert.Equal(new[] { "SUBTOTAL 5.20", "PAYMENT 0 5.20" }, device.Recorded.Where(l => l.StartsWith("SUBTOTAL") || l.StartsWith("PAYMENT")));
             Assert.Equal((42UL, "RECEIPT CLOSED 42"), (result.ReceiptNumber, device.Recorded.Last()));
+
+            var macedonian = new TremolDevice();
+            Service("Trenol G03 type B/C", macedonian, SupportedCountriesEnum.Macedonia).PrintFiscalReceipt(Receipt(SupportedCountriesEnum.Macedonia));
+            Assert.Contains("SALE Coffee 2 x 1.50 A", macedonian.Recorded);
         }
 
         [Fact]
@@ -126,7 +131,7 @@ namespace PrinterService.Tests
         }
 
         [Fact]
-        public void RefundNamesTheOriginalReceipt()
+        public void RefundNamesTheOriginalReceiptAndIsPaidBackOnce()
         {
             var device = new TremolDevice();
             var refund = Fill(new RefundData<ItemPrintData>(SupportedCountriesEnum.Bulgaria) { ReceiptNumber = "000000017", ReceiptDate = DateTime.Now.AddDays(-1), Reason = RefundReasonEnum.Return }, SupportedCountriesEnum.Bulgaria, twoItems: false);
@@ -134,7 +139,7 @@ namespace PrinterService.Tests
 
             Assert.Equal("REFUND OPEN of 17", device.Recorded.First());
             Assert.Contains("SALE Coffee 1 x 3.00 Б", device.Recorded);
-            Assert.Contains("PAYMENT 0 3.00", device.Recorded);
+            Assert.Equal(new[] { "SUBTOTAL 3.00", "PAYMENT 0 3.00" }, device.Recorded.Where(l => l.StartsWith("SUBTOTAL") || l.StartsWith("PAYMENT")));
             Assert.Equal((42UL, 3.00m), (result.ReceiptNumber, result.TotalReceipt));
         }
 

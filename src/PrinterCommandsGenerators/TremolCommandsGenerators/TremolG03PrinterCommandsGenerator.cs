@@ -91,7 +91,7 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
                     PrinterCommandsEnum.AddItemToFiscalDocument,
                     itemPrintData.ItemName.PadRight(36, ' ') + ";" +
                     itemPrintData.VAT.Name + ";" +
-                    $"{itemPrintData.Price.Value};" +
+                    $"{itemPrintData.SinglePrice.Value};" +
                     itemPrintData.MeasureUnit + ";" +
                     itemPrintData.hsCode.PadRight(10, ' ') + ";" +
                     strhsCode + ";" +

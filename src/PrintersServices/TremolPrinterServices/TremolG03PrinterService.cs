@@ -102,10 +102,12 @@ namespace PrinterService.PrintersServices.TremolPrinterServices
                     break;
             }
 
-            // This subtotal and payment run for every country, so the Bulgarian branch sends
-            // subtotal and payment a second time before the document is closed.
-            SubTotal(printData.DiscountValueCalculated ?? 0);            
-            FiscalPayment(printData.TotalAmounts.ToArray());
+            // The other countries are paid here; the Bulgarian branch has paid already.
+            if (supportedCountriesEnum != SupportedCountriesEnum.Bulgaria)
+            {
+                SubTotal(printData.DiscountValueCalculated ?? 0);
+                FiscalPayment(printData.TotalAmounts.ToArray());
+            }
             CloseFiscalDocument();
             // The "as" cast yields null when T is not ItemPrintData.
             PayMemoryHelper.AddItemsSale(printData as PrintData<ItemPrintData>);
