@@ -103,7 +103,7 @@ namespace PrinterService.BasePrinterServices
 
             FiscalResult result = new FiscalResult
             {
-                ReceiptNumber = Convert.ToUInt32(respond.mtn),
+                ReceiptNumber = Convert.ToUInt64(respond.mtn),
                 TotalReceipt = (decimal)respond.totalAmount,
                 DocumentDateTime = respond.DateTime
             };

@@ -415,11 +415,11 @@ namespace PrinterService.BasePrinterServices
         public override string GetPrinterFiscalMemoryNumber()
         {
             Connect();
-            // The response is split on commas and field index 4 is returned, so a reply with fewer
-            // than five fields throws IndexOutOfRangeException rather than returning an empty
+            // The response is split on commas and field index 5 is returned, so a reply with fewer
+            // than six fields throws IndexOutOfRangeException rather than returning an empty
             // number.
             LastCommandResult = QueryPrinter(commandGenerator.GetPrinterFiscalMemoryNumber().First(), 0);
-            return commandGenerator.Encoding.GetString(LastCommandResult.ResponseData, 0, LastCommandResult.ResponseData.Length).Split(',')[4];
+            return commandGenerator.Encoding.GetString(LastCommandResult.ResponseData, 0, LastCommandResult.ResponseData.Length).Split(',')[5];
         }
 
         #endregion

@@ -18,7 +18,7 @@ namespace Stubs.Devices
         public string Pin { get; set; } = "0000";
         public string SerialNumber { get; set; } = "DT000001";
         /// <summary>Nine digits in front of the invoice counter in every invoice number (mtn).</summary>
-        public string NumberPrefix { get; set; } = "000000001";
+        public string NumberPrefix { get; set; } = "123456789";
         /// <summary>Taken out, the device answers 1300 to the PIN and an error body to the other routes.</summary>
         public bool SecureElementInserted { get; set; } = true;
         public decimal VatRate { get; set; } = 16m;
@@ -76,9 +76,10 @@ namespace Stubs.Devices
 
         JsonObject Invoice(JsonObject request)
         {
-            bool credit = (int)request["transactionType"] == 1;
+            // invoice type 0 sale, 1 credit note, 2 debit note; transaction type 0 normal, 1 pro-forma
+            bool credit = (int)request["invoiceType"] == 1, proForma = (int)request["transactionType"] == 1;
             string mtn = NumberPrefix + (++counter).ToString("0000000");
-            Recorded.Add(credit ? $"CREDIT NOTE {mtn} for {request["relevantNumber"]}" : $"INVOICE {mtn}");
+            Recorded.Add((proForma ? "PRO-FORMA " : "") + (credit ? $"CREDIT NOTE {mtn} for {request["relevantNumber"]}" : $"INVOICE {mtn}"));
             decimal total = 0;
             foreach (var item in request["items"].AsArray())
             {
@@ -90,7 +91,7 @@ namespace Stubs.Devices
             foreach (var payment in request["payment"]?.AsArray() ?? new JsonArray())
                 Recorded.Add($"PAYMENT {(int)payment["paymentType"]} {Money((decimal)payment["amount"])}");
             Recorded.Add($"TOTAL {Money(total)}");
-            if (credit) { creditCount++; credits += total; } else sales += total;
+            if (credit && !proForma) { creditCount++; credits += total; } else if (!proForma) sales += total;
             return new JsonObject
             {
                 ["DateTime"] = Now, ["mtn"] = mtn, ["relevantNumber"] = (string)request["relevantNumber"] ?? mtn,

@@ -148,10 +148,10 @@ namespace PrinterService.Tests
 
         [Theory]
         [InlineData("Datecs DP-25X", "02000001")]
-        [InlineData("Порт DPG-55", "ZK000009")]
+        [InlineData("Порт DPG-55", "36000042")]
         public void SerialAndFiscalMemoryNumbersComeFromTheInfoReply(string model, string fiscalMemory)
         {
-            var service = Service(model, model.StartsWith("Порт") ? new PortDevice { Serial = "ZK000009" } : new DatecsXDevice());
+            var service = Service(model, model.StartsWith("Порт") ? new PortDevice { Serial = "ZK000009", FiscalMemory = "36000042" } : new DatecsXDevice());
             Assert.Equal(model.StartsWith("Порт") ? "ZK000009" : "DT000001", service.GetPrinterSerialNumber());
             Assert.Equal(fiscalMemory, service.GetPrinterFiscalMemoryNumber());
         }

@@ -47,9 +47,9 @@ namespace PrinterService.Tests
             var device = new DatecsMXDevice { Pin = "0001" };
             var result = Service(model, device).PrintFiscalReceipt(Receipt());
 
-            Assert.Equal(10000001UL, result.ReceiptNumber);
+            Assert.Equal(1234567890000001UL, result.ReceiptNumber);
             Assert.Equal(5.20m, result.TotalReceipt);
-            Assert.Equal(new[] { "INVOICE 0000000010000001", "SALE Coffee 2 x 1.50 A", "SALE Croissant 1 x 2.20 A", "PAYMENT 0 5.20", "TOTAL 5.20" }, device.Recorded);
+            Assert.Equal(new[] { "INVOICE 1234567890000001", "SALE Coffee 2 x 1.50 A", "SALE Croissant 1 x 2.20 A", "PAYMENT 0 5.20", "TOTAL 5.20" }, device.Recorded);
         }
 
         [Fact]
@@ -58,10 +58,9 @@ namespace PrinterService.Tests
             var device = new DatecsMXDevice { Pin = "0001" };
             var result = Service(MX, device).PrintRefund(Refund());
 
-            Assert.Equal(10000001U, result.ReceiptNumber);
+            Assert.Equal(1234567890000001UL, result.ReceiptNumber);
             Assert.Equal(1.50m, result.TotalReceipt);
-            Assert.Equal("CREDIT NOTE 0000000010000001 for 7", device.Recorded[0]);
-            Assert.Contains("REFUND Coffee 1 x 1.50 A", device.Recorded);
+            Assert.Equal(new[] { "CREDIT NOTE 1234567890000001 for 7", "REFUND Coffee 1 x 1.50 A", "PAYMENT 0 1.50", "TOTAL 1.50" }, device.Recorded);
         }
 
         [Fact]
@@ -104,7 +103,7 @@ namespace PrinterService.Tests
             Assert.Equal(1UL, result.ReceiptNumber);
             Assert.Equal(5.20m, result.TotalReceipt);
             Assert.Equal("DT123456", result.DeviceNumber);
-            Assert.Equal("COPY 0000000010000001 5.20", device.Recorded.Last());
+            Assert.Equal("COPY 1234567890000001 5.20", device.Recorded.Last());
         }
 
         [Fact]

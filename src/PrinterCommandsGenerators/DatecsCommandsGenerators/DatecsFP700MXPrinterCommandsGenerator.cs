@@ -90,11 +90,11 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
             {
                 cashier      = printData.UserName,
                 ExemptionNumber = printData.UnicOperationNumber.Substring(printData.UnicOperationNumber.Length - 7, 7),
-                invoiceType = (int)Datecs700MXJSONInvoiceType.Sale,
+                invoiceType = (int)Datecs700MXJSONInvoiceType.Refund,
                 items = itemsList,
                 payment = new List<Models.DatecsJSON.Datecs700MXJSONReq.Payment>() { new Models.DatecsJSON.Datecs700MXJSONReq.Payment { amount = printData.TotalAmount, paymentType = (int)Datecs700MXJSONInvoicePaymentType.Cash } },
                 relevantNumber = printData.OperationNumber.ToString(),
-                transactionType = 1,
+                transactionType = (int)Datecs700MXJSONInvoiceTransactionType.Normal,
             };
             // Passing null options gives the serializer's default settings, so property names go
             // out exactly as declared on the model.
