@@ -133,15 +133,15 @@ namespace PrinterService.BasePrinterServices
                 response = new List<Byte>(Read());
             }
 
-            // Up to two resends after NACK; the third NACK throws.
+            // Up to two resends after NACK; a NACK to the second resend throws.
             for (int i = 0; i < 3; i++)
             {
-                if (response[0] == StopSequence.NACK)
+                if (response[0] == StopSequence.NACK && i < 2)
                 {
                     WriteCommand(command);
                     response = new List<Byte>(Read());
                 }
-                else if (i == 2)
+                else if (response[0] == StopSequence.NACK)
                 {
                     throw new CommunicationException(CommunicationStatusEnum.Communication_Error);
                 }

@@ -84,9 +84,6 @@ namespace PrinterService.BasePrinterServices
                     if (i == 2)
                         throw new CommunicationException(CommunicationStatusEnum.COMMUNICATION_ERROR);
 
-                    // The command is written here and then written again at the top of the loop,
-                    // so each NAK retry sends it twice.
-                    WriteCommand(command);
                     continue;
                 }
 

@@ -97,12 +97,10 @@ namespace PrinterService.BasePrinterServices
             WriteCommand(command);
 
             var response = new List<byte>(Read());
-            // The loop resends at most twice after a 0x15 reply. If the first reply is not 0x15
-            // the loop breaks at i == 0. A first non-0x15 reply at i == 1 throws, even when it
-            // came from the resend.
+            // The loop resends once after a 0x15 reply; a 0x15 reply to the resend throws.
             for (int i = 0; i < 2; i++)
             {
-                if (response[0] == 0x15)
+                if (response[0] == 0x15 && i == 0)
                 {
                     WriteCommand(command);
 
@@ -110,7 +108,7 @@ namespace PrinterService.BasePrinterServices
                 }
                 else
                 {
-                    if (i == 1)
+                    if (response[0] == 0x15)
                     {
                         throw new CommunicationException(CommunicationStatusEnum.CommandCanNotBeExecuted);
                     }

@@ -106,11 +106,11 @@ namespace PrinterService.BasePrinterServices
             WriteCommand(command);
 
             var response = new List<byte>(Read());
-            // The loop resends at most three times after a 0x15 reply. A first non-0x15 reply at i
-            // == 2 throws, even if it came from a resend.
+            // The loop resends at most twice after a 0x15 reply; a 0x15 reply to the second resend
+            // throws.
             for (int i = 0; i < 3; i++)
             {
-                if (response[0] == 0x15)
+                if (response[0] == 0x15 && i < 2)
                 {
                     WriteCommand(command);
 
@@ -118,7 +118,7 @@ namespace PrinterService.BasePrinterServices
                 }
                 else
                 {
-                    if (i == 2)
+                    if (response[0] == 0x15)
                     {
                         throw new CommunicationException(CommunicationStatusEnum.CommandCanNotBeExecuted);
                     }

@@ -116,13 +116,11 @@ namespace PrinterService.BasePrinterServices
                     }
                 }
 
-                response.Add((byte)ReadByte());
+                response = new List<byte> { (byte)ReadByte() };
                 if (response[0] == NAK)
                 {
                     if (retryCounter == 2)
                         throw new CommunicationException(CommunicationStatusEnum.TimedOut);
-                    else
-                        WriteCommand(command);
                 }
                 else
                 {

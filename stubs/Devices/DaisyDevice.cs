@@ -24,8 +24,6 @@ namespace Stubs.Devices
         public string Firmware { get; set; } = "1.00 05-03-2021 14:30";
         /// <summary>Cash in the drawer (the day's float to start with).</summary>
         public decimal CashInDrawer { get; set; } = 50m;
-        /// <summary>How many of the next frames reach the device garbled (each is answered with NACK).</summary>
-        public int GarbledFrames { get; set; }
         /// <summary>The programmed PLUs: number -> name, tax group, price.</summary>
         public IReadOnlyDictionary<int, (string Name, char Group, decimal Price)> Plus => plus;
 
@@ -73,16 +71,6 @@ namespace Stubs.Devices
 
         /// <summary>INFO (5A): "name revision dd-MM-yyyy HH:mm,checksum,switches,country,serial,FM".</summary>
         protected virtual string Info() => $"{Model} {Firmware},ABCD,0,BG,{SerialNumber},{FiscalMemoryNumber}";
-
-        protected override IEnumerable<byte[]> Answer(byte[] frame)
-        {
-            if (GarbledFrames > 0 && frame.Length > 0 && frame[0] == 0x01)
-            {
-                GarbledFrames--;
-                return new[] { new byte[] { 0x15 } };
-            }
-            return base.Answer(frame);
-        }
 
         /// <summary>Runs a step that needs the document (or mode) <paramref name="open"/>; else S3 = 07, not allowed in this mode.</summary>
         string Needs(bool open, Func<string> step) => open ? step() : Fail(0x07);

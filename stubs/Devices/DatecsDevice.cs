@@ -31,7 +31,7 @@ namespace Stubs.Devices
             Commands[0x31] = Item;
             Commands[0x36] = data => { Print(data); return ""; };
             Commands[0x2C] = _ => { Print(""); return ""; };
-            Commands[0x33] = _ => { Print("SUBTOTAL " + Money(ReceiptTotal)); return Money(ReceiptTotal); };
+            Commands[0x33] = SubTotal;
             Commands[0x35] = Payment;
             Commands[0x38] = _ => CloseReceipt();
             Commands[0x3C] = _ => { CancelReceipt(); return ""; };
@@ -69,6 +69,15 @@ namespace Stubs.Devices
             var amount = data.Substring(tab + 2).TrimStart(',').Split(',');
             Sale(data.Substring(0, tab).Replace('\n', ' '), data[tab + 1], Number(amount[0]) * (amount.Length > 1 ? 1 + Number(amount[1]) / 100 : 1));
             return "";
+        }
+
+        // "10[;<discount amount, negated>]": a discount lowers the receipt's total
+        string SubTotal(string data)
+        {
+            int semicolon = data.IndexOf(';');
+            if (semicolon >= 0) ReceiptTotal += Number(data.Substring(semicolon + 1));
+            Print("SUBTOTAL " + Money(ReceiptTotal));
+            return Money(ReceiptTotal);
         }
 
         // "\t<code><amount>", "\t<code>" (pays the balance), "\t" (cash, the balance) or "<code><amount>"

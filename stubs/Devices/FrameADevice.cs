@@ -27,6 +27,8 @@ namespace Stubs.Devices
         public int LastDocument { get; set; } = 100;
         public bool FiscalReceiptOpen { get; set; }
         public bool NonFiscalOpen { get; set; }
+        /// <summary>How many of the next frames reach the device garbled (each is answered with NACK).</summary>
+        public int GarbledFrames { get; set; }
         /// <summary>Electronic journal: every line printed, with the document number and time.</summary>
         public List<(int Document, DateTime Time, string Text)> Journal { get; } = new List<(int, DateTime, string)>();
         /// <summary>Requests decoded, in order (command code and data), for checks that need the wire view.</summary>
@@ -59,6 +61,7 @@ namespace Stubs.Devices
         {
             int start = Array.IndexOf(frame, (byte)0x01), end = Array.LastIndexOf(frame, (byte)0x03);
             if (start < 0 || end < start + 9) yield break;
+            if (GarbledFrames > 0) { GarbledFrames--; yield return new byte[] { 0x15 }; yield break; }
             int n = frame[start + 1] - 0x24, post = start + 4 + n;
             if (n < 0 || post + 5 >= frame.Length || frame[post] != 0x05) { yield return new byte[] { 0x15 }; yield break; }
             if (!Checksum(frame, start + 1, post + 1).SequenceEqual(frame.Skip(post + 1).Take(4))) { yield return new byte[] { 0x15 }; yield break; }

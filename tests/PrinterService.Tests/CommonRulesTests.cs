@@ -7,6 +7,7 @@ using PrinterService.Helpers;
 using PrinterService.Helpers.SystemPrinters;
 using PrinterService.Enums;
 using PrinterService.Models;
+using Stubs.Devices;
 using System;
 using System.Linq;
 using System.Threading;
@@ -33,6 +34,21 @@ namespace PrinterService.Tests
             Assert.Equal(LocalizationService.GetValue("strOverflowOperation"), status.ErrorMessage);
             Assert.Contains(LocalizationService.GetValue("strFiscalReceiptIsOpened"), status.Messages);
             Assert.NotEqual("strFiscalReceiptIsOpened", LocalizationService.GetValue("strFiscalReceiptIsOpened"));
+        }
+
+        /// <summary>Each NACK is answered by one resend, as many as the family's loop allows.</summary>
+        [Theory]
+        [InlineData("Datecs FP-700", 2), InlineData("Eltrade A3", 1), InlineData("Incotex-181KLQ", 2), InlineData("Incotex 777", 1)]
+        [InlineData("ZIT B20", 2), InlineData("Electronica 12", 2)]
+        public void ACommandAnsweredAfterItsLastResendSucceedsAndTheNextReadsItsOwnReply(string model, int resends)
+        {
+            var device = (FrameADevice)StandIns.For(PrinterServices.SupportedPrinters.First(p => p.Name == model));
+            using var service = Caller.Service(model, device, null, (title, messages) => false);
+            device.Clock = new DateTime(2024, 3, 5, 14, 30, 0);
+            device.GarbledFrames = resends;
+
+            Assert.Equal(device.SerialNumber, service.GetPrinterSerialNumber());
+            Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 0), service.GetDateTime(), TimeSpan.FromMinutes(1));
         }
 
         [Fact]

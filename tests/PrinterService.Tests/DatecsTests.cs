@@ -50,6 +50,19 @@ namespace PrinterService.Tests
         }
 
         [Fact]
+        public void AReceiptLevelDiscountClosesTheReceiptAtTheDiscountedTotal()
+        {
+            using var service = Service();
+            var receipt = new ExtendedPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "1", UserName = "Operator 1", OperationNumber = 1, DiscountPercent = 10m };
+            receipt.Items.Add(new ItemPrintData { ItemName = "Cheese", Quantity = 1m, SinglePrice = 13.34m, VAT = Bg });
+            receipt.TotalAmounts.Add(new TotalPrintHelper(receipt.Total, PaymentEnum.Cash));
+
+            Assert.Equal(12.01m, service.PrintFiscalReceipt(receipt).TotalReceipt);
+            Assert.Equal(new[] { "SUBTOTAL 12.01", "PAYMENT P 12.01", "END FISCAL RECEIPT 12.01" },
+                device.Recorded.Where(l => l.StartsWith("SUB") || l.StartsWith("PAY") || l.StartsWith("END")));
+        }
+
+        [Fact]
         public void ReportPrintsTheCallersItemsOnANonFiscalReceipt()
         {
             using var service = Service();

@@ -54,12 +54,11 @@ namespace PrinterService.PrintersServices.IncotexPrinterServices
                     }
                 }
 
-                response.Add((Byte)ReadByte());
+                response = new List<Byte> { (Byte)ReadByte() };
 
                 if (response[0] == (Byte)ResponseByteEnum.NAK)
                 {
                     if (i == 1) throw new CommunicationException(CommunicationStatusEnum.Undefined);
-                    communicator.Write(command);
                 }
                 else break;
             }
