@@ -1128,7 +1128,7 @@ namespace PrinterService.BasePrinterServices
         /// <returns></returns>
         public override void PrintReport<T>(ReportPrintData<T> printData, SupportedDocumentsEnum supportedDocuments = SupportedDocumentsEnum.Default)
         {
-            if (supportedDocuments == SupportedDocumentsEnum.Default) supportedDocuments = SupportedDocumentsEnum.NonFiscalReceipt;
+            if (supportedDocuments == SupportedDocumentsEnum.Default) supportedDocuments = SupportedDocumentsEnum.Report;
             // The cast yields null unless T is ItemPrintData.
             _printTemplate = new PrintTemplateHelper(commandGenerator.VATGroups, printData as ReportPrintData<ItemPrintData>, _mandatoryProperty.TemplateСollection[supportedDocuments], commandGenerator.NonFiscalLineLenght);
 

@@ -77,7 +77,7 @@ namespace PrinterService.Helpers
             // existing groups.
             _ReportPrintModel.VATModels = vatHelper._VATModels;
             _ReportPrintModel.VerificationUrl = _printData.VerificationUrl;
-            _ReportPrintModel.TotalAmount += _printData.TotalAmount;
+            _ReportPrintModel.TotalAmount += _printData.Total;
         }
 
         /// <summary>

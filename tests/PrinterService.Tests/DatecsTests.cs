@@ -66,12 +66,15 @@ namespace PrinterService.Tests
         public void ReportPrintsTheCallersItemsOnANonFiscalReceipt()
         {
             using var service = Service();
-            var report = new ReportPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "1", ReportName = "Sales" };
+            var report = new ReportPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "1", ReportName = "Shelf count 12B" };
             report.Items.AddRange(Receipt(Bg).Items);
 
             service.PrintReport(report);
 
             Assert.Equal("NON-FISCAL RECEIPT", device.Recorded.First());
+            Assert.Contains(device.Recorded, line => line.Contains("Shelf count 12B"));
+            var propertyNames = typeof(ExtendedPrintData<ItemPrintData>).GetProperties().Select(p => p.Name).ToArray();
+            Assert.DoesNotContain(device.Recorded, line => propertyNames.Any(line.Contains));
             Assert.Contains(device.Recorded, line => line.StartsWith("Coffee") && line.EndsWith("3.00 Б"));
             Assert.Contains(device.Recorded, line => line.StartsWith("Croissant") && line.EndsWith("2.20 Б"));
             Assert.Equal("END NON-FISCAL", device.Recorded.Last());

@@ -59,16 +59,17 @@ namespace PrinterService.Tests
         }
 
         [Fact]
-        public void ZReportPrintsTheReceiptTotalsAndClearsThem()
+        public void ZReportPrintsTheSumOfTheSalesAndClearsThem()
         {
             using var service = Service();
             service.PrintDailyReport(true);
             service.PrintFiscalReceipt(Receipt());
+            service.PrintFiscalReceipt(Receipt(paid: 20.00m));   // 14.80 change
 
             string z = PrintedText(() => service.PrintDailyReport(true));
             string x = PrintedText(() => service.PrintDailyReport(false));
 
-            Assert.StartsWith("Z\nSALES 1.00\nTOTAL 5.20", z);
+            Assert.StartsWith("Z\nSALES 2.00\nTOTAL 10.40", z);
             Assert.StartsWith("X\nSALES 0.00\nTOTAL 0.00", x);
             Assert.True(File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".Telbebex", "PrinterService", "paydetails.config")));
         }
@@ -106,13 +107,13 @@ namespace PrinterService.Tests
                 : PrinterServices.GetPrinterServices(mandatory, EncodingEnum.Windows1251, null, (t, m) => true, (t, m) => { });
         }
 
-        static ExtendedPrintData<ItemPrintData> Receipt()
+        static ExtendedPrintData<ItemPrintData> Receipt(decimal? paid = null)
         {
             var vat = new VATModel("1", "A", 20m);
             var receipt = new ExtendedPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "1", OperationNumber = 1 };
             receipt.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 2m, SinglePrice = 1.50m, VAT = vat });
             receipt.Items.Add(new ItemPrintData { ItemName = "Croissant", Quantity = 1m, SinglePrice = 2.20m, VAT = vat });
-            receipt.TotalAmounts.Add(new TotalPrintHelper(receipt.Total, PaymentEnum.Cash));
+            receipt.TotalAmounts.Add(new TotalPrintHelper(paid ?? receipt.Total, PaymentEnum.Cash));
             return receipt;
         }
 
