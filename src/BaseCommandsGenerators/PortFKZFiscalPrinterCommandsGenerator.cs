@@ -46,8 +46,8 @@ namespace PrinterService.BaseCommandsGenerators
 
             // Field order is name, tax group, price with two decimals in invariant culture,
             // quantity, the isPercent flag, the absolute discount, 16, then an empty field. A null
-            // quantity gives an empty field. A quantity that is not null is written in the current
-            // culture. A zero discount leaves the discount field empty.
+            // quantity gives an empty field; a quantity is written in invariant culture too. A zero
+            // discount leaves the discount field empty.
             return new byte[1][]
                 {
                     GenerateCommand(
@@ -55,7 +55,7 @@ namespace PrinterService.BaseCommandsGenerators
                         $"{goodName}\t" +
                         $"{taxGroup}\t" +
                         $"{price.ToString("0.00", CultureInfo.InvariantCulture)}\t" +
-                        $"{qtty}\t" +
+                        $"{qtty?.ToString(CultureInfo.InvariantCulture)}\t" +
                         $"{isPercent}\t" +
                         $"{(discountPercent == 0 ? string.Empty : Math.Round(Math.Abs(discountPercent), 2).ToString("0.00", CultureInfo.InvariantCulture))}\t" +
                         $"{16}\t" +

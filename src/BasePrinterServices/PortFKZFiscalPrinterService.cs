@@ -339,12 +339,12 @@ namespace PrinterService.BasePrinterServices
                     // 1; only a positive amount is then paid out in full, so the Z report starts
                     // with an empty drawer.
                     queryResult = QueryPrinter(commandGenerator.MoneyTransfer(MoneyTransferEnum.CashOut, 0, "", "").First(), 0);
-                    if (Convert.ToDecimal(queryResult[1]) > 0)
+                    if (Convert.ToDecimal(queryResult[1], System.Globalization.CultureInfo.InvariantCulture) > 0)
                     {
                         QueryPrinter(
                             commandGenerator.MoneyTransfer(
                                 MoneyTransferEnum.CashOut,
-                                Convert.ToDecimal(queryResult[1]), "", "").First(), 0);
+                                Convert.ToDecimal(queryResult[1], System.Globalization.CultureInfo.InvariantCulture), "", "").First(), 0);
                     }
                 }
                 PrintDailyReport(true);

@@ -9,6 +9,7 @@ using PrinterService.Enums;
 using PrinterService.Models;
 using Stubs.Devices;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using Xunit;
@@ -49,6 +50,37 @@ namespace PrinterService.Tests
 
             Assert.Equal(device.SerialNumber, service.GetPrinterSerialNumber());
             Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 0), service.GetDateTime(), TimeSpan.FromMinutes(1));
+        }
+
+        [Fact]
+        public void UnderACommaCultureTheDevicesGetTheAmountsThatWereGiven()
+        {
+            static ExtendedPrintData<ItemPrintData> Sale(VATModel vat)
+            {
+                var sale = new ExtendedPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "1", UserName = "Operator 1", OperationNumber = 1 };
+                sale.Items.Add(new ItemPrintData { ItemName = "Coffee", Quantity = 3m, SinglePrice = 2.35m, VAT = vat });
+                sale.Items.Add(new ItemPrintData { ItemName = "Cheese", Quantity = 0.75m, SinglePrice = 14.80m, VAT = vat, MeasureUnit = "kg" });
+                sale.TotalAmounts.Add(new TotalPrintHelper(sale.Total, PaymentEnum.Cash));
+                return sale;
+            }
+            var hostCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("bg-BG");
+            try
+            {
+                var tremol = new TremolDevice();
+                Caller.Service("Tremol M23", tremol, SupportedCountriesEnum.Kazakhstan, (title, messages) => false).PrintFiscalReceipt(Sale(new VATModel("1", "A", 12m)));
+                var port = new PortDevice { ShiftStart = DateTime.Now.AddHours(-25), AutoPaidOutBeforeZ = "0", Cash = 30.25m };
+                Caller.Service("Порт DPG-25", port, null, (title, messages) => false).PrintFiscalReceipt(Sale(new VATModel("1", "", SupportedCountriesEnum.BG)));
+                var datecs = new DatecsDevice("FP-2000");
+                Caller.Service("Datecs FP-2000", datecs, SupportedCountriesEnum.ZWE, (title, messages) => false).PrintFiscalReceipt(Sale(PrinterServices.SupportedVATGroups[SupportedCountriesEnum.ZWE][0]));
+
+                Assert.Contains("SALE Coffee 3 x 2.35 A", tremol.Recorded);
+                Assert.Contains("SALE Cheese 0.75 x 14.80 A", tremol.Recorded);
+                Assert.Equal(new[] { "CASH OUT 30.25 #101", "Z REPORT #102" }, port.Recorded.Take(2));
+                Assert.Contains("SALE Cheese 0.75 x 14.80 VAT 1", port.Recorded);
+                Assert.Equal(new[] { "PAYMENT P 18.15" }, datecs.Recorded.Where(l => l.StartsWith("PAYMENT")));
+            }
+            finally { CultureInfo.CurrentCulture = hostCulture; }
         }
 
         [Fact]

@@ -107,9 +107,8 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
                 throw new ArgumentOutOfRangeException(nameof(amount));
             }
             // When the amount is 0 the payment letter is left out and "0.00" is sent alone.
-            // Otherwise the letter is put before the amount, e.g. Cash 12.5 gives "P12.50". The
-            // "0.00" format uses the current culture's decimal separator.
-            return new byte[][] { this.GenerateCommand(PrinterCommandsEnum.FiscalPayment, $"{(amount != 0 ? SupportedPaymentTypes[paymentMode].ToString() : string.Empty)}{amount.ToString("0.00")}") };
+            // Otherwise the letter is put before the amount, e.g. Cash 12.5 gives "P12.50".
+            return new byte[][] { this.GenerateCommand(PrinterCommandsEnum.FiscalPayment, $"{(amount != 0 ? SupportedPaymentTypes[paymentMode].ToString() : string.Empty)}{amount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)}") };
         }
 
 

@@ -5,6 +5,7 @@ using PrinterService.Helpers;
 using PrinterService.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
 {
@@ -68,7 +69,7 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
             string strhsCode = "".PadRight(20, ' ');
             // A zero or missing discount percent sends an empty field; otherwise the field is a
             // comma followed by the value, e.g. ",10".
-            string strDiscount = itemPrintData.DiscountPercent.GetValueOrDefault().ToString() == "0" ? "" : ("," + itemPrintData.DiscountPercent.GetValueOrDefault().ToString());
+            string strDiscount = itemPrintData.DiscountPercent.GetValueOrDefault().ToString() == "0" ? "" : ("," + itemPrintData.DiscountPercent.GetValueOrDefault().ToString(CultureInfo.InvariantCulture));
 
             // Measure unit is forced to exactly 3 characters: "kg" becomes "kg ", "pcs." becomes
             // "pcs". This mutates the caller's object.
@@ -91,12 +92,12 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
                     PrinterCommandsEnum.AddItemToFiscalDocument,
                     itemPrintData.ItemName.PadRight(36, ' ') + ";" +
                     itemPrintData.VAT.Name + ";" +
-                    $"{itemPrintData.SinglePrice.Value};" +
+                    $"{itemPrintData.SinglePrice.Value.ToString(CultureInfo.InvariantCulture)};" +
                     itemPrintData.MeasureUnit + ";" +
                     itemPrintData.hsCode.PadRight(10, ' ') + ";" +
                     strhsCode + ";" +
-                    $"{itemPrintData.VAT.Percent}"+
-                    $"*{itemPrintData.Quantity};"+
+                    $"{itemPrintData.VAT.Percent.ToString(CultureInfo.InvariantCulture)}"+
+                    $"*{itemPrintData.Quantity?.ToString(CultureInfo.InvariantCulture)};"+
                     $"{strDiscount}"
                     ),
             };

@@ -5,6 +5,7 @@ using PrinterService.Helpers;
 using PrinterService.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
 {
@@ -38,10 +39,10 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
             ItemPrintData itemPrintData = (ItemPrintData)Convert.ChangeType(value, typeof(Value));
             // The absolute discount is sent as ":" plus the value and is omitted when it is zero
             // or missing.
-            string strDiscount = itemPrintData.DiscountValueCalculated.GetValueOrDefault().ToString() == "0" ? "" : (":" + itemPrintData.DiscountValueCalculated.GetValueOrDefault().ToString());
+            string strDiscount = itemPrintData.DiscountValueCalculated.GetValueOrDefault().ToString() == "0" ? "" : (":" + itemPrintData.DiscountValueCalculated.GetValueOrDefault().ToString(CultureInfo.InvariantCulture));
 
             string strhsCode = "".PadRight(20, ' ');
-            string strDiscountPercent = itemPrintData.DiscountPercent.GetValueOrDefault().ToString() == "0" ? "" : ("," + itemPrintData.DiscountPercent.GetValueOrDefault().ToString());
+            string strDiscountPercent = itemPrintData.DiscountPercent.GetValueOrDefault().ToString() == "0" ? "" : ("," + itemPrintData.DiscountPercent.GetValueOrDefault().ToString(CultureInfo.InvariantCulture));
 
             // Measure unit is normalized to exactly 3 characters on the caller's object.
             itemPrintData.MeasureUnit = itemPrintData.MeasureUnit.Length > 3 ? itemPrintData.MeasureUnit.Substring(0, 3) : itemPrintData.MeasureUnit.PadRight(3, ' ');
@@ -61,11 +62,11 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
                     PrinterCommandsEnum.AddItemToFiscalDocument,
                     itemPrintData.ItemName.PadRight(36, ' ') + ";" +
                     itemPrintData.VAT.Name + ";" +
-                    $"{itemPrintData.SinglePrice.Value};" +
+                    $"{itemPrintData.SinglePrice.Value.ToString(CultureInfo.InvariantCulture)};" +
                     itemPrintData.MeasureUnit + ";" +
                     itemPrintData.hsCode.PadRight(10, ' ') + ";" +
                     strhsCode + ";" +
-                    $"*{itemPrintData.Quantity};" +
+                    $"*{itemPrintData.Quantity?.ToString(CultureInfo.InvariantCulture)};" +
                     $"{strDiscountPercent}" + 
                     $"{strDiscount}"
                     ),
