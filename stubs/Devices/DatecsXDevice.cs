@@ -38,9 +38,9 @@ namespace Stubs.Devices
 
         protected DateTime Now => DateTime.Now + ClockOffset;
         protected static string Amount(decimal value) => value.ToString("0.00", CultureInfo.InvariantCulture);
-        /// <summary>A number as the protocol writes it, with a decimal point; null when it is not one (e.g. "0,750").</summary>
-        protected static decimal? Number(string text) =>
-            decimal.TryParse(text, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out var value) ? value : null;
+        /// <summary>A number as the protocol writes it, with a decimal point; anything else (e.g. "0,750") throws FormatException.</summary>
+        protected static decimal Number(string text) =>
+            decimal.Parse(text, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture);
 
         protected override IEnumerable<byte[]> Answer(byte[] frame)
         {
@@ -50,7 +50,9 @@ namespace Stubs.Devices
             int command = (int)Nibbles(frame, 6);
             Commands.Add(command);
             string[] fields = Text.GetString(frame, 10, end - 10).Split('\t');
-            string data = Errors.TryGetValue(command, out int error) ? $"-{error}\t" : Execute(command, fields);
+            string data;
+            try { data = Errors.TryGetValue(command, out int error) ? $"-{error}\t" : Execute(command, fields); }
+            catch (FormatException) { data = "-111002\t"; }   // a malformed number: syntax error
 
             ulong status = 0x00001A0600000000UL | StatusFlags | (ReceiptOpen ? 0x80000UL : 0) | (NonFiscalOpen ? 0x200000UL : 0);
             var body = new List<byte>();
@@ -89,7 +91,7 @@ namespace Stubs.Devices
                 case 0x2B: return Open(true, $"REFUND RECEIPT of #{f[4]} {f[5]} reason {f[3]}");
                 case 0x31:
                     if (!ReceiptOpen) return "-104003\t";
-                    if (!(Number(f[2]) is decimal price && (f[3] == "" ? 1m : Number(f[3])) is decimal qty)) return "-111002\t";   // syntax error
+                    decimal price = Number(f[2]), qty = f[3] == "" ? 1m : Number(f[3]);
                     total += Math.Round(price * qty, 2);
                     Recorded.Add($"SALE {f[0]} {qty.ToString("0.###", CultureInfo.InvariantCulture)} x {Amount(price)} VAT {f[1]}");
                     return $"0\t{LastDocument + 1}\t";
@@ -99,7 +101,7 @@ namespace Stubs.Devices
                     return $"0\t{LastDocument + 1}\t{Amount(total)}\t";
                 case 0x35:
                     if (!ReceiptOpen) return "-104003\t";
-                    if (!(Number(f[1]) is decimal amount)) return "-111002\t";
+                    decimal amount = Number(f[1]);
                     paid += amount;
                     if (f[0] == "0") Cash += refund ? -amount : amount;
                     Recorded.Add($"PAYMENT {f[0]} {Amount(amount)}");
@@ -140,7 +142,7 @@ namespace Stubs.Devices
                     Recorded.Add($"{f[0]} REPORT #{LastDocument}");
                     return $"0\t{LastDocument}\t";
                 case 0x46:
-                    if (!(Number(f[1]) is decimal sum)) return "-111002\t";
+                    decimal sum = Number(f[1]);
                     if (sum != 0)
                     {
                         Cash += f[0] == "0" ? sum : -sum;
