@@ -97,10 +97,11 @@ namespace PrinterService.BasePrinterServices
             WriteCommand(command);
 
             var response = new List<byte>(Read());
-            // The loop resends once after a 0x15 reply; a 0x15 reply to the resend throws.
-            for (int i = 0; i < 2; i++)
+            // The loop resends at most twice, once per 0x15 reply; a 0x15 reply to the second resend
+            // throws.
+            for (int i = 0; i < 3; i++)
             {
-                if (response[0] == 0x15 && i == 0)
+                if (response[0] == 0x15 && i < 2)
                 {
                     WriteCommand(command);
 

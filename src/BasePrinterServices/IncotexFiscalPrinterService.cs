@@ -106,11 +106,11 @@ namespace PrinterService.BasePrinterServices
             WriteCommand(command);
 
             var response = new List<byte>(Read());
-            // The loop resends at most twice after a 0x15 reply; a 0x15 reply to the second resend
-            // throws.
-            for (int i = 0; i < 3; i++)
+            // The loop resends at most three times, once per 0x15 reply; a 0x15 reply to the third
+            // resend throws.
+            for (int i = 0; i < 4; i++)
             {
-                if (response[0] == 0x15 && i < 2)
+                if (response[0] == 0x15 && i < 3)
                 {
                     WriteCommand(command);
 

@@ -39,7 +39,7 @@ namespace PrinterService.Tests
 
         /// <summary>Each NACK is answered by one resend, as many as the family's loop allows.</summary>
         [Theory]
-        [InlineData("Datecs FP-700", 2), InlineData("Eltrade A3", 1), InlineData("Incotex-181KLQ", 2), InlineData("Incotex 777", 1)]
+        [InlineData("Datecs FP-700", 2), InlineData("Eltrade A3", 2), InlineData("Incotex-181KLQ", 3), InlineData("Incotex 777", 1)]
         [InlineData("ZIT B20", 2), InlineData("Electronica 12", 2)]
         public void ACommandAnsweredAfterItsLastResendSucceedsAndTheNextReadsItsOwnReply(string model, int resends)
         {
