@@ -181,15 +181,14 @@ namespace PrinterService.BaseCommandsGenerators
                         };
         }
         /// <summary>
-        /// The format string has four placeholders but only two arguments, so string.Format throws
-        /// FormatException here.
+        /// Payload is "clerk,password,1".
         /// </summary>
         public override byte[][] OpenFiscalDocument(string clerkNumber, string password)
         {
             return new byte[][] 
                         { 
                             this.GenerateCommand(PrinterCommandsEnum.OpenFiscalDocument,
-                            string.Format("{0},{1},{2},1",
+                            string.Format("{0},{1},1",
                                 clerkNumber, password)) 
                         };
         }
