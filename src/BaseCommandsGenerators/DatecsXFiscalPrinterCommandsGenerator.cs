@@ -267,8 +267,8 @@ namespace PrinterService.BaseCommandsGenerators
 
       // The discount type is 0 for none, 1 for a negative percent and 2 for a positive one; the
       // printer gets the absolute value rounded to 2 places. For example, -10.456 sends
-      // "1\t10.46". A null qtty is sent as "0.000".
-      return new[] { GenerateCommand(PrinterCommandsEnum.AddItemToFiscalDocument, $"{goodName}\t{taxGroup}\t{price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)}\t{qtty.GetValueOrDefault().ToString("0.000", System.Globalization.CultureInfo.InvariantCulture)}\t{(discountPercent == decimal.Zero ? 0 : (discountPercent < decimal.Zero ? 1 : 2))}\t{(discountPercent == decimal.Zero ? string.Empty : Math.Round(Math.Abs(discountPercent), 2).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))}\t{0}\t") };
+      // "1\t10.46". A null qtty is sent as "1.000".
+      return new[] { GenerateCommand(PrinterCommandsEnum.AddItemToFiscalDocument, $"{goodName}\t{taxGroup}\t{price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)}\t{qtty.GetValueOrDefault(1m).ToString("0.000", System.Globalization.CultureInfo.InvariantCulture)}\t{(discountPercent == decimal.Zero ? 0 : (discountPercent < decimal.Zero ? 1 : 2))}\t{(discountPercent == decimal.Zero ? string.Empty : Math.Round(Math.Abs(discountPercent), 2).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))}\t{0}\t") };
     }
 
     /// <summary>
