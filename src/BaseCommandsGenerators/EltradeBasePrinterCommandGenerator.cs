@@ -252,6 +252,8 @@ namespace PrinterService.BaseCommandsGenerators
                 address = address.Substring(ClientInfoDataLength - (p * 7));
                 p--;
             }
+            if (p >= 0)
+                addLines[(1 - p)] = address;
 
             // Fields are separated by tabs, and numberType is sent as its numeric enum value.
             return new byte[][] { GenerateCommand(PrinterCommandsEnum.PrintClientInformation, $"{number}\t{(byte)numberType}\t{sellerName}\t{receiverName}\t{clientName}\t{taxNumber}\t{string.Join("\n", addLines)}") };
