@@ -102,7 +102,7 @@ namespace PrinterService.BaseCommandsGenerators
         }
         public override byte[][] OpenFiscalDocument(string clerkNumber, string password)
         {
-            return new byte[][] { GenerateCommand(PrinterCommandsEnum.OpenFiscalDocument, string.Format("{0};{1};0;0;4${2}", clerkNumber.TrimStart('0'), password)) };
+            return new byte[][] { GenerateCommand(PrinterCommandsEnum.OpenFiscalDocument, string.Format("{0};{1};0;0;4", clerkNumber.TrimStart('0'), password)) };
         }
         public override byte[][] PrintSubTotal(decimal discount)
         {
