@@ -164,9 +164,9 @@ namespace PrinterService.BasePrinterServices
 		private void SaveToDeclaration<T> (PrintData<T> printData, SupportedDocumentsEnum supportedDocuments) where T : ItemPrintData
 		{
 			var value = printData.GetType();
-			// Throws InvalidCastException unless the argument's runtime type is an
+			// Stays null unless the argument's runtime type is an
 			// ExtendedPrintData<ItemPrintData>.
-			lastExtendedPrintData = (ExtendedPrintData<ItemPrintData>)Convert.ChangeType(printData, value);
+			lastExtendedPrintData = Convert.ChangeType(printData, value) as ExtendedPrintData<ItemPrintData>;
 			lastTemplate = supportedDocuments;
 		}
 
