@@ -299,7 +299,7 @@ namespace PrinterService.BasePrinterServices
             if (GetPrinterStatus(PrinterCommandsEnum.WriteFiscalLine))
             {
                 // Print text or move paper
-                QueryPrinter(string.IsNullOrWhiteSpace(text)
+                LastCommandResult = QueryPrinter(string.IsNullOrWhiteSpace(text)
                     ? commandGenerator.MovePaper()[0]
                     : commandGenerator.WriteFiscalLine(text)[0]);
             }
