@@ -182,7 +182,7 @@ namespace PrinterService.BasePrinterServices
         /// <summary>
         /// Formats a decimal or nullable decimal with two decimal places; any other type gives an
         /// empty string. A null nullable gives an empty string too, because the empty result of
-        /// ToString converts to null.
+        /// ToString is taken as null.
         /// </summary>
         protected string numStrFormat<dec>(dec value)
         {
@@ -194,7 +194,7 @@ namespace PrinterService.BasePrinterServices
                 // Goes through the string form because Convert.ChangeType cannot target a Nullable
                 // type directly; the current culture is used both for ToString and for parsing
                 // back.
-                decimal? valuedec = (decimal?)Convert.ChangeType(value.ToString(), realType);
+                decimal? valuedec = string.IsNullOrEmpty(value.ToString()) ? null : (decimal?)Convert.ChangeType(value.ToString(), realType);
                 return $"{valuedec:0.00}";
             }
             else if (typeof(dec) == typeof(decimal))
@@ -215,8 +215,8 @@ namespace PrinterService.BasePrinterServices
             List<string> bPrinterLines1 = new List<string>();
             if (!item.IsCommentlessItem)
             {
-                // The prefix comment lines gathered here are never part of the result; only
-                // bPrinterLines1 is appended below.
+                // The prefix comment lines gathered here come before the item lines in the
+                // result; bPrinterLines1 is appended below.
                 foreach (var comment in Helpers.PrintHelper<T>.FormatComments(item, NonFiscalLineLenght, template.Bodies.Where(t => t.Order == PrintOrderEnum.PreFix)))
                 {
                     bPrinterLines.Add(comment);
@@ -233,14 +233,14 @@ namespace PrinterService.BasePrinterServices
             {
 
                 string NewStrItem = item.ItemName.PadRight(18, ' ') + price1.PadRight(22 - price.Length, ' ') + price;
-                List<string> NewItem = new List<string>();
+                List<string> NewItem = new List<string>(bPrinterLines);
                 NewItem.Add(NewStrItem);
              bPrinterLines1.ForEach(fe => NewItem.Add(fe));
                 return NewItem;
             }
             else
             {
-                List<string> NewItem = new List<string>();
+                List<string> NewItem = new List<string>(bPrinterLines);
                 NewItem.Add(item.ItemName);
                 string FormatedItem = "".PadRight(18, ' ') + price1.PadRight(22 - price.Length, ' ') + price;
 
