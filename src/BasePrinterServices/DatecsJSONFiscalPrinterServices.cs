@@ -115,9 +115,15 @@ namespace PrinterService.BasePrinterServices
             InitializeProperti(printData);
             communicator.Write(Headers(), RequestMethodEnum.Post, GetRoutEnumCommand(Datecs700MXJSONCommandsEnum.Invoices), commandGenerator.GenericPrinterCommand(Datecs700MXJSONCommandsEnum.Invoices, printData)[0], new List<string> { "RequestId:100" });
             byte[] responce = communicator.Read();
-            // Unlike refunds, a reply that can't be parsed is not checked here, so a null result
-            // fails on the property reads below.
+            // As with refunds, a reply that can't be parsed is read as an error body and thrown
+            // with its message.
             var respond = QueryJSON700MXResult.DeserializeInvoiceResponce(responce);
+            if (respond == null)
+            {
+                var message = QueryJSON700MXResult.DeserializErrorResponce(responce);
+                throw new Exception(message);
+            }
+
             FiscalResult result = new FiscalResult
             {
                 ReceiptNumber = Convert.ToUInt64(respond.mtn),
