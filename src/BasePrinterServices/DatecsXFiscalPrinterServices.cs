@@ -195,7 +195,10 @@ namespace PrinterService.BasePrinterServices
             int dataLength = 0;
             while (true)
             {
-                byte c = (byte)ReadByte();
+                int b = ReadByte();
+                if (b == -1)
+                    throw new CommunicationException(CommunicationStatusEnum.RECEIVE_ERROR);
+                byte c = (byte)b;
 
                 if (c == (byte)SpecialCharactersEnum.EOT)//4
                 {
@@ -211,7 +214,10 @@ namespace PrinterService.BasePrinterServices
             // read as the status word below.
             while (true)
             {
-                byte c = (byte)ReadByte();
+                int b = ReadByte();
+                if (b == -1)
+                    throw new CommunicationException(CommunicationStatusEnum.RECEIVE_ERROR);
+                byte c = (byte)b;
 
                 if (c == (byte)SpecialCharactersEnum.ENQ)//5
                 {
