@@ -485,22 +485,23 @@ namespace PrinterService.BasePrinterServices
                     {
                         throw new UserInterventionRequiredException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
                     }
-                    // After the operator confirms, a Z report is printed and the client
-                    // information command is sent again with the same receipt model.
+                    // After the operator confirms, a Z report is printed and the document
+                    // is opened again with the same receipt model.
                     PrintDailyReport(true);
-                    QueryPrinter(commandGenerator.GenericPrinterCommand(PrinterCommandsEnum.PrintClientInformation, openReciptModel).First(), 0);
+                    LastCommandResult = QueryPrinter(commandGenerator.GenericPrinterCommand(PrinterCommandsEnum.OpenFiscalDocument, openReciptModel).First(), 0);
+                    LastStatus = LastCommandResult.Status;
                 }
                 if (!LastStatus.CanExecuteCommand(PrinterCommandsEnum.OpenFiscalDocument, out lastStopMessages))
                 {
                     throw new CommandCanNotBeExcutedException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
                 }
                 // A required daily report is printed, then the open command is sent again; its
-                // result is not stored, so the error check below still sees the first attempt's
-                // status.
+                // result is stored, so the error check below sees the retry's status.
                 if (LastStatus.DailyReportNeeded)
                 {
                     PrintDailyReport(true);
-                    QueryPrinter(commandGenerator.GenericPrinterCommand(PrinterCommandsEnum.OpenFiscalDocument, openReciptModel).First(), 0);
+                    LastCommandResult = QueryPrinter(commandGenerator.GenericPrinterCommand(PrinterCommandsEnum.OpenFiscalDocument, openReciptModel).First(), 0);
+                    LastStatus = LastCommandResult.Status;
                 }
             }
 
