@@ -117,11 +117,9 @@ namespace PrinterService.Enums
 		/// </summary>
 		[Display("strKLENChengedError)")]                          KLENChengedError = 0x7C000000,
 		/// <summary>
-		/// This value is 0x7D in the low byte rather than 0x7D000000, so it sits inside SB0 and
-		/// overlaps the bits of SyntaxError, ClockNotSet, ConnectedClientDisplay,
-		/// PrintingMechanismError and SB0SB1SB2.
+		/// This value is code 0x7D in SB3, like the other SB3 codes.
 		/// </summary>
-		[Display("strNoKLEN")]                                     NoKLEN = 0x0000007D,
+		[Display("strNoKLEN")]                                     NoKLEN = 0x7D000000,
 		[Display("strKLENIsFullORKLENIsAlmostFull")]               KLENIsFullORKLENIsAlmostFull = 0x7E000000,
 		
 		
