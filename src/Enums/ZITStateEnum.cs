@@ -172,11 +172,10 @@ namespace PrinterService.Enums
         [Display("strKLENChengedError)")]
         KLENChengedError = 2080374784,
         /// <summary>
-        /// NoKLEN is 125, which is far below the neighbouring values. It shares bits with low flags
-        /// such as ClockNotSet (4) and ConnectedClientDisplay (8).
+        /// NoKLEN is code 125 shifted by 24 bits, in line with the neighbouring values.
         /// </summary>
         [Display("strNoKLEN")]
-        NoKLEN = 125,
+        NoKLEN = 2097152000,
         [Display("strKLENIsFullORKLENIsAlmostFull")]
         KLENIsFullORKLENIsAlmostFull = 2113929216,
         /// <summary>
