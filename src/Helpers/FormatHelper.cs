@@ -11,10 +11,10 @@ namespace PrinterService.Helpers
         private const string formatPattern = @"^((([#0]|[#0],[#0]).[#0]+)|([A-Z](0|[1-9]\d*)?))$";
         private const string testFormat = @"\{\d(:((([#0]|[#0],[#0]).[#0]+)|([A-Z](0|\d*)?)))?\}";
         /// <summary>
-        /// Captures the single digit before a colon, which is the index of a placeholder that has a
-        /// format.
+        /// Captures the single digit after the opening brace, which is the index of a placeholder,
+        /// with or without a format.
         /// </summary>
-        private const string stripDigitFormat = @"\d?:";
+        private const string stripDigitFormat = @"(?<=\{)\d";
 
         public const string WrongFormatMessage = "WRONG FORMAT {0}";
 
