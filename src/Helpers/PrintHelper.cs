@@ -60,7 +60,7 @@ namespace PrinterService.Helpers
                 case AlignmentEnum.Left:
                   if (!string.IsNullOrEmpty(joinString))
                   {
-                    list.Add(joinString.PadLeft(lineLenght - joinString.Length));
+                    list.Add(joinString.PadLeft(lineLenght));
                     joinString = string.Empty;
                   }
 
@@ -85,7 +85,7 @@ namespace PrinterService.Helpers
                 case AlignmentEnum.Right:
                   if (!string.IsNullOrEmpty(joinString))
                   {
-                    list.Add(joinString.PadLeft(lineLenght - joinString.Length));
+                    list.Add(joinString.PadLeft(lineLenght));
                     joinString = string.Empty;
                   }
 
@@ -132,7 +132,7 @@ namespace PrinterService.Helpers
                       // Pads the centred text so its middle lands on halfLine; the right part then
                       // fills the rest of the line.
                       getNext = getNext.PadLeft(halfLine + getNext.Length / 2);
-                      list.Add(getNext + " " + item.Item1.PadLeft(lineLenght - getNext.Length));
+                      list.Add(getNext + " " + item.Item1.PadLeft(lineLenght - getNext.Length - 1));
                       getNext = string.Empty;
                       lastAlignment = AlignmentEnum.Left;
                     }
@@ -163,7 +163,7 @@ namespace PrinterService.Helpers
                 case AlignmentEnum.Center:
                   if (!string.IsNullOrEmpty(joinString))
                   {
-                    list.Add(joinString.PadLeft(lineLenght - joinString.Length));
+                    list.Add(joinString.PadLeft(lineLenght));
                     joinString = string.Empty;
                   }
 
@@ -240,9 +240,10 @@ namespace PrinterService.Helpers
                         }
                         else
                         {
-                          // joinString is not reset here, so the item that did not fit is lost and
-                          // the current joined text may be written again later.
+                          // The current joined text goes on its own line and the item that did not
+                          // fit starts the next joined text.
                           list.Add(joinString.PadLeft(lineLenght));
+                          joinString = item.Item1;
                         }
                       }
                       else if (getNext.Length + joinString.Length + item.Item1.Length <= lineLenght)
@@ -275,7 +276,7 @@ namespace PrinterService.Helpers
                 case AlignmentEnum.Iteration:
                   if (!string.IsNullOrEmpty(joinString))
                   {
-                    list.Add(joinString.PadLeft(lineLenght - joinString.Length));
+                    list.Add(joinString.PadLeft(lineLenght));
                     joinString = string.Empty;
                   }
 
@@ -286,13 +287,13 @@ namespace PrinterService.Helpers
 
                   getNext = item.Item1;
                   // Repeats the pattern until it covers the line, then cuts it to width; "-=" with
-                  // width 5 gives "-=-=-". An empty pattern would never grow.
-                  while (getNext.Length < lineLenght)
+                  // width 5 gives "-=-=-". An empty pattern gives a blank line.
+                  while (getNext.Length < lineLenght && !string.IsNullOrEmpty(item.Item1))
                   {
                     getNext += item.Item1;
                   }
 
-                  list.Add(getNext.Substring(0, lineLenght));
+                  list.Add(getNext.PadRight(lineLenght).Substring(0, lineLenght));
                   getNext = string.Empty;
                   lastAlignment = AlignmentEnum.Left;
                   break;
@@ -546,7 +547,7 @@ namespace PrinterService.Helpers
       {
         if ((DateTime) val == new DateTime() && item.IgnoreRowOnDefaultValue) throw new NotSetException();
         collection.Add(
-          new Tuple<string, AlignmentEnum>(((DateTime) (val as DateTime?)).ToString(format), item.Alignment));
+          new Tuple<string, AlignmentEnum>(string.Format(format, (DateTime) val), item.Alignment));
         return collection;
       }
 
@@ -593,6 +594,14 @@ namespace PrinterService.Helpers
           {
             GetRows(item, o, false, collection);
           }
+        }
+        else
+        {
+          collection.Add(new Tuple<string, AlignmentEnum>(
+            FormatHelper.TestFormat(format, 1)
+              ? string.Format(CultureInfo.InvariantCulture, format, val)
+              : $"WRONG FORMAT {item.Name}", item.Alignment));
+          return collection;
         }
       }
 
