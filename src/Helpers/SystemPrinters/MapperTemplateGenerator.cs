@@ -97,9 +97,9 @@ namespace PrinterService.Helpers.SystemPrinters
                 int startIndex = RowLineText.IndexOf('<');
                 int endIndex = RowLineText.IndexOf('>');
 
-                // A '<' with no '>' after it leaves endIndex at -1, so the tag becomes an empty
-                // string that is never removed and this loop never ends.
-                if (startIndex == 0)
+                // A '<' with no '>' after it leaves endIndex at -1, so the rest of the line is kept
+                // as literal text by the branch below.
+                if (startIndex == 0 && endIndex > 0)
                 {
                     var macrosText = RowLineText.Substring(0, endIndex + 1);
                     switch (macrosText)
@@ -163,7 +163,7 @@ namespace PrinterService.Helpers.SystemPrinters
                 }
                 else
                 {
-                    if (RowLineText.Contains('<'))
+                    if (startIndex > 0)
                     {
                         var text = RowLineText.Substring(0, startIndex);
                         AddMacrosRow(AllMacrosEnum.none, InObjectEnum.none, MacrosStateEnum.Text, text);
@@ -252,10 +252,11 @@ namespace PrinterService.Helpers.SystemPrinters
             // error.
             if (line.Contains("Line"))
             {
-                // The name is everything before the last "Line", so "HeaderLine8=..." gives
-                // "Header"; a prefix that is not a SemanticLineEnum name makes Enum.Parse throw,
-                // which stops the whole template load.
-                var semanticName = line.Substring(0, line.LastIndexOf("Line"));
+                // The name is everything before the last "Line" ahead of '=', so "HeaderLine8=..."
+                // gives "Header"; a prefix that is not a SemanticLineEnum name makes Enum.Parse
+                // throw, which stops the whole template load.
+                var nameEnd = line.IndexOf('=') < 0 ? line.Length : line.IndexOf('=');
+                var semanticName = line.Substring(0, line.Substring(0, nameEnd).LastIndexOf("Line"));
                 var semantic = (SemanticLineEnum) Enum.Parse(typeof(SemanticLineEnum), semanticName);
                 var semanticLine = new TemplateLineSemanticModel()
                 {
