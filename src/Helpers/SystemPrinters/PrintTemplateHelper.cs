@@ -120,8 +120,8 @@ namespace PrinterService.Helpers.SystemPrinters
             for (int i = 0; i < BufferPrintableText.Count; i++)
             {
                 // LineFont and LineCommand hold changes only, keyed by buffer index. Once set, a
-                // font or command stays in effect for every following line until another entry
-                // replaces it.
+                // font stays in effect for every following line until another entry replaces it;
+                // a QR command applies to one line only.
                 if (LineFont.ContainsKey(i)) final_font = LineFont[i];
                 if (LineCommand.ContainsKey(i)) nextLineCommand = LineCommand[i];
 
@@ -138,14 +138,15 @@ namespace PrinterService.Helpers.SystemPrinters
                     case CommandLineEnum.Qrcode:
                         // A QR code is drawn at a fixed x of 90, ten units below the previous
                         // line, then the line cursor moves 100 down to leave room for the image.
-                        // Once a QR command is set, every later line is drawn as a QR code because
-                        // the command never resets to Text.
+                        // The command then resets to Text for the following lines.
                         Point pa = new Point(90, Convert.ToInt32(line = line + 10));
-                        // The QR payload always comes from the fiscal receipt data, so this path
-                        // needs _PrintData set; the report and transaction constructors leave it
-                        // null.
-                        e1.Graphics.DrawImage(TemplateAssistent.QRimg(_PrintData.VerificationUrl.Replace("//", "/")), pa);
+                        // The QR payload always comes from the fiscal receipt data, so the image
+                        // is drawn only when _PrintData is set; the report and transaction
+                        // constructors leave it null.
+                        if (_PrintData != null)
+                            e1.Graphics.DrawImage(TemplateAssistent.QRimg(_PrintData.VerificationUrl.Replace("//", "/")), pa);
                         line += 100;
+                        nextLineCommand = CommandLineEnum.Text;
                         break;
                     default: break;
                 }              
@@ -513,6 +514,7 @@ namespace PrinterService.Helpers.SystemPrinters
 
             foreach (MacrosModel unit in Rows)
             {
+                value = string.Empty;
                 switch (unit.MacrosState)
                 {
                     case MacrosStateEnum.Method:
