@@ -683,8 +683,7 @@ namespace PrinterService.Helpers.SystemPrinters
                     // sign, e.g. 20 gives "20.00%".
                     return FormatValue(obj, nameInObject, PriceFormater) + "%";
                 case "ToUpper":
-                    // If the property is missing, FormatValue returns the property path itself,
-                    // which here would be upper-cased as well.
+                    // If the property is missing or null, FormatValue returns an empty string.
                     return FormatValue(obj, nameInObject, format).ToUpper();
                 default:
                     return FormatValue(obj, nameInObject, format) ?? "";
@@ -773,15 +772,15 @@ namespace PrinterService.Helpers.SystemPrinters
             } 
             else
             {
-                // When the property cannot be resolved or holds an unhandled type, the property
-                // path itself is returned as text. "Price" is the only path that instead falls
-                // back to "0.00".
+                // When the property holds an unhandled type, the property path itself is returned
+                // as text. "Price" is the only path that instead falls back to "0.00".
                 if(name == "Price")
                 {
                     return "0.00";
                 }
-                // A null value from any path other than "Price" also lands here, so the printed
-                // text becomes the property path, not an empty string.
+                // A null or unresolved value from any path other than "Price" gives an empty
+                // string, so lines for such macros can be left out.
+                if (value == null) return "";
                 return name;
 
             }
