@@ -138,8 +138,9 @@ namespace PrinterService.Helpers
     public VATTaxBaseHelper(VATModel vat, decimal sum)
       : base(vat.Code, vat.Name, vat.Percent)
     {
-      // Sum is passed through unchanged, with no tax taken out.
-      Sum = sum;
+      // Sum is taken as gross and the tax is taken out of it.
+      decimal vatsum = sum / (1.0m + vat.FractionalPercent) * vat.FractionalPercent;
+      Sum = Math.Round(sum - vatsum, 2);
     }
 
     public decimal Sum { get; private set; }
