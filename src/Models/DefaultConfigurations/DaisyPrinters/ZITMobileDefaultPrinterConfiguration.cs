@@ -20,7 +20,7 @@ namespace PrinterService.Models.DefaultConfigurations.DaisyPrinters
         /// <summary>
         /// Cached after the first read, like the communication map below.
         /// </summary>
-        public override ICollection<SupportedCountriesEnum> SupportedCountryEnums => supportedcountryEnums ?? (supportedcountryEnums = new List<SupportedCountriesEnum>() { SupportedCountriesEnum.Bula });
+        public override ICollection<SupportedCountriesEnum> SupportedCountryEnums => supportedcountryEnums ?? (supportedcountryEnums = new List<SupportedCountriesEnum>() { SupportedCountriesEnum.BG });
         /// <summary>
         /// Mobile models add Bluetooth next to 9600-baud serial. Dictionary keys must be unique, so
         /// a second entry for the same enum would throw when the property is first read.
