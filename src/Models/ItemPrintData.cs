@@ -19,10 +19,10 @@ namespace PrinterService.Models
         /// </summary>
         public decimal? Price => Coast.HasValue ? Math.Round(Coast.Value - (Coast.Value >= decimal.Zero ? 1 : -1) * DiscountValueCalculated.GetValueOrDefault(), 2) : (decimal?)null;
         /// <summary>
-        /// Divides the gross price by (1 + rate). With Price 12.00 and a rate of 0.20 this gives
-        /// 10.00. A rate of zero gives 0.00, not null.
+        /// Subtracts the gross price divided by (1 + rate) from the gross price. With Price 12.00
+        /// and a rate of 0.20 this gives 2.00. A rate of zero gives 0.00, not null.
         /// </summary>
-        public decimal? VATPrice => Price.HasValue ? VAT.FractionalPercent > decimal.Zero ? Math.Round(Price.Value / (decimal.One + VAT.FractionalPercent), 2) : Math.Round(0.00m, 2) : (decimal?)null;
+        public decimal? VATPrice => Price.HasValue ? VAT.FractionalPercent > decimal.Zero ? Math.Round(Price.Value - Price.Value / (decimal.One + VAT.FractionalPercent), 2) : Math.Round(0.00m, 2) : (decimal?)null;
         /// <summary>
         /// Throws if VATPrice is null, but that only happens when Price is null, and this branch
         /// runs only when Price has a value.
