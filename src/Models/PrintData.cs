@@ -700,8 +700,8 @@ namespace PrinterService.Models
         {
             get
             {
-                // Throws DivideByZeroException when Price is zero, for example when there are no
-                // real items.
+                // Returns null when Price is zero, for example when there are no real items.
+                if (Price == decimal.Zero) return null;
                 decimal? calculatedDiscount = Math.Round((Price - Total) / Price, 2);
                 return calculatedDiscount != decimal.Zero ? (decimal?)calculatedDiscount : null;
             }
