@@ -5,6 +5,7 @@ using PrinterService.Enums;
 using PrinterService.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
 {
@@ -87,7 +88,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
 
             return new byte[][]
             {
-                GenerateCommand(PrinterCommandsEnum.FiscalPayment, $"\t{(amount !=0? SupportedPaymentTypes[paymentMode].ToString() : string.Empty)}")
+                GenerateCommand(PrinterCommandsEnum.FiscalPayment, $"\t{(amount !=0? SupportedPaymentTypes[paymentMode].ToString() + amount.ToString(CultureInfo.InvariantCulture) : string.Empty)}")
             };
         }
 
