@@ -414,7 +414,7 @@ namespace PrinterService.PrinterCommandsGenerators.DatecsCommandsGenerators
             {
                 
                 cashier = printData.UserName,
-                ExemptionNumber = printData.UnicOperationNumber.Substring(0, printData.UnicOperationNumber.Length-7),
+                ExemptionNumber = printData.UnicOperationNumber.Substring(printData.UnicOperationNumber.Length - 7, 7),
                 invoiceType = (int)Datecs700MXJSONInvoiceType.Sale,
                 items = itemsList,
                 payment = new List<Models.DatecsJSON.Datecs700MXJSONReq.Payment>() { new Models.DatecsJSON.Datecs700MXJSONReq.Payment { amount = printData.TotalAmount, paymentType = (int)Datecs700MXJSONInvoicePaymentType.Cash } },
