@@ -61,12 +61,12 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
 
         public override byte[][] OpenFiscalDocument(string clerkNumber, string password, string unicSaleNumber)
         {
-            // The password here is right-padded with '0', unlike the left padding used in the
-            // other commands, so "12" becomes "120000".
+            // The password here is left-padded with '0', like the other commands, so "12"
+            // becomes "000012".
             return new byte[][] {
                 this.GenerateCommand(
                     PrinterCommandsEnum.OpenFiscalDocument ,
-                    $"{clerkNumber.TrimStart('0')};{password.PadRight(6, '0')};0;0;2${unicSaleNumber}")
+                    $"{clerkNumber.TrimStart('0')};{password.PadLeft(6, '0')};0;0;2${unicSaleNumber}")
             };
         }
 
