@@ -54,12 +54,11 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
 
         public override byte[][] OpenFiscalDocument(string clerkNumber, string password, string unicSaleNumber)
         {
-            // The password is right-padded with '0' to 4, so "12" becomes "1200", unlike the other
-            // commands here.
+            // The password is left-padded with zeros to 4, as in the other commands here.
             return new byte[][] {
                 this.GenerateCommand(
                     PrinterCommandsEnum.OpenFiscalDocument ,
-                    $"{clerkNumber.TrimStart('0')};{password.PadRight(4, '0')};0;0;2${unicSaleNumber}")
+                    $"{clerkNumber.TrimStart('0')};{password.PadLeft(4, '0')};0;0;2${unicSaleNumber}")
             };
         }
 
