@@ -77,10 +77,9 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
 
             if (itemPrintData.hsCode.Length > 0)
             {
-                // The length is tested on hsCode but the text comes from ItemName; an ItemName
-                // shorter than 20 characters passes through PadRight, but Substring throws if
-                // hsCode exceeds 20 characters and ItemName is shorter.
-                strhsCode = itemPrintData.hsCode.Length > 20 ?
+                // The text comes from ItemName; an ItemName longer than 20 characters is cut to
+                // 20, a shorter one passes through PadRight.
+                strhsCode = itemPrintData.ItemName.Length > 20 ?
                     itemPrintData.ItemName.Substring(0, 20) :
                     itemPrintData.ItemName.PadRight(20, ' ');
             }
