@@ -49,8 +49,8 @@ namespace PrinterService.PrinterCommandsGenerators.TremolCommandsGenerators
 
             if (itemPrintData.hsCode.Length > 0)
             {
-                // The length check is on hsCode but the text is taken from ItemName, as in G03.
-                strhsCode = itemPrintData.hsCode.Length > 20 ?
+                // The text is taken from ItemName, as in G03.
+                strhsCode = itemPrintData.ItemName.Length > 20 ?
                     itemPrintData.ItemName.Substring(0, 20) :
                     itemPrintData.ItemName.PadRight(20, ' ');
             }
