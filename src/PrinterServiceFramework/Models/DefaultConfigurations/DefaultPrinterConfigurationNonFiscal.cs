@@ -26,7 +26,7 @@ namespace PrinterServiceFramework.Models.DefaultConfigurations
 		public abstract string Name { get; }
 
 		public virtual bool AutoCutter => false;
-		public virtual bool IsFiscal => true;
+		public virtual bool IsFiscal => false;
 		/// <summary>
 		/// Either Bluetooth key counts here. These flags read the overridden
 		/// SupportedCommunication, so it must return non-null whenever they are queried.
