@@ -170,8 +170,8 @@ namespace PrinterService.PrintersServices
                 DirectoryInfo di = Directory.CreateDirectory(path);
             }
             FilePath = @"C:\ProgramData\Telbebex\AlgoBox\" + _printData.PrintDate?.ToString("yyyy:MM:dd HH:mm:ss").Replace(":", "_") + ".txt";
-            // Appending empty text creates the file if missing without truncating an existing one.
-            File.AppendAllText(FilePath, "");
+            // Writing empty text creates the file if missing and empties an existing one.
+            File.WriteAllText(FilePath, "");
         }
 
         /// <summary>
