@@ -45,12 +45,12 @@ namespace PrinterService.PrintersServices.DatecsXPrinterServices
                 }
                 else
                 {
-                    if (index == 2)
-                        throw new CommunicationException(Common.Enums.CommunicationStatusEnum.Failed);
-                    else
-                        break;
+                    break;
                 }
             }
+
+            if (result[0] == 0x15)
+                throw new CommunicationException(Common.Enums.CommunicationStatusEnum.Failed);
 
             // Each leading 0x16 (SYN) means the printer is still busy and is dropped. If only SYN
             // bytes were buffered, wait 60 ms and read again until a non-SYN byte comes first.
