@@ -163,6 +163,12 @@ namespace PrinterService.PrintersServices.DatecsXPrinterServices
             // Data runs up to the 0x04 separator. dataLength counts the data bytes only.
             while ((data = this.ReadByte()) != 0x04)
             {
+                if (data == -1)
+                {
+                    Debug.WriteLine(string.Join(" ", result));
+                    throw new CommunicationException(Common.Enums.CommunicationStatusEnum.Failed);
+                }
+
                 result.Add((byte)data);
                 dataLength++;
             }
@@ -175,6 +181,12 @@ namespace PrinterService.PrintersServices.DatecsXPrinterServices
             // Status bytes run up to the 0x05 terminator.
             while ((data = this.ReadByte()) != 0x05)
             {
+                if (data == -1)
+                {
+                    Debug.WriteLine(string.Join(" ", result));
+                    throw new CommunicationException(Common.Enums.CommunicationStatusEnum.Failed);
+                }
+
                 result.Add((byte)data);
                 dataEndLength++;
             }
