@@ -166,14 +166,18 @@ namespace PrinterService.PrintersServices.StandartPrintPrinterServices
 
         private void PrintMacOs()
         {
-            PrintImageList();
-            PrintTempFile();
+            if (!PrintImageList())
+                throw new Exception("Exception Occured While Creating PDF");
+            if (!PrintTempFile())
+                throw new Exception("Exception Occured While Printing");
         }
 
         private void LinuxPrint()
         {
-            PrintImageList();
-            PrintTempFile();
+            if (!PrintImageList())
+                throw new Exception("Exception Occured While Creating PDF");
+            if (!PrintTempFile())
+                throw new Exception("Exception Occured While Printing");
         }
 
         /// <summary>
