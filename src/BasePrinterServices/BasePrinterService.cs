@@ -344,14 +344,11 @@ namespace PrinterService.BasePrinterServices
                             throw new UserInterventionRequiredException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
                         }
                         // A Z report is printed after the operator agrees, then the open is
-                        // resent; the resend's reply is not stored, so the checks below still see
-                        // the first reply.
+                        // resent; the checks below see the resend's reply.
                         PrintDailyReport(true);
-                        QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password, unicOperationNumber)[0]);
+                        LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password, unicOperationNumber)[0])).Status;
                     }
 
-                    // Still uses the first open reply, so a refusal throws even if the resend
-                    // after the report went through.
                     if (!LastStatus.CanExecuteCommand(PrinterCommandsEnum.OpenFiscalDocument, out lastStopMessages))
                     {
                         throw new CommandCanNotBeExcutedException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
@@ -361,8 +358,7 @@ namespace PrinterService.BasePrinterServices
                     if (LastStatus.DailyReportNeeded)
                     {
                         PrintDailyReport(true);
-                        // The reply is discarded, so LastCommandResult keeps the earlier status.
-                        QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password, unicOperationNumber)[0]);
+                        LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password, unicOperationNumber)[0])).Status;
                     }
                 }
 
@@ -451,11 +447,9 @@ namespace PrinterService.BasePrinterServices
                     }
                     // The Z report and the resend only run after the operator agrees.
                     PrintDailyReport(true);
-                    // The resend's reply is not stored.
-                    QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password)[0]);
+                    LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password)[0])).Status;
                 }
 
-                // Judged on the first open reply, not on the resend.
                 if (!LastStatus.CanExecuteCommand(PrinterCommandsEnum.OpenFiscalDocument, out lastStopMessages))
                 {
                     throw new CommandCanNotBeExcutedException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
@@ -465,7 +459,7 @@ namespace PrinterService.BasePrinterServices
                 {
                     // An overdue daily closure leads to a Z report and a resend of the open.
                     PrintDailyReport(true);
-                    QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password)[0]);
+                    LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password)[0])).Status;
                 }
             }
 
@@ -562,13 +556,11 @@ namespace PrinterService.BasePrinterServices
                         // Another reason to close the process.
                         throw new UserInterventionRequiredException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
                     }
-                    // Z report first, then resend the refund open; the resend's reply is
-                    // discarded.
+                    // Z report first, then resend the refund open.
                     PrintDailyReport(true);
-                    QueryPrinter(commandGenerator.OpenRefundFiscalDocument(clerkNumber, password, unicOperationNumber, receiptNumber, receiptDate, fiscalMemoryNumber, reason)[0]);
+                    LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.OpenRefundFiscalDocument(clerkNumber, password, unicOperationNumber, receiptNumber, receiptDate, fiscalMemoryNumber, reason)[0])).Status;
                 }
 
-                // Uses the first refund reply.
                 if (!LastStatus.CanExecuteCommand(PrinterCommandsEnum.OpenRefundFiscalDocument, out lastStopMessages))
                 {
                     throw new CommandCanNotBeExcutedException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
@@ -579,7 +571,7 @@ namespace PrinterService.BasePrinterServices
                     // An overdue daily closure leads to a Z report, then the refund open is
                     // resent.
                     PrintDailyReport(true);
-                    QueryPrinter(commandGenerator.OpenRefundFiscalDocument(clerkNumber, password, unicOperationNumber, receiptNumber, receiptDate, fiscalMemoryNumber, reason)[0]);
+                    LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.OpenRefundFiscalDocument(clerkNumber, password, unicOperationNumber, receiptNumber, receiptDate, fiscalMemoryNumber, reason)[0])).Status;
                 }
             }
 

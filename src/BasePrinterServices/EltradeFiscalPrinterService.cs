@@ -194,18 +194,14 @@ namespace PrinterService.BasePrinterServices
 
                     PrintDailyReport(true);
 
-                    // The retry result is not stored in LastCommandResult, so the checks below
-                    // still read the status of the first attempt.
-                    QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password, unicOperationNumber).First());
+                    LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password, unicOperationNumber).First())).Status;
                 }
-                // CanExecuteCommand is evaluated again on that same stored status, so a blocked
-                // first attempt still throws even after the report and retry.
                 if (!LastStatus.CanExecuteCommand(PrinterCommandsEnum.OpenFiscalDocument, out lastStopMessages))
                     throw new Models.Exceptions.CommandCanNotBeExcutedException(LastCommandResult, LocalizationService.GetValue("strCommandCanNotBeExecuted"));
                 else if (LastStatus.DailyReportNeeded)
                 {
                     PrintDailyReport(true);
-                    QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password, unicOperationNumber).First());
+                    LastStatus = (LastCommandResult = QueryPrinter(commandGenerator.OpenFiscalDocument(clerkNumber, password, unicOperationNumber).First())).Status;
                 }
             }
 
