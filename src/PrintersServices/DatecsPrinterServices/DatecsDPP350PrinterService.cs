@@ -63,11 +63,14 @@ namespace PrinterService.PrintersServices.DatecsPrinterServices
 
                     result.Clear();
                     result.Add(0x00);
-                    // Bytes before the 0x81 marker are skipped. Reading stops only when the marker
-                    // arrives.
+                    // Bytes before the 0x81 marker are skipped. Reading stops when the marker
+                    // arrives, or fails when no byte comes.
                     while (result[0] != 0x81)
                     {
-                        result[0] = (byte)this.ReadByte();
+                        int b = this.ReadByte();
+                        if (b == -1)
+                            throw new Common.Exceptions.CommunicationException(CommunicationStatusEnum.RECEIVE_ERROR);
+                        result[0] = (byte)b;
                     }
                     int pStatus = ReadByte();
                     Debug.WriteLine(pStatus);
