@@ -39,7 +39,7 @@ namespace PrinterService.BaseCommandsGenerators.TZ
             return new[]{
             GenerateCommand(PrinterCommandsEnum.AddItemToFiscalDocument,
                     goodName.PadRight(36,' ')+";"+string.Format("{0};", taxGroup)
-                    + (price.ToString("0.00").Replace(',', '.')) + "*" + qtty.GetValueOrDefault().ToString("0.000").Replace(',', '.') + ";")
+                    + (price.ToString("0.00").Replace(',', '.')) + "*" + qtty.GetValueOrDefault(1m).ToString("0.000").Replace(',', '.') + ";")
             };
         }
         public override byte[][] OpenNonFiscalDocument(string clerkNumber, string password)
