@@ -235,6 +235,16 @@ namespace PrinterService.Tests
                 service.PrintFiscalReceipt(Receipt(PrinterServices.SupportedVATGroups[SupportedCountriesEnum.MLW][0]));
             Assert.Contains("SALE Coffee 3.00 A", device.Recorded);
 
+            using (var service = Service("Datecs FP-2000"))   // a split payment: each way pays its own amount
+            {
+                var split = Receipt(Bg);
+                split.TotalAmounts.Clear();
+                split.TotalAmounts.Add(new TotalPrintHelper(2.00m, PaymentEnum.Cash));
+                split.TotalAmounts.Add(new TotalPrintHelper(3.20m, PaymentEnum.WithCreditCard));
+                service.PrintFiscalReceipt(split);
+            }
+            Assert.Equal(new[] { "PAYMENT P 2.00", "PAYMENT N 3.20" }, device.Recorded.Where(l => l.StartsWith("PAYMENT")));
+
             using (var service = Service())   // no OnAccount payment on this family: refused by design, with the text of its key
                 Assert.Equal("Not supported Bank account!",
                     Assert.Throws<NotSupportedException>(() => service.PrintFiscalReceipt(Receipt(Bg, PaymentEnum.OnAccount))).Message);

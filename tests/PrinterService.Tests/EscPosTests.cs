@@ -46,6 +46,12 @@ namespace PrinterService.Tests
             Assert.Contains(device.Recorded, l => l.StartsWith("Кафе") && l.EndsWith("3.00 Б") && l.Length == 48);
             Assert.Contains(new string('-', 48), device.Recorded);
             Assert.Equal(new[] { "FEED", "FEED", "FEED", "FEED", "CUT" }, device.Recorded.TakeLast(5));
+
+            var plain = new PrintData<ItemPrintData> { UserNumber = "1", UserPassword = "0", UserName = "Operator 1" };   // not an ExtendedPrintData
+            plain.Items.AddRange(Receipt().Items);
+            device.Recorded.Clear();
+            service.PrintNonFiscalReceipt(plain);
+            Assert.Contains(device.Recorded, l => l.StartsWith("Кафе") && l.EndsWith("3.00 Б"));
         }
 
         [Fact]
