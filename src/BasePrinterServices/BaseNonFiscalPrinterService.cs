@@ -41,7 +41,7 @@ namespace PrinterService.BasePrinterServices
 		/// <summary>
 		/// False makes a read timeout in ReadByte return -1 instead of throwing.
 		/// </summary>
-		public override bool ТhrowCommunicationException => false;
+		public override bool ThrowCommunicationException => false;
 		/// <summary>
 		/// TCP connections use a fixed 1000 ms timeout, and every other connection type keeps the
 		/// base value.
@@ -327,7 +327,7 @@ namespace PrinterService.BasePrinterServices
 				 }
 			 })) 
 			{
-				if (ТhrowCommunicationException)
+				if (ThrowCommunicationException)
 				{
 					throw new CommunicationException(Common.Enums.CommunicationStatusEnum.TimeOut);
 				}

@@ -68,7 +68,7 @@ namespace PrinterService.BasePrinterServices
             {
                 // This service always throws on timeout, so the null return below is never reached
                 // here.
-                if (ТhrowCommunicationException)
+                if (ThrowCommunicationException)
                 {
                     throw new CommunicationException(CommunicationStatusEnum.TimeoutFailure, 10);
                 }
@@ -119,7 +119,7 @@ namespace PrinterService.BasePrinterServices
             } ))
             {
                 // Always true here, so a timeout throws.
-                if (ТhrowCommunicationException)
+                if (ThrowCommunicationException)
                 {
                     throw new CommunicationException(CommunicationStatusEnum.TimeoutFailure, 10);
                 }

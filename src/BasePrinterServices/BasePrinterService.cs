@@ -90,7 +90,7 @@ namespace PrinterService.BasePrinterServices
         /// <summary>
         /// Gets an throw exception if different communication problem occure.
         /// </summary>
-        public override bool ТhrowCommunicationException => true;
+        public override bool ThrowCommunicationException => true;
 
         /// <summary>
         /// Gets the date and time format used in the status of the printing device.

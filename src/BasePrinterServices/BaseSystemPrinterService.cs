@@ -26,7 +26,7 @@ namespace PrinterService.BasePrinterServices
         {
         }
 
-        public override bool ТhrowCommunicationException => throw new NotImplementedException();
+        public override bool ThrowCommunicationException => throw new NotImplementedException();
 
         public override string[] DateTimeFormats => throw new NotImplementedException();
 

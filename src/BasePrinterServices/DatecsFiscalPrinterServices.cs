@@ -34,7 +34,7 @@ namespace PrinterService.BasePrinterServices
         /// <summary>
         /// Returns false, so communication exceptions are not thrown for this printer family.
         /// </summary>
-        public override bool ТhrowCommunicationException => false;
+        public override bool ThrowCommunicationException => false;
 
         public override int MaxResponseLength => 235;
 

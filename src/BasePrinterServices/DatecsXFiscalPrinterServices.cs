@@ -34,7 +34,7 @@ namespace PrinterService.BasePrinterServices
 
         #region Properties
         //Дали коя да е комуникация с принтера трябва да хвърля exception ако принтера не върне грешка 
-        public override bool ТhrowCommunicationException => false;
+        public override bool ThrowCommunicationException => false;
 
         #region Measure
         //1-MaxCommandDataLength<-ResponseData

@@ -30,7 +30,7 @@ namespace PrinterService.BasePrinterServices
         /// </summary>
         private int numTread;
 
-        public abstract bool ТhrowCommunicationException { get; }
+        public abstract bool ThrowCommunicationException { get; }
         public abstract string[] DateTimeFormats { get; }
         public abstract string FirmwareDateTimeFormat { get; }
         public abstract int MaxResponseLength { get; }

@@ -51,7 +51,7 @@ namespace PrinterService.BasePrinterServices
         }
         #endregion
 
-        public override bool ТhrowCommunicationException { get; } = true;
+        public override bool ThrowCommunicationException { get; } = true;
         public FiscalResult _fiscalResult = new FiscalResult();
 
         protected TremolFiscalPrinterService(IPrinterCommandsGenerator commandGenerator, ICommunicator communicator, Func<string, string[], bool> userInterventionRequired, Action<string, string[]> warningVisualizer, IMandatoryPropertyPrinterService mandatoryProperty) :

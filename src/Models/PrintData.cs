@@ -325,17 +325,17 @@ namespace PrinterService.Models
         {
             get
             {
-                return оperationNumber;
+                return operationNumber;
             }
             set
             {
-                if (оperationNumber == value)
+                if (operationNumber == value)
                     return;
 
                 if (value < 1)
                     throw new ArgumentOutOfRangeException(nameof(OperationNumber));
 
-                оperationNumber = value;
+                operationNumber = value;
             }
         }
 
@@ -597,7 +597,7 @@ namespace PrinterService.Models
 
                 // Convert.ToUInt32 overflows on more than 4294967295, although the pattern allows
                 // extra digits.
-                оperationNumber = Convert.ToUInt32(unicOperationNumber.Split('-')[2]);
+                operationNumber = Convert.ToUInt32(unicOperationNumber.Split('-')[2]);
             }
         }
 
@@ -725,7 +725,7 @@ namespace PrinterService.Models
                 userPiperType = value;
             }
         }
-        private ulong оperationNumber = 1;
+        private ulong operationNumber = 1;
         public int Reserved = 0;
 
         public string TypeOfPayment { get; set; }

@@ -18,7 +18,7 @@ namespace PrinterService.PrintersServices.DatecsPrinterServices
     /// </summary>
     internal class DatecsDPP250PrinterService : DatecsNonFiscalPrinterServices
     {
-        public override bool ТhrowCommunicationException => true;
+        public override bool ThrowCommunicationException => true;
         protected override bool HasCutter => false;
         protected override int NumberOfLinesBeforeCut => 4;
         /// <summary>

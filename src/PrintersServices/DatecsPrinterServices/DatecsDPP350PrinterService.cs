@@ -18,7 +18,7 @@ namespace PrinterService.PrintersServices.DatecsPrinterServices
     /// </summary>
     internal class DatecsDPP350PrinterService : BaseNonFiscalPrinterService
     {
-        public override bool ТhrowCommunicationException => true;
+        public override bool ThrowCommunicationException => true;
         protected override bool HasCutter => false;
         protected override int NumberOfLinesBeforeCut => 4;
         /// <summary>
