@@ -6,7 +6,7 @@ namespace Common.Enums
     /// </summary>
     public enum SupportedCountriesEnum
     {
-        Bulgaria = 0, BG = Bulgaria, Bula = Bulgaria,
+        Bulgaria = 0, BG = Bulgaria,
         Undefined, UNKNOWN = Undefined,
         Romania, RO = Romania,
         Georgia, GE = Georgia,

@@ -53,6 +53,6 @@ namespace PrinterService.Models.DefaultConfigurations.Citizen
         /// <summary>
         /// This is the only base here that lists two countries.
         /// </summary>
-        public override ICollection<SupportedCountriesEnum> SupportedCountryEnums => supportedcountryEnums ?? (supportedcountryEnums = new List<SupportedCountriesEnum> { SupportedCountriesEnum.Bula, SupportedCountriesEnum.Russia });
+        public override ICollection<SupportedCountriesEnum> SupportedCountryEnums => supportedcountryEnums ?? (supportedcountryEnums = new List<SupportedCountriesEnum> { SupportedCountriesEnum.BG, SupportedCountriesEnum.Russia });
     }
 }
