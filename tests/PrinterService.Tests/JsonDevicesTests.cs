@@ -137,10 +137,14 @@ namespace PrinterService.Tests
         public void WiFiReceiptMapsItemsVatAndPaymentsToECRSteps()
         {
             var device = new DaisyWiFiDevice();
-            var result = Service(WiFi, device).PrintFiscalReceipt(Receipt(PaymentEnum.WithCreditCard));
+            var receipt = Receipt(PaymentEnum.WithCreditCard);
+            receipt.TotalAmounts.Clear();
+            receipt.TotalAmounts.Add(new TotalPrintHelper(2.00m, PaymentEnum.WithCreditCard));
+            receipt.TotalAmounts.Add(new TotalPrintHelper(3.20m, PaymentEnum.Cash));   // each payment sends its own amount
+            var result = Service(WiFi, device).PrintFiscalReceipt(receipt);
 
             Assert.Equal(1UL, result.ReceiptNumber);
-            Assert.Equal(new[] { "FISCAL RECEIPT DY000001-OP01-0000007 operator 1", "SALE Coffee 2 x 1.50 Б", "SALE Croissant 1 x 2.20 Б", "PAYMENT C 5.20", "TOTAL 5.20 #1" }, device.Recorded);
+            Assert.Equal(new[] { "FISCAL RECEIPT DY000001-OP01-0000007 operator 1", "SALE Coffee 2 x 1.50 Б", "SALE Croissant 1 x 2.20 Б", "PAYMENT C 2.00", "PAYMENT P 3.20", "TOTAL 5.20 #1" }, device.Recorded);
         }
 
         [Fact]

@@ -308,16 +308,15 @@ namespace PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators
                             }
                         });
                     break;
-                // One payment line per payment type. Cash sends the receipt's full TotalAmount
-                // rather than the amount paid in cash; other types send their own paid amount. A
-                // payment type missing from SupportedPaymentTypes throws.
+                // One payment line per payment type, each with its own paid amount. A payment
+                // type missing from SupportedPaymentTypes throws.
                 case DaisyECRCommandsEnum.FDTotalSum:
                     var totalPr = value as PrintData<ItemPrintData>;
                     decimal draftTotal = 0;
                     foreach (var item in totalPr.TotalAmounts)
                     {
                         if (item.PaymentType == PaymentEnum.Cash)
-                            draftTotal = totalPr.TotalAmount;
+                            draftTotal = item.PaidАmount;
                         else
                             draftTotal = item.PaidАmount;             
                         MsgLists.Add(new COMPortMsgList
