@@ -281,11 +281,11 @@ namespace PrinterService.BaseCommandsGenerators
             if (amount < 0)
                 throw new ArgumentOutOfRangeException(nameof(amount));
 
-            // The amount itself is never sent. A non-zero amount adds only the type code, and zero
-            // sends just the tab.
+            // A non-zero amount is sent after the type code, and zero sends just the tab (the
+            // device pays the balance in cash).
             return new[] {this.GenerateCommand(
                     PrinterCommandsEnum.FiscalPayment,
-                   $"\t{(amount != 0 ? SupportedPaymentTypes[paymentMode].ToString() : string.Empty)}")};
+                   $"\t{(amount != 0 ? SupportedPaymentTypes[paymentMode] + amount.ToString(CultureInfo.InvariantCulture) : string.Empty)}")};
         }
 
 

@@ -182,15 +182,19 @@ namespace PrinterService.Tests
         }
 
         [Fact]
-        public void PaymentCodesFollowTheFamilyAndIncotexLeavesTheAmountToTheDevice()
+        public void PaymentCodesAndAmountsFollowTheFamily()
         {
             using (var service = Service(Eltrade))
                 service.PrintFiscalReceipt(Receipt(PaymentEnum.WithCreditCard));
             Assert.Contains(device.Requests, r => r.Command == 0x35 && r.Data == "\tM5.20");
+            var split = Receipt(PaymentEnum.WithCreditCard);
+            split.TotalAmounts.Clear();
+            split.TotalAmounts.Add(new TotalPrintHelper(2.00m, PaymentEnum.WithCreditCard));
+            split.TotalAmounts.Add(new TotalPrintHelper(3.20m, PaymentEnum.Cash));
             using (var service = Service(Incotex))
-                service.PrintFiscalReceipt(Receipt(PaymentEnum.WithCreditCard));
-            Assert.Contains(device.Requests, r => r.Command == 0x35 && r.Data == "\tD");
-            Assert.Contains("PAYMENT D 5.20", device.Recorded);
+                service.PrintFiscalReceipt(split);
+            Assert.Contains(device.Requests, r => r.Command == 0x35 && r.Data == "\tD2.00");
+            Assert.Equal(new[] { "PAYMENT D 2.00", "PAYMENT P 3.20" }, device.Recorded.Where(l => l.StartsWith("PAYMENT")));
         }
 
         [Fact]
