@@ -140,6 +140,12 @@ namespace PrinterService.BasePrinterServices
                     response = new List<byte>(Read());
                 }
             }
+            // The reply may arrive in several reads, so chunks are appended until the frame ends
+            // with 0x03.
+            while (response[response.Count - 1] != 0x03)
+            {
+                response.AddRange(Read());
+            }
 
             // Byte 3 is compared between the command and the reply. A mismatch causes one resend
             // and read. That second reply is not checked again for 0x15, 0x16 or a mismatch.

@@ -19,6 +19,8 @@ namespace Stubs.Devices
         public string portName => "stand-in";
         public object remote => "127.0.0.1";
         public bool IsOpen { get; private set; }
+        /// <summary>At most this many bytes a read (0: all that has arrived), as a slow link hands a reply over in pieces.</summary>
+        public int ReadLimit { get; set; }
 
         public void Open() => IsOpen = true;
         public void Close() => IsOpen = false;
@@ -27,8 +29,8 @@ namespace Stubs.Devices
         {
             lock (pending)
             {
-                var chunk = pending.ToArray();
-                pending.Clear();
+                var chunk = new byte[ReadLimit > 0 ? Math.Min(ReadLimit, pending.Count) : pending.Count];
+                for (int i = 0; i < chunk.Length; i++) chunk[i] = pending.Dequeue();
                 return chunk;
             }
         }

@@ -40,6 +40,7 @@ namespace PrinterService.Tests
         public void FiscalReceiptSellsPaysAndClosesAsTheNextDocument(string model)
         {
             using var service = Service(model);
+            device.ReadLimit = 7;   // each reply reaches the service in pieces
             var result = service.PrintFiscalReceipt(Receipt());
 
             Assert.Equal((device.SerialNumber, device.FiscalMemoryNumber, 101UL, 5.20m), (result.DeviceNumber, result.FiscalMemoryNumber, result.ReceiptNumber, result.TotalReceipt));
