@@ -348,13 +348,12 @@ namespace PrinterService.BasePrinterServices
             DateTime startTime = DateTime.Now;
             Int32 retryCount = 0;
             // The 20-second window is reset when the user confirms a paper change, so waiting on
-            // the user does not use up the time. TimeSpan.Seconds is only the seconds component,
-            // so the check compares against that component, not the total elapsed time.
-            while ((DateTime.Now - startTime).Seconds <= 20)
+            // the user does not use up the time.
+            while ((DateTime.Now - startTime).TotalSeconds <= 20)
             {
                 WriteCommand(powerState);
-                // Only unknown state bytes raise retryCount, which is capped at 3 and never passes
-                // the check; the exception fires only if retryCount is already above 3.
+                // Only unknown state bytes raise retryCount; the fifth poll after four of them
+                // throws.
                 if (retryCount > 3)
                 {
                     throw new CommunicationException(CommunicationStatusEnum.NoResponseFromPrinter);
@@ -405,10 +404,12 @@ namespace PrinterService.BasePrinterServices
                     default:
                         // An unrecognised state byte, including a NORESPONSE read, counts as a
                         // retry and polls again.
-                        if (retryCount < 3) retryCount++;
+                        retryCount++;
                         continue;
                 }
             }
+            // A device still busy when the window ends is not ready for the command.
+            throw new CommunicationException(CommunicationStatusEnum.PrinterIsNotReady);
         }
 
         protected virtual Boolean CheckPrinterOn()

@@ -1,5 +1,5 @@
 // Stand-in for a Tremol fiscal printer (classic and reworked protocols, M20/M23 and G03) on its serial
-// link: answers the one-byte probes (09 -> 40 ready, 04 0A -> 04 on), checks each frame
+// link: answers the one-byte probes (09 -> its State, 40 ready or 41 busy; 04 0A -> 04 on), checks each frame
 // 02 LEN SEQ CMD DATA CS1 CS0 0A (XOR checksum in two nibbles + '0'), and replies with an ACK frame
 // 06 SEQ STE1 STE2 CS1 CS0 0A (two error digits) or a data frame 02 LEN SEQ CMD DATA CS1 CS0 0A, from
 // its own clock, serial and fiscal memory numbers, document counter, open-receipt and duplicate flags.
@@ -31,6 +31,8 @@ namespace Stubs.Devices
         /// <summary>True: a fiscal receipt is open (left open, or opened through the link).</summary>
         public bool ReceiptOpen { get; set; }
         public int LastDocument { get; private set; } = 41;
+        /// <summary>The answer to the state probe 09: 40 ready, 41 busy, ...</summary>
+        public byte State { get; set; } = 0x40;
 
         bool nonFiscalOpen, receiptPrinted = true; // receipt 41 was printed before
         decimal due, paid;
@@ -39,7 +41,7 @@ namespace Stubs.Devices
 
         protected override IEnumerable<byte[]> Answer(byte[] f)
         {
-            if (f.Length == 1 && f[0] == 0x09) return new[] { new byte[] { 0x40 } };
+            if (f.Length == 1 && f[0] == 0x09) return new[] { new byte[] { State } };
             if (f.Length == 2 && f[0] == 0x04 && f[1] == 0x0A) return new[] { new byte[] { 0x04 } };
             if (f.Length < 7 || f[0] != 0x02 || f[f.Length - 1] != 0x0A) return new byte[0][]; // e.g. a password line
             byte seq = f[2], cmd = f[3];

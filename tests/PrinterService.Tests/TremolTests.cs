@@ -1,4 +1,5 @@
 using Common.Enums;
+using Common.Exceptions;
 using PrinterService.Enums;
 using PrinterService.Helpers;
 using PrinterService.Interfaces;
@@ -235,6 +236,12 @@ namespace PrinterService.Tests
             var stop = Assert.Throws<CommandCanNotBeExcutedException>(() => service.PrintFiscalReceipt(Receipt(SupportedCountriesEnum.Bulgaria)));
             Assert.Equal(Common.Resources.LocalizationService.GetValue("strCommandCanNotBeExecuted"), stop.Message);
             Assert.DoesNotContain(device.Recorded, line => line.StartsWith("RECEIPT OPEN"));
+
+            device.State = 0x30;   // a state byte the service does not know, four times: no response
+            Assert.Equal(CommunicationStatusEnum.NoResponseFromPrinter, Assert.Throws<CommunicationException>(() => service.PrintDiagnostics()).Status);
+            device.State = 0x41;   // busy for the whole 20-second window
+            Assert.Equal(CommunicationStatusEnum.PrinterIsNotReady, Assert.Throws<CommunicationException>(() => service.PrintDiagnostics()).Status);
+            Assert.Equal(1, device.Recorded.Count(line => line == "DIAGNOSTICS"));
         }
 
         [Fact]
