@@ -103,14 +103,12 @@ namespace PrinterService.BasePrinterServices
                     throw new CommandCanNotBeExcutedException(LastCommandResult, LocalizationService.GetValue("strCanNotGetSerialDeviceNumber"));
                 }
             }
-            // The receipt number is predicted as the last printed document plus one; it is read
-            // before the document opens, so another document printed in between would make it
-            // wrong.
+            // The receipt number is read once the document is open, after any forced Z report or
+            // DFR document that opening prints.
             _fiscalResult = new FiscalResult
             {
                 DeviceNumber = printData.SerialDeviceNumber,
                 FiscalMemoryNumber = GetPrinterFiscalMemoryNumber(),
-                ReceiptNumber = GetLastPrintedDocumentNumber() + 1,
                 TotalReceipt = printData.Total,
                 DocumentDateTime = DateTime.Now
             };
@@ -137,6 +135,7 @@ namespace PrinterService.BasePrinterServices
                 openReciptModel.UserPassword,
                 openReciptModel.OperationNumber.ToString(),
                 false);
+            _fiscalResult.ReceiptNumber = GetLastPrintedDocumentNumber() + 1;
 
             // Header lines go out prefix first, then postfix, then items, then footer prefix,
             // subtotal and payment, footer postfix; the printer accepts free text only while the
@@ -545,7 +544,6 @@ namespace PrinterService.BasePrinterServices
             {
                 DeviceNumber = refundData.SerialDeviceNumber,
                 FiscalMemoryNumber = GetPrinterFiscalMemoryNumber(),
-                ReceiptNumber = GetLastPrintedDocumentNumber() + 1,
                 TotalReceipt = refundData.Total,
                 DocumentDateTime = DateTime.Now
             };
@@ -572,6 +570,7 @@ namespace PrinterService.BasePrinterServices
                 openReciptModel.UserPassword,
                 openReciptModel.OperationNumber.ToString(),
                 false);
+            fiscalResult.ReceiptNumber = GetLastPrintedDocumentNumber() + 1;   // after any forced Z report
 
             foreach (var line in _printTemplate.BufferPrintableText.Where(x => x.SemanticLineEnum == SemanticLineEnum.Header && x.PrintOrderEnum == PrintOrderEnum.PreFix))
             {

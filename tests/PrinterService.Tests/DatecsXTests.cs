@@ -183,9 +183,10 @@ namespace PrinterService.Tests
         public void PortForcesPayOutAndZReportWhenTheShiftIsOver()
         {
             var device = new PortDevice { ShiftStart = DateTime.Now.AddHours(-25), AutoPaidOutBeforeZ = "0", Cash = 30m };
-            Service("Порт DPG-150", device).PrintFiscalReceipt(Receipt());
+            var result = Service("Порт DPG-150", device).PrintFiscalReceipt(Receipt());
             Assert.Equal(new[] { "CASH OUT 30.00 #101", "Z REPORT #102", "FISCAL RECEIPT operator 1" }, device.Recorded.Take(3));
             Assert.Equal("RECEIPT #103 CLOSED total 5.20", device.Recorded.Last());
+            Assert.Equal(103UL, result.ReceiptNumber);
         }
 
         [Fact]
