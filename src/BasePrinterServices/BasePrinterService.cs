@@ -670,13 +670,13 @@ namespace PrinterService.BasePrinterServices
                     }
                 }
 
-                // A fake item prints its prefix lines again in place of a sale line and sends no
-                // item command; when it is not commentless, the prefix prints twice.
+                // A fake item prints its prefix lines in place of a sale line and sends no item
+                // command; when it is not commentless, they were printed above.
                 if (items[i].IsFakeItem)
                 {
                     if (_printTemplate.PrintableDetailText.ElementAtOrDefault(i) != null)
                     {
-                        foreach (var str in _printTemplate.PrintableDetailText[i].Where(w => w.Item3 == PrintOrderEnum.PreFix))
+                        foreach (var str in _printTemplate.PrintableDetailText[i].Where(w => items[i].IsCommentlessItem && w.Item3 == PrintOrderEnum.PreFix))
                         {
                             WriteFiscalLine(str.Item1);
                         }

@@ -159,11 +159,11 @@ namespace PrinterService.BasePrinterServices
                             WriteFiscalLine(line.Item1);
                         }
                     }
-                    // Fake items print only their prefix lines, and they print them again here; no
-                    // sale command is sent for them.
+                    // Fake items print only their prefix lines, here unless printed above; no sale
+                    // command is sent for them.
                     if (items[i].IsFakeItem)
                     {
-                        foreach (var line in _printTemplate.PrintableDetailText[i].Where(w => w.Item3 == PrintOrderEnum.PreFix))
+                        foreach (var line in _printTemplate.PrintableDetailText[i].Where(w => items[i].IsCommentlessItem && w.Item3 == PrintOrderEnum.PreFix))
                         {
                             WriteFiscalLine(line.Item1);
                         }

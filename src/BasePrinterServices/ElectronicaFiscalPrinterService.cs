@@ -237,9 +237,10 @@ namespace PrinterService.BasePrinterServices
                         }
                     }
 
+                    // A fake item prints its prefix lines (unless printed above) in place of a sale.
                     if (items[i].IsFakeItem)
                     {
-                        foreach (var item in _printTemplate.PrintableDetailText[i].Where(w => w.Item3 == PrintOrderEnum.PreFix))
+                        foreach (var item in _printTemplate.PrintableDetailText[i].Where(w => items[i].IsCommentlessItem && w.Item3 == PrintOrderEnum.PreFix))
                         {
                             WriteFiscalLine(item.Item1);
                         }

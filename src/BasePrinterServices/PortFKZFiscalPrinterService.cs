@@ -190,12 +190,11 @@ namespace PrinterService.BasePrinterServices
                         WriteFiscalLine(line.Text);
                     }
                 }
-                // For a fake item the prefix lines are written a second time in place of a sale
-                // command, so such an item puts no amount on the receipt, only text; when it is
-                // not commentless the prefix text appears twice.
+                // For a fake item the prefix lines are written in place of a sale command (unless
+                // written above), so such an item puts no amount on the receipt, only text.
                 if (items[i].IsFakeItem)
                 {
-                    foreach (var line in _printTemplate.PrintableDetailText[i].Where(x => x.PrintOrderEnum == PrintOrderEnum.PreFix))
+                    foreach (var line in _printTemplate.PrintableDetailText[i].Where(x => items[i].IsCommentlessItem && x.PrintOrderEnum == PrintOrderEnum.PreFix))
                     {
                         WriteFiscalLine(line.Text);
                     }

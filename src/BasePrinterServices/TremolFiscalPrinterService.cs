@@ -221,10 +221,10 @@ namespace PrinterService.BasePrinterServices
                     foreach (var item in _printTemplate.PrintableDetailText[i].Where(w => w.Item3 == PrintOrderEnum.PreFix))
                         WriteFiscalLine(item.Item1);
                 
-                // A fake item prints only its prefix template lines and sends no sale command to
-                // the device.
+                // A fake item prints only its prefix template lines, once, and sends no sale
+                // command to the device.
                 if (items[i].IsFakeItem)
-                    foreach (var item in _printTemplate.PrintableDetailText[i].Where(w => w.Item3 == PrintOrderEnum.PreFix))
+                    foreach (var item in _printTemplate.PrintableDetailText[i].Where(w => items[i].IsCommentlessItem && w.Item3 == PrintOrderEnum.PreFix))
                         WriteFiscalLine(item.Item1);
                 else
                     Validate(QueryPrinter(commandGenerator.AddItemToFiscalDocument(

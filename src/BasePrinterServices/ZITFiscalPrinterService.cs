@@ -243,12 +243,11 @@ namespace PrinterService.BasePrinterServices
                         }
 
                     }
-                    // Items flagged IsFakeItem print only their prefix template lines and send no
-                    // sale command to the printer. Both prefix loops can therefore run for the
-                    // same item.
+                    // Items flagged IsFakeItem print only their prefix template lines, once, and
+                    // send no sale command to the printer.
                     if (items[i].IsFakeItem)
                     {
-                        foreach (var item in _printTemplate.PrintableDetailText[i].Where(w => w.Item3 == PrintOrderEnum.PreFix))
+                        foreach (var item in _printTemplate.PrintableDetailText[i].Where(w => items[i].IsCommentlessItem && w.Item3 == PrintOrderEnum.PreFix))
                         {
                             WriteFiscalLine(item.Item1);
                         }

@@ -46,9 +46,12 @@ namespace PrinterService.Tests
         public void FiscalReceiptAddsItemsPaysAndClosesAsTheNextDocument()
         {
             using var service = Service();
-            var result = service.PrintFiscalReceipt(Receipt(Bg));
+            var receipt = Receipt(Bg);
+            receipt.Items.Add(new ItemPrintData { ItemName = "Gift wrap", Quantity = 3m, SinglePrice = 0.10m, VAT = receipt.Items[0].VAT, IsFakeItem = true });   // its text only, once
+            var result = service.PrintFiscalReceipt(receipt);
 
             Assert.Equal(("DY000001", "36000001", 101UL, 5.20m), (result.DeviceNumber, result.FiscalMemoryNumber, result.ReceiptNumber, result.TotalReceipt));
+            Assert.Single(device.Recorded, l => l.Contains("3.000 x 0.10"));
             Assert.Equal(new[] { "SALE Coffee 3.00 Б", "SALE Croissant 2.20 Б", "SUBTOTAL 5.20", "PAYMENT P 5.20", "END FISCAL RECEIPT 5.20" }, Sales(device.Recorded));
             Assert.Equal(new[] { "Coffee\tБ3.00", "Croissant\tБ2.20" }, device.Requests.Where(r => r.Command == 0x31).Select(r => r.Data));
             Assert.Equal((101, false), (device.LastDocument, device.FiscalReceiptOpen));

@@ -169,7 +169,10 @@ namespace PrinterService.Tests
         {
             var device = new PortDevice();
             var service = Service("Порт DPG-25", device);
-            var sale = service.PrintFiscalReceipt(Receipt());
+            var receipt = Receipt();
+            receipt.Items.Add(new ItemPrintData { ItemName = "Gift wrap", Quantity = 3m, SinglePrice = 0.10m, VAT = receipt.Items[0].VAT, IsFakeItem = true });   // its text only, once
+            var sale = service.PrintFiscalReceipt(receipt);
+            Assert.Single(device.Recorded, l => l.Contains("3.000 x 0.10"));
             service.PrintRefund(Refund());
             Assert.Equal(new[] { "FISCAL RECEIPT operator 1", "RECEIPT #101 CLOSED total 5.20", "REFUND RECEIPT operator 1", "REFUND #102 CLOSED total 1.50" },
                 device.Recorded.Where(l => l.Contains("RECEIPT") || l.Contains("CLOSED")));

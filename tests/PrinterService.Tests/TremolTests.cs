@@ -83,7 +83,10 @@ namespace PrinterService.Tests
         public void FiscalReceiptSendsItemsAndTakesTheNumberReturnedAtClose()
         {
             var device = new TremolDevice();
-            var result = Service("Tremol FP15-KL-V2", device, SupportedCountriesEnum.Bulgaria).PrintFiscalReceipt(Receipt(SupportedCountriesEnum.Bulgaria));
+            var receipt = Receipt(SupportedCountriesEnum.Bulgaria);
+            receipt.Items.Add(new ItemPrintData { ItemName = "Gift wrap", Quantity = 3m, SinglePrice = 0.10m, VAT = receipt.Items[0].VAT, IsFakeItem = true });   // its text only, once
+            var result = Service("Tremol FP15-KL-V2", device, SupportedCountriesEnum.Bulgaria).PrintFiscalReceipt(receipt);
+            Assert.Single(device.Recorded, l => l.Contains("3.000 x 0.10"));
 
             Assert.Contains("SALE Coffee 1 x 3.00 Б", device.Recorded);
             Assert.Contains("SALE Croissant 1 x 2.20 Б", device.Recorded);

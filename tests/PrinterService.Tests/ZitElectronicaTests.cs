@@ -47,10 +47,13 @@ namespace PrinterService.Tests
         public void FiscalReceiptAddsItemsThroughTheFamilysOwnItemLine(string model, string serial, string fm)
         {
             using var service = Service(model);
-            var result = service.PrintFiscalReceipt(Receipt());
+            var receipt = Receipt();
+            receipt.Items.Add(new ItemPrintData { ItemName = "Gift wrap", Quantity = 3m, SinglePrice = 0.10m, VAT = Bg, IsFakeItem = true });   // its text only, once
+            var result = service.PrintFiscalReceipt(receipt);
 
             Assert.Equal((serial, fm, 101UL, 5.20m), (result.DeviceNumber, result.FiscalMemoryNumber, result.ReceiptNumber, result.TotalReceipt));
             Assert.Equal(new[] { "SALE Coffee 3.00 Б", "SALE Croissant 2.20 Б", "SUBTOTAL 5.20", "PAYMENT P 5.20", "END FISCAL RECEIPT 5.20" }, Sales(device.Recorded));
+            Assert.Single(device.Recorded, l => l.Contains("3.000 x 0.10"));
             Assert.StartsWith("Coffee\tБ\t3.00", device.Requests.First(r => r.Command == 0x31).Data);
         }
 
