@@ -1,14 +1,18 @@
 using Common.Enums;
 using Common.Interfaces;
 using Common.Resources;
+using PrinterService.BasePrinterServices;
 using PrinterService.Enums;
+using PrinterService.Enums.SytemPrinters;
 using PrinterService.Helpers;
 using PrinterService.Interfaces;
 using PrinterService.Models;
 using PrinterService.Models.Exceptions;
+using PrinterService.Models.SystemPrinters;
 using PrinterService.Models.Templates;
 using Stubs.Devices;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -72,6 +76,9 @@ namespace PrinterService.Tests
         [Fact]
         public void ReportPrintsItsNameAndItemsThenFeedsAndCuts()
         {
+            var own = new List<TemplateSemantic> { new TemplateSemantic { SemanticLine = SemanticLineEnum.Header, MacrosRow = new List<MacrosModel[]> { new[] { TemplateGenerator.GetMacrosTxt("OWN") } } } };
+            new BaseFiscalPrintSettings(new SelectedSettingsDevice { FiscalDevise = "Zonerich Generic 40" },
+                new Dictionary<SupportedDocumentsEnum, List<TemplateSemantic>> { [SupportedDocumentsEnum.Report] = own });   // another caller's template stays with its settings
             using var service = Service("Zonerich Generic 40", out var device);
             var report = new ReportPrintData<ItemPrintData> { UserNumber = "1", UserPassword = "0", ReportName = "Sales" };
             report.Items.AddRange(Receipt().Items);

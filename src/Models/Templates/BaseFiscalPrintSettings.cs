@@ -97,9 +97,9 @@ namespace PrinterService.Models.Templates
             SelectedDeviceConfiguration = PrinterServices.SupportedPrinters.Where(w => w.Name == selectedSettings.FiscalDevise).FirstOrDefault();
             this.selectedSettings = selectedSettings;
 
-            // This is the device's own dictionary, so adding external templates below also changes
-            // the shared device configuration.
-            TemplateСollection = SelectedDeviceConfiguration.TemplateСollection;
+            // A copy of the device's dictionary, so external templates added below stay with these
+            // settings and leave the shared device configuration as it was.
+            TemplateСollection = new Dictionary<SupportedDocumentsEnum, List<TemplateSemantic>>(SelectedDeviceConfiguration.TemplateСollection);
             IsHasPrinter = SelectedDeviceConfiguration.DeviceDescription.IsHasPrinter;
             IsFiscal = SelectedDeviceConfiguration.IsFiscal;
 
