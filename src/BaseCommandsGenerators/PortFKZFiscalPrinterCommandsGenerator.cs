@@ -27,7 +27,8 @@ namespace PrinterService.BaseCommandsGenerators
         public override byte[][] AddItemToFiscalDocument(string goodName, char taxGroup, decimal price, decimal? qtty, decimal discountPercent)
         {
             // The range runs from -100 to 100. A negative value and a positive one share the same
-            // magnitude field and differ only in the isPercent flag.
+            // magnitude field and differ only in the isPercent flag: 1 for a negative percent (a
+            // surcharge), 2 for a positive one (a discount), as on the Datecs X protocol.
             if (discountPercent < -100 || discountPercent > 100)
                 throw new ArgumentOutOfRangeException(nameof(discountPercent));
 
@@ -41,8 +42,8 @@ namespace PrinterService.BaseCommandsGenerators
             }
 
             int isPercent = 0;
-            if (discountPercent > 0)
-                isPercent = 1;
+            if (discountPercent != 0)
+                isPercent = discountPercent < 0 ? 1 : 2;
 
             // Field order is name, tax group, price with two decimals in invariant culture,
             // quantity, the isPercent flag, the absolute discount, 16, then an empty field. A null

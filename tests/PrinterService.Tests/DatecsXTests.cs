@@ -193,6 +193,19 @@ namespace PrinterService.Tests
         }
 
         [Fact]
+        public void PortItemDiscountAndSurchargeCarryTheirType()
+        {
+            var device = new PortDevice();
+            var receipt = Receipt();
+            (receipt.Items[0].DiscountPercent, receipt.Items[1].DiscountPercent) = (10m, -10m);
+            receipt.TotalAmounts.Clear();
+            receipt.TotalAmounts.Add(new TotalPrintHelper(receipt.Total, PaymentEnum.Cash));
+            Service("Порт DPG-25", device).PrintFiscalReceipt(receipt);
+            Assert.Equal(new[] { "SALE Coffee 2 x 1.50 VAT 1 -10.00%", "SALE Croissant 1 x 2.20 VAT 1 +10.00%" }, device.Recorded.Where(l => l.StartsWith("SALE")));
+            Assert.Equal("RECEIPT #101 CLOSED total 5.12", device.Recorded.Last());
+        }
+
+        [Fact]
         public void PortDailyReportToleratesError110109()
         {
             var device = new PortDevice();
