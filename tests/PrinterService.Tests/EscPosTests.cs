@@ -21,10 +21,11 @@ namespace PrinterService.Tests
     /// <summary>Receipt printers without fiscal memory (ESC/POS, Datecs DPP) on the EscPosPrinter stand-in.</summary>
     public class EscPosTests
     {
-        static IPrinterService Service(string model, out EscPosPrinter device, SupportedCountriesEnum country = SupportedCountriesEnum.Bulgaria)
+        static IPrinterService Service(string model, out EscPosPrinter device, SupportedCountriesEnum country = SupportedCountriesEnum.Bulgaria,
+            Dictionary<SupportedDocumentsEnum, List<TemplateSemantic>> templates = null)
         {
             var settings = new SelectedSettingsDevice { FiscalDevise = model, PrinterName = model, SupportedCountriesEnum = country, UserNumber = "1", UserPassword = "0", UserName = "Operator 1" };
-            var mandatory = new BaseFiscalPrintSettings(settings);
+            var mandatory = new BaseFiscalPrintSettings(settings, templates);
             device = (EscPosPrinter)StandIns.For(mandatory.SelectedDeviceConfiguration);
             return PrinterServices.GetFiscalDeviceServices(mandatory, EncodingEnum.CP866, device, (t, m) => true, (t, m) => { });
         }
@@ -127,6 +128,12 @@ namespace PrinterService.Tests
             Assert.Contains(device.Recorded, l => l.Trim() == "Кафене Ъгъла");
             Assert.Contains(device.Recorded, l => l.Contains("T0001") && l.Contains("M0001"));
             Assert.Contains(device.Recorded, l => l.Contains("AUTH99") && l.Contains("REF42"));
+
+            var own = new List<TemplateSemantic> { new TemplateSemantic { SemanticLine = SemanticLineEnum.Header, MacrosRow = new List<MacrosModel[]> {
+                new[] { TemplateGenerator.GetMacrosTxt("No "), TemplateGenerator.GetMacros(AllMacrosEnum.PinPadTransactionNumber) } } } };
+            using var epson = Service("Epson Generic 40", out var printer, templates: new Dictionary<SupportedDocumentsEnum, List<TemplateSemantic>> { [SupportedDocumentsEnum.BoricaTransaction] = own });
+            epson.PrintDocument(new TransactionPrintData(new Slip(), "1", "0"), SupportedDocumentsEnum.BoricaTransaction);
+            Assert.Contains("No 7", printer.Recorded);
         }
 
         [Fact]

@@ -321,7 +321,7 @@ namespace PrinterService.Helpers.SystemPrinters
                         { AllMacrosEnum.PinPadSignatureNeedText, (InObjectEnum.SignatureNeedText, MacrosStateEnum.Propery, "") },
                         { AllMacrosEnum.PinPadPaymentSystem, (InObjectEnum.PaymentSystem, MacrosStateEnum.Propery, "") },
                         { AllMacrosEnum.PinPadCardHolderName, (InObjectEnum.CardHolderName, MacrosStateEnum.Propery, "") },
-                        { AllMacrosEnum.PinPadTransactionNumber, (InObjectEnum.TransactionTypeName, MacrosStateEnum.Propery, "") },
+                        { AllMacrosEnum.PinPadTransactionNumber, (InObjectEnum.TransactionNumber, MacrosStateEnum.Propery, "") },
                         { AllMacrosEnum.PinPadTransactionDateTime, (InObjectEnum.TransactionDateTime, MacrosStateEnum.Propery, "") },
                         { AllMacrosEnum.PinPadReferenceNumber,(InObjectEnum.ReferenceNumber, MacrosStateEnum.Propery, "")},
                         { AllMacrosEnum.PinPadAutorizationCode,(InObjectEnum.AutorizationCode, MacrosStateEnum.Propery, "")},
