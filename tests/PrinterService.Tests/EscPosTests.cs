@@ -50,6 +50,7 @@ namespace PrinterService.Tests
             Assert.Equal(0UL, (ulong)result.ReceiptNumber);
             Assert.Contains(device.Recorded, l => l.StartsWith("Кафе") && l.EndsWith("3.00 Б") && l.Length == 48);
             Assert.Contains(new string('-', 48), device.Recorded);
+            Assert.Contains(device.Recorded, l => l.StartsWith(LocalizationService.GetValue("strTotal")) && l.EndsWith(" 5.20"));
             Assert.Equal(new[] { "FEED", "FEED", "FEED", "FEED", "CUT" }, device.Recorded.TakeLast(5));
 
             var plain = new PrintData<ItemPrintData> { UserNumber = "1", UserPassword = "0", UserName = "Operator 1" };   // not an ExtendedPrintData

@@ -41,7 +41,7 @@ namespace PrinterService.Models.Templates
         {
             return new Dictionary<AllMacrosEnum, string>
             {
-                { AllMacrosEnum.strTotalCaption     , LocalizationService.GetValue("strVATNetValue") },
+                { AllMacrosEnum.strTotalCaption     , LocalizationService.GetValue("strTotal") },
                 { AllMacrosEnum.strChangeCaption    , LocalizationService.GetValue("strChangeCaption") },
                 { AllMacrosEnum.strNiceDay          , LocalizationService.GetValue("strNiceDay") },
                 { AllMacrosEnum.strStockReceipt     , LocalizationService.GetValue("strStockReceipt") },
