@@ -144,7 +144,7 @@ namespace PrinterService.Helpers.SystemPrinters
                         // is drawn only when _PrintData is set; the report and transaction
                         // constructors leave it null.
                         if (_PrintData != null)
-                            e1.Graphics.DrawImage(TemplateAssistent.QRimg(_PrintData.VerificationUrl.Replace("//", "/")), pa);
+                            e1.Graphics.DrawImage(TemplateAssistent.QRimg(_PrintData.VerificationUrl), pa);
                         line += 100;
                         nextLineCommand = CommandLineEnum.Text;
                         break;
