@@ -941,13 +941,12 @@ namespace PrinterService.BasePrinterServices
                 }
             }
 
-            // Identification is captured before the open, so ReceiptNumber is the last document
-            // number plus one.
+            // Identification is captured before the open; ReceiptNumber, the last document number
+            // plus one, once the open (and any Z report it forces) is done.
             FiscalResult fiscalResult = new FiscalResult
             {
                 DeviceNumber = printData.SerialDeviceNumber,
                 FiscalMemoryNumber = GetPrinterFiscalMemoryNumber(),
-                ReceiptNumber = GetLastPrintedDocumentNumber() + 1,
                 TotalReceipt = printData.Total,
                 DocumentDateTime = DateTime.Now,
             };
@@ -956,6 +955,7 @@ namespace PrinterService.BasePrinterServices
             if(SupportedCountriesEnum == SupportedCountriesEnum.Romania)
             OpenFiscalDocument(printData.UserNumber, printData.UserPassword, false);
             else OpenFiscalDocument(printData.UserNumber, printData.UserPassword, printData.UnicOperationNumber, false);
+            fiscalResult.ReceiptNumber = GetLastPrintedDocumentNumber() + 1;
 
             // Header prefix lines are sent, then header postfix lines, then items.
             foreach (var str in _printTemplate.BufferPrintableText
@@ -1243,7 +1243,6 @@ namespace PrinterService.BasePrinterServices
             {
                 DeviceNumber = refundData.SerialDeviceNumber,
                 FiscalMemoryNumber = GetPrinterFiscalMemoryNumber(),
-                ReceiptNumber = GetLastPrintedDocumentNumber() + 1,
                 TotalReceipt = refundData.Total,
                 DocumentDateTime = System.DateTime.Now,
             };
@@ -1268,6 +1267,7 @@ namespace PrinterService.BasePrinterServices
                 refundData.ReceiptDate,
                 refundData.FiscalMemoryNumber,
                 refundData.Reason);
+            fiscalResult.ReceiptNumber = GetLastPrintedDocumentNumber() + 1;   // after any Z report the open forces
 
             foreach (var str in _printTemplate.BufferPrintableText
                         .Where(x => x.Item2 == SemanticLineEnum.Header && x.Item3 == PrintOrderEnum.PreFix))

@@ -27,6 +27,9 @@ namespace Stubs.Devices
         /// <summary>The programmed PLUs: number -> name, tax group, price.</summary>
         public IReadOnlyDictionary<int, (string Name, char Group, decimal Price)> Plus => plus;
 
+        /// <summary>The day is over: a receipt is refused with S3 = 52 (daily report needed) until a Z report.</summary>
+        public bool ZNeeded { get; set; }
+
         /// <summary>Item lines carry a TAB between the tax group and the amount (ZIT, Electronica).</summary>
         protected virtual bool TabBeforeAmount => false;
 
@@ -52,7 +55,7 @@ namespace Stubs.Devices
             Commands[0x26] = _ => Idle(() => { NonFiscalOpen = true; Print("NON-FISCAL RECEIPT"); return ""; });
             Commands[0x2A] = data => Needs(NonFiscalOpen, () => { Print(data); return ""; });
             Commands[0x27] = _ => Needs(NonFiscalOpen, () => CloseDocument("END NON-FISCAL").ToString(Invariant));
-            Commands[0x45] = data => Idle(() => DailyReport(data));
+            Commands[0x45] = data => Idle(() => { ZNeeded &= !data.StartsWith("0"); return DailyReport(data); });
             Commands[0x46] = CashInOut;
             Commands[0x4F] = data => Idle(() => { Print("PERIOD REPORT " + data.Replace(",", " - ")); return ""; });
             Commands[0x6D] = _ => Idle(() => { Print($"DUPLICATE OF RECEIPT {LastDocument}"); return ""; });
@@ -92,7 +95,7 @@ namespace Stubs.Devices
         }
 
         // "clerk,password,UNP" (TZ: "clerk,passwordE"); a refund adds "\tR<reason>,<receipt>,<dd-MM-yy HH:mm:ss>\t<FM>"
-        string Open(string data) => Idle(() =>
+        string Open(string data) => ZNeeded ? Fail(0x52) : Idle(() =>
         {
             var parts = data.Split('\t');
             refund = parts.Length > 1 && parts[1].StartsWith("R");

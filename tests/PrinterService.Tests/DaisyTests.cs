@@ -226,6 +226,16 @@ namespace PrinterService.Tests
         }
 
         [Fact]
+        public void AnOverdueDayIsClosedWithTheOperatorsConsentBeforeTheReceiptItNumbers()
+        {
+            var device = new DaisyDevice { ZNeeded = true };
+            using var service = Caller.Service("Daisy FX1300", device, SupportedCountriesEnum.BG, (title, messages) => true);
+            var result = service.PrintFiscalReceipt(Receipt(Bg));
+            Assert.Equal(("Z REPORT total 0.00", "END FISCAL RECEIPT 5.20"), (device.Recorded[0], device.Recorded.Last()));
+            Assert.Equal((ulong)device.LastDocument, result.ReceiptNumber);
+        }
+
+        [Fact]
         public void StatusFlagsStopOrAskTheOperatorAndAnOpenReceiptIsCancelledFirst()
         {
             using (var service = Service())
