@@ -225,12 +225,12 @@ namespace PrinterService.Tests
             }
         }
 
-        [Fact]
-        public void AnOverdueDayIsClosedWithTheOperatorsConsentBeforeTheReceiptItNumbers()
+        [Theory, InlineData("Daisy FX1300", SupportedCountriesEnum.BG), InlineData("Daisy eXpert SX", SupportedCountriesEnum.TZ)]
+        public void AnOverdueDayIsClosedWithTheOperatorsConsentBeforeTheReceiptItNumbers(string model, SupportedCountriesEnum country)
         {
             var device = new DaisyDevice { ZNeeded = true };
-            using var service = Caller.Service("Daisy FX1300", device, SupportedCountriesEnum.BG, (title, messages) => true);
-            var result = service.PrintFiscalReceipt(Receipt(Bg));
+            using var service = Caller.Service(model, device, country, (title, messages) => true);
+            var result = service.PrintFiscalReceipt(Receipt(PrinterServices.SupportedVATGroups[country][0]));
             Assert.Equal(("Z REPORT total 0.00", "END FISCAL RECEIPT 5.20"), (device.Recorded[0], device.Recorded.Last()));
             Assert.Equal((ulong)device.LastDocument, result.ReceiptNumber);
         }

@@ -48,18 +48,18 @@ namespace PrinterService.PrintersServices.DaisyPrinterServices.TZ
                 printData.SerialDeviceNumber = GetPrinterSerialNumber();
             }
 
-            // The receipt number is predicted as last printed plus one before printing, e.g. last
-            // 41 gives 42, so it is only right if nothing else prints in between.
+            // The receipt number is last printed plus one, read once the receipt is open (after any
+            // Z report the open forces), e.g. last 41 gives 42.
             FiscalResult fiscalResult = new FiscalResult()
             {
                 DeviceNumber = printData.SerialDeviceNumber,
                 FiscalMemoryNumber = GetPrinterFiscalMemoryNumber(),
-                ReceiptNumber = GetLastPrintedDocumentNumber() + 1,
                 TotalReceipt = printData.Total,
                 DocumentDateTime = DateTime.Now
             };
             ProgarmmingPLU(printData.Items);
             OpenFiscalDocument(printData.UserNumber, printData.UserPassword);
+            fiscalResult.ReceiptNumber = GetLastPrintedDocumentNumber() + 1;
 
             SaleItems(printData.Items);
 
