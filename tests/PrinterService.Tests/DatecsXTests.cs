@@ -59,7 +59,7 @@ namespace PrinterService.Tests
         [Fact]
         public void SetDateTimeSetsAClockThatIsOff()
         {
-            var device = new DatecsXDevice { ClockOffset = TimeSpan.FromDays(1) };
+            var device = new DatecsXDevice { ClockOffset = TimeSpan.FromDays(1), ReadLimit = 7 };   // replies reach the service in pieces
             Assert.True(Service("Datecs FMP-350X", device).SetDateTime(DateTime.Now));
             Assert.StartsWith("CLOCK SET " + DateTime.Now.ToString("dd-MM-yy"), device.Recorded.Single());
             Assert.InRange(device.ClockOffset.TotalSeconds, -2, 2);

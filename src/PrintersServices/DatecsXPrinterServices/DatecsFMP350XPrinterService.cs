@@ -64,6 +64,10 @@ namespace PrinterService.PrintersServices.DatecsXPrinterServices
                     result = new List<byte>(this.Read());
                 }
             }
+            // The reply may arrive in several reads, so chunks are appended until the frame ends
+            // with 0x03.
+            while (result[result.Count - 1] != 0x03)
+                result.AddRange(this.Read());
 
             List<byte> deviceResult = new List<byte>(result);
 
