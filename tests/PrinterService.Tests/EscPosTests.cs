@@ -131,10 +131,11 @@ namespace PrinterService.Tests
             Assert.Contains(device.Recorded, l => l.Contains("AUTH99") && l.Contains("REF42"));
 
             var own = new List<TemplateSemantic> { new TemplateSemantic { SemanticLine = SemanticLineEnum.Header, MacrosRow = new List<MacrosModel[]> {
-                new[] { TemplateGenerator.GetMacrosTxt("No "), TemplateGenerator.GetMacros(AllMacrosEnum.PinPadTransactionNumber) } } } };
+                new[] { TemplateGenerator.GetMacrosTxt("No "), TemplateGenerator.GetMacros(AllMacrosEnum.PinPadTransactionNumber) },
+                new[] { TemplateGenerator.GetMacrosTxt("User "), TemplateGenerator.GetMacros(AllMacrosEnum.PinPadUserNumber) } } } };
             using var epson = Service("Epson Generic 40", out var printer, templates: new Dictionary<SupportedDocumentsEnum, List<TemplateSemantic>> { [SupportedDocumentsEnum.BoricaTransaction] = own });
             epson.PrintDocument(new TransactionPrintData(new Slip(), "1", "0"), SupportedDocumentsEnum.BoricaTransaction);
-            Assert.Contains("No 7", printer.Recorded);
+            Assert.Equal(new[] { "No 7", "User 1" }, printer.Recorded.Take(2));
         }
 
         [Fact]

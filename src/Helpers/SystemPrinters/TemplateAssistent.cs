@@ -325,7 +325,7 @@ namespace PrinterService.Helpers.SystemPrinters
                         { AllMacrosEnum.PinPadTransactionDateTime, (InObjectEnum.TransactionDateTime, MacrosStateEnum.Propery, "") },
                         { AllMacrosEnum.PinPadReferenceNumber,(InObjectEnum.ReferenceNumber, MacrosStateEnum.Propery, "")},
                         { AllMacrosEnum.PinPadAutorizationCode,(InObjectEnum.AutorizationCode, MacrosStateEnum.Propery, "")},
-                        { AllMacrosEnum.PinPadUserNumber,(InObjectEnum.UserName, MacrosStateEnum.Propery, "")},
+                        { AllMacrosEnum.PinPadUserNumber,(InObjectEnum.UserNumber, MacrosStateEnum.Propery, "")},
                         { AllMacrosEnum.PinPadUserPassword,(InObjectEnum.UserPassword, MacrosStateEnum.Propery, "")},
                         { AllMacrosEnum.PinPadMerchantIdentification,(InObjectEnum.Merchant_MerchantIdentification, MacrosStateEnum.Propery, "")},
                         { AllMacrosEnum.PinPadMerchantPhone,(InObjectEnum.Merchant_MerchantPhone, MacrosStateEnum.Propery, "")},
