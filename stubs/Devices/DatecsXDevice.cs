@@ -91,10 +91,10 @@ namespace Stubs.Devices
                 case 0x2B: return Open(true, $"REFUND RECEIPT of #{f[4]} {f[5]} reason {f[3]}");
                 case 0x31:
                     if (!ReceiptOpen) return "-104003\t";
-                    decimal price = Number(f[2]), qty = f[3] == "" ? 1m : Number(f[3]);
+                    decimal price = Number(f[2]), qty = f[3] == "" ? 1m : Number(f[3]), line = Math.Round(price * qty, 2);
                     // Discount type 1 is a surcharge by percent, 2 a discount by percent (0: none, the value is not read).
                     decimal percent = f.Length > 5 && (f[4] == "1" || f[4] == "2") ? (f[4] == "1" ? 1 : -1) * Number(f[5]) : 0m;
-                    total += Math.Round(price * qty, 2) + Math.Round(Math.Round(price * qty, 2) * percent / 100, 2);
+                    total += line + Math.Round(line * percent / 100, 2);
                     Recorded.Add($"SALE {f[0]} {qty.ToString("0.###", CultureInfo.InvariantCulture)} x {Amount(price)} VAT {f[1]}{(percent != 0 ? $" {percent.ToString("+0.00;-0.00", CultureInfo.InvariantCulture)}%" : "")}");
                     return $"0\t{LastDocument + 1}\t";
                 case 0x33:

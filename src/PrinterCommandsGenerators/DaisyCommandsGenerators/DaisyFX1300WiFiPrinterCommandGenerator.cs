@@ -315,10 +315,7 @@ namespace PrinterService.PrinterCommandsGenerators.DaisyCommandsGenerators
                     decimal draftTotal = 0;
                     foreach (var item in totalPr.TotalAmounts)
                     {
-                        if (item.PaymentType == PaymentEnum.Cash)
-                            draftTotal = item.PaidАmount;
-                        else
-                            draftTotal = item.PaidАmount;             
+                        draftTotal = item.PaidАmount;
                         MsgLists.Add(new COMPortMsgList
 
                         {
